@@ -1,0 +1,7 @@
+namespace BeginnerGuide
+{
+    public interface IGuideSystem
+    {
+        void NextStep();
+    }
+}

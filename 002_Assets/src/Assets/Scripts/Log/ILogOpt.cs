@@ -1,0 +1,8 @@
+namespace Log
+{
+    public interface ILogOpt
+    {
+        void PushLog(string log);
+        void ClearLog();
+    }
+}

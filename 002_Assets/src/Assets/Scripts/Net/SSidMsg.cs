@@ -1,0 +1,11 @@
+using System.Runtime.InteropServices;
+
+namespace SMessage
+{
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct SSidMsg
+    {
+        public ushort id;
+        public ushort playerSid;
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Home
+{
+    namespace TreeRoom
+    {
+        public class TreeClickToggle : MonoBehaviour
+        {
+            public void clickToggle()
+            {
+                Debug.Log("===============================");
+            }
+        }
+    }
+}

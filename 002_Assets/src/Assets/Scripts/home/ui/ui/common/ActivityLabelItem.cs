@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Home
+{
+    public class ActivityLabelItem : Common.CommonIndexToggleItem
+    {
+        public Text uiLabel;
+    }
+}

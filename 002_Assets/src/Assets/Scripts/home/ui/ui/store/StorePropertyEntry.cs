@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Home
+{
+    public class StorePropertyEntry : MonoBehaviour
+    {
+        public Text textNextDes;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace War.SkillScript
+{
+	public class AddTargetRoleBulletLogic : AddBulletLogic 
+	{
+
+	}
+}

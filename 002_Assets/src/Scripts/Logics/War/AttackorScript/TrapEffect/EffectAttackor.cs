@@ -1,0 +1,51 @@
+using UnityEngine;
+using War.Actor;
+
+namespace War.AttackorScript.TrapEffect
+{
+    public class EffectAttackor : SkillTerrainItemAttackor
+    {
+        protected IEffectActor __effectActor;
+        public EffectAttackor(int configIndex, int camp, int roleIndex) : base(configIndex, camp, roleIndex)
+        {
+            OnCreateActor();
+        }
+        protected virtual void OnCreateActor()
+        {
+            __effectActor = __warLogic.actorFactory.CreateEffectActor(__warLogic.skillManager, __warLogic);
+        }
+
+        public override void OnStart()
+        {
+            base.OnStart();
+
+            if (__effectActor != null)
+                __effectActor.OnStart(nodeData.Value);
+        }
+
+        public override void OnRemove()
+        {
+            base.OnRemove();
+
+            if (__effectActor != null)
+            {
+                __effectActor.OnRemove();
+                __effectActor = null;
+            }
+        }
+
+        protected virtual void __OnTriggerred()
+        {
+            if (__effectActor != null)
+                __effectActor.OnTrigger();
+        }
+
+        protected override void __OnRunLogic(Utils.FFloat elapse)
+        {
+            __FindTargets();
+
+            if (__attackorTargets.Count > 0)
+                __OnTriggerred();
+        }
+    }
+}
