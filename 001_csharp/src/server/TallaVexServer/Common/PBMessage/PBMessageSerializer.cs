@@ -1,7 +1,7 @@
 using ProtoBuf;
 using ProtoBuf.Meta;
 
-public sealed class PBMessageSerializer : TypeModel {
+public sealed partial class PBMessageSerializer : TypeModel {
     private static void Write(global::com.storm.message.activity.LimitActivityDataRequest obj, ProtoWriter writer) {
         object obj2 = obj;
         if (obj2.GetType() != typeof(global::com.storm.message.activity.LimitActivityDataRequest)) {
@@ -9,7 +9,7 @@ public sealed class PBMessageSerializer : TypeModel {
         }
         global::com.storm.message.ProtobufMessageCommand cmd = obj.cmd;
         if ((int)cmd != 34001) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             switch (cmd) {
                 case global::com.storm.message.ProtobufMessageCommand.CMD_RECHARGE_LIMIT_ITEM_ACTIVITY_DATA_REQ: {
                     global::ProtoBuf.ProtoWriter.WriteInt32(2003, writer);

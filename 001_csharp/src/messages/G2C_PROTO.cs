@@ -1,0 +1,8 @@
+namespace com.storm.message
+{
+    public enum G2C_PROTO
+    {
+        LOGIN_RESPONSE = 20002, MODIFY_HEAD_RESPONSE = 30006, UNION_FEEDBACK_ADD_RESPONSE = 31038,
+        NOTIFY_UNION_SYSTEM_MSG_RESPONSE = 31043
+    }
+}

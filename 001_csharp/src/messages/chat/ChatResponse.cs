@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace com.storm.message.chat
+{
+    [ProtoContract]
+    public class ChatResponse : Extensible
+    {
+        [ProtoMember(1)] public ErrorCode state;
+    }
+}

@@ -1,0 +1,7 @@
+namespace com.storm.message.friend
+{
+    public enum AddFriedType
+    {
+        ADDFRIED_TYPE_PLAYER = 0
+    }
+}

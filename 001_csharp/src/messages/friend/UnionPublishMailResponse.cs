@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace com.storm.message.friend
+{
+    [ProtoContract]
+    public class UnionPublishMailResponse : Extensible
+    {
+        [ProtoMember(1)] public ErrorCode state;
+    }
+}

@@ -1,0 +1,19 @@
+using ProtoBuf;
+
+namespace com.storm.message.general
+{
+    [ProtoContract]
+    public class LoginResponse : Extensible
+    {
+        [ProtoMember(1)] public ErrorCode state;
+        [ProtoMember(2)] public string playerId;
+        [ProtoMember(3)] public string userId;
+        [ProtoMember(4)] public string roleName;
+        [ProtoMember(5)] public int level;
+        [ProtoMember(6)] public int exp;
+        [ProtoMember(7)] public string heroId;
+        [ProtoMember(8)] public int cup;
+        [ProtoMember(9)] public string head;
+        [ProtoMember(10)] public long serverTime;
+    }
+}

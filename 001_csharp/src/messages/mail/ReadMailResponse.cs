@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace com.storm.message.mail
+{
+    [ProtoContract]
+    public class ReadMailResponse : Extensible
+    {
+        [ProtoMember(1)] public ErrorCode state;
+    }
+}

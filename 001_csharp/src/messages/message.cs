@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace com.storm.message
+{
+    [ProtoContract] public class DanMsgData : Extensible { }
+    public enum GameMode { }
+    [ProtoContract] public class HeroInfoMsgData : Extensible { }
+    [ProtoContract] public class SkillMsgData : Extensible { }
+}

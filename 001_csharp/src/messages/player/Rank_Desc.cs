@@ -1,0 +1,7 @@
+namespace com.storm.message.player
+{
+    public enum Rank_Desc
+    {
+        Union_ONLINE_DES = 132031, UNION_ONLINE_DES = Union_ONLINE_DES
+    }
+}
