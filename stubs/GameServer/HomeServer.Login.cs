@@ -1,0 +1,42 @@
+// Stand-in of the game's server (not part of the game).
+using System;
+using System.Linq;
+using com.storm.message;
+using com.storm.message.general;
+using Newtonsoft.Json;
+
+namespace GameServer
+{
+    public partial class HomeServer
+    {
+        private void RegisterLogin()
+        {
+            On<LoginRequest>(OnLogin);
+        }
+
+        /// <summary>
+        /// Logs the account in (an unknown account gets a new player made from the first stored one) and replies
+        /// with its player data.
+        /// </summary>
+        private void OnLogin(Session session, LoginRequest request)
+        {
+            string account = request.account ?? "";
+            if (!__players.TryGetValue(account, out PlayerData player))
+            {
+                player = JsonConvert.DeserializeObject<PlayerData>(JsonConvert.SerializeObject(__players.Values.First()));
+                player.account = player.roleName = account;
+                player.playerId = (__players.Values.Max(p => long.Parse(p.playerId)) + 1).ToString();
+                player.userId = "u" + player.playerId;
+                __players[account] = player;
+            }
+            session.player = player;
+            Log("login " + account + " -> player " + player.playerId + " " + player.roleName);
+            session.Send((int)G2C_PROTO.LOGIN_RESPONSE, new LoginResponse
+            {
+                state = ErrorCode.OK, playerId = player.playerId, userId = player.userId, roleName = player.roleName,
+                level = player.level, exp = player.exp, heroId = player.heroId, cup = player.cup, head = player.head,
+                serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+            });
+        }
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in of the game's server (not part of the game).
+namespace GameServer
+{
+    /// <summary>
+    /// A player's stored data (players.json seeds them; the requests change them in memory).
+    /// </summary>
+    public class PlayerData
+    {
+        public string account;
+        public string playerId;
+        public string userId;
+        public string roleName;
+        public int level;
+        public int exp;
+        public string heroId;
+        public int cup;
+        public string head;
+    }
+}

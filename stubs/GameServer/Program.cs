@@ -1,0 +1,22 @@
+// Stand-in of the game's server (not part of the game).
+using System;
+using System.IO;
+using System.Threading;
+
+namespace GameServer
+{
+    public static class Program
+    {
+        /// <summary>
+        /// Arguments: [port] (default 9527). Listens on 127.0.0.1 until killed.
+        /// </summary>
+        public static void Main(string[] args)
+        {
+            int port = args.Length > 0 ? int.Parse(args[0]) : 9527;
+            var server = new HomeServer(Path.Combine(AppContext.BaseDirectory, "players.json"));
+            server.Start(port);
+            Console.WriteLine("[server] listening on 127.0.0.1:" + server.port);
+            Thread.Sleep(Timeout.Infinite);
+        }
+    }
+}
