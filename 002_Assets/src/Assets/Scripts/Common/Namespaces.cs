@@ -1,0 +1,3 @@
+// Namespaces named by `using` in first-commit files that hold nothing the callers use.
+namespace Component { }
+namespace Utils { }

@@ -1,0 +1,1 @@
+namespace Net { public class NetClient { public class MsgNode { } } }

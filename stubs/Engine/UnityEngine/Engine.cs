@@ -1,0 +1,225 @@
+// Stand-in of the Unity engine (not the real Unity): logging, time, screen, input, assets, camera and the other small engine types.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Application.__Log(message, "", LogType.Log); }
+        public static void LogWarning(object message) { Application.__Log(message, "", LogType.Warning); }
+        public static void LogError(object message) { Application.__Log(message, "", LogType.Error); }
+        public static void LogException(Exception exception)
+        {
+            Application.__Log(exception.GetType().Name + ": " + exception.Message, exception.StackTrace, LogType.Exception);
+        }
+        public static void ClearDeveloperConsole() { }
+    }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        /// <summary>Every Debug message, after it is printed to the console (stdout).</summary>
+        public static event LogCallback logMessageReceived;
+        public static int targetFrameRate = -1;
+
+        internal static void __Log(object message, string stackTrace, LogType type)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text + (string.IsNullOrEmpty(stackTrace) ? "" : "\n" + stackTrace));
+            logMessageReceived?.Invoke(text, stackTrace, type);
+        }
+
+        internal static void __Reset() { logMessageReceived = null; targetFrameRate = -1; }
+    }
+
+    public static class Time
+    {
+        public static float deltaTime { get; internal set; }
+        public static float time { get; internal set; }
+        public static int frameCount { get; internal set; }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1136;
+        public static int height { get; private set; } = 640;
+        public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
+    }
+
+    public static class Input
+    {
+        /// <summary>Set by the host to the point of the last click or drag.</summary>
+        public static Vector3 mousePosition { get; internal set; }
+    }
+
+    public static class GUIUtility
+    {
+        public static string systemCopyBuffer { get; set; } = "";
+    }
+
+    /// <summary>Persists to the JSON file EngineHost.PlayerPrefsPath, written on every change.</summary>
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, object> __data;
+        static string __path;
+
+        static Dictionary<string, object> Data
+        {
+            get
+            {
+                if (__data == null || __path != EngineHost.PlayerPrefsPath)
+                {
+                    __path = EngineHost.PlayerPrefsPath;
+                    __data = File.Exists(__path) ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(__path)) : null;
+                    __data = __data ?? new Dictionary<string, object>();
+                }
+                return __data;
+            }
+        }
+
+        static void Set(string key, object value) { Data[key] = value; Save(); }
+        public static void SetInt(string key, int value) { Set(key, value); }
+        public static void SetFloat(string key, float value) { Set(key, value); }
+        public static void SetString(string key, string value) { Set(key, value); }
+        public static int GetInt(string key, int defaultValue = 0) { return Data.TryGetValue(key, out object v) ? Convert.ToInt32(v) : defaultValue; }
+        public static float GetFloat(string key, float defaultValue = 0f) { return Data.TryGetValue(key, out object v) ? Convert.ToSingle(v) : defaultValue; }
+        public static string GetString(string key, string defaultValue = "") { return Data.TryGetValue(key, out object v) ? Convert.ToString(v) : defaultValue; }
+        public static bool HasKey(string key) { return Data.ContainsKey(key); }
+        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
+        public static void Save() { File.WriteAllText(EngineHost.PlayerPrefsPath, JsonConvert.SerializeObject(Data, Formatting.Indented)); }
+    }
+
+    public sealed class SerializeField : Attribute { }
+    public sealed class HideInInspector : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message) { }
+    }
+
+    public class TextAsset : Object
+    {
+        public string text { get; private set; }
+        public byte[] bytes { get; private set; }
+        public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text)) { }
+        internal TextAsset(byte[] bytes) { this.bytes = bytes; text = System.Text.Encoding.UTF8.GetString(bytes); }
+    }
+
+    public class Sprite : Object { Sprite() { } }
+
+    public class Texture : Object
+    {
+        public int width = 256, height = 256;
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, object> __properties = new Dictionary<string, object>();
+        public Texture mainTexture;
+        Material() { }
+        public Material(Material source) { name = source.name; mainTexture = source.mainTexture; __properties = new Dictionary<string, object>(source.__properties); }
+        public void SetFloat(string name, float value) { __properties[name] = value; }
+        public float GetFloat(string name) { return __properties.TryGetValue(name, out object v) ? (float)v : 0f; }
+        public void SetVector(string name, Vector4 value) { __properties[name] = value; }
+        public Vector4 GetVector(string name) { return __properties.TryGetValue(name, out object v) ? (Vector4)v : new Vector4(); }
+        internal static Material __New(string name) { return new Material { name = name }; }
+    }
+
+    public class Renderer : Component
+    {
+        public Material sharedMaterial;
+        public Material material { get { return sharedMaterial ?? (sharedMaterial = Material.__New(name)); } set { sharedMaterial = value; } }
+    }
+
+    public class MeshRenderer : Renderer { }
+    public class Collider : Component { }
+
+    public static class Physics
+    {
+        /// <summary>No physics bodies in the stand-in: nothing is hit.</summary>
+        public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance, int layerMask) { return 0; }
+    }
+
+    public static class LayerMask
+    {
+        static readonly List<string> __layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Hero", "Hidden" };
+        public static int NameToLayer(string layerName) { return __layers.IndexOf(layerName); }
+    }
+
+    /// <summary>Records the state played (no animation clips in the stand-in).</summary>
+    public class Animator : Behaviour
+    {
+        [NonSerialized] public int lastStateHash, lastTriggerHash;
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                int h = (int)2166136261;
+                foreach (char c in name) h = (h ^ c) * 16777619;
+                return h;
+            }
+        }
+        public void Play(string stateName) { lastStateHash = StringToHash(stateName); }
+        public void Play(int stateNameHash) { lastStateHash = stateNameHash; }
+        public void SetTrigger(int id) { lastTriggerHash = id; }
+    }
+
+    /// <summary>Screen/camera maths are identity-simple: world = screen = UI coordinates.</summary>
+    public class Camera : Behaviour
+    {
+        public float orthographicSize = 5f;
+        public static Camera main
+        {
+            get
+            {
+                foreach (var b in Runtime.behaviours)
+                    if (b is Camera c && c.isActiveAndEnabled && c.gameObject.tag == "MainCamera") return c;
+                return null;
+            }
+        }
+        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
+        public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
+    }
+
+    public static class RectTransformUtility
+    {
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = screenPoint - (Vector2)rect.position;
+            return true;
+        }
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        {
+            return rect.rect.Contains(screenPoint - (Vector2)rect.position);
+        }
+    }
+
+    /// <summary>The Android bridge: calls go to EngineHost.AndroidCall (the platform stand-in).</summary>
+    public class AndroidJavaObject
+    {
+        readonly string __className;
+        public AndroidJavaObject(string className, params object[] args) { __className = className; }
+        public void Call(string methodName, params object[] args) { EngineHost.AndroidCall?.Invoke(__className, methodName, args); }
+        public FieldType GetStatic<FieldType>(string fieldName)
+        {
+            return typeof(FieldType) == typeof(AndroidJavaObject) ? (FieldType)(object)new AndroidJavaObject(__className + "." + fieldName) : default(FieldType);
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}

@@ -1,0 +1,149 @@
+// Stand-in of the Unity engine (not the real Unity): the host API (what the Unity player does) for the example and the tests.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        static string __resourcesRoot;
+
+        /// <summary>Folder that Resources.Load reads; default: 002_Assets/Resources found upwards from the working or program folder.</summary>
+        public static string ResourcesRoot
+        {
+            get { return __resourcesRoot ?? (__resourcesRoot = FindResources(Directory.GetCurrentDirectory()) ?? FindResources(AppContext.BaseDirectory) ?? "002_Assets/Resources"); }
+            set { __resourcesRoot = value; }
+        }
+
+        /// <summary>JSON file that PlayerPrefs persists to.</summary>
+        public static string PlayerPrefsPath = "PlayerPrefs.json";
+
+        /// <summary>Receives AndroidJavaObject.Call(class, method, args): the platform stand-in.</summary>
+        public static Action<string, string, object[]> AndroidCall;
+
+        static string FindResources(string dir)
+        {
+            for (var d = new DirectoryInfo(dir); d != null; d = d.Parent)
+                if (Directory.Exists(Path.Combine(d.FullName, "002_Assets"))) return Path.Combine(d.FullName, "002_Assets", "Resources");
+            return null;
+        }
+
+        /// <summary>One frame: Start of new behaviours, Update, coroutines, Invoke, tweens, LateUpdate, end-of-frame destroys.</summary>
+        public static void Frame(float deltaTime) { Runtime.Frame(deltaTime); }
+
+        /// <summary>Destroys everything and clears time, caches and log listeners (for tests).</summary>
+        public static void Reset()
+        {
+            foreach (var go in Runtime.roots.ToArray()) Runtime.DestroyNow(go);
+            Runtime.roots.Clear();
+            Runtime.behaviours.Clear();
+            Runtime.coroutines.Clear();
+            Runtime.invokes.Clear();
+            Runtime.destroyQueue.Clear();
+            DG.Tweening.DOTween.__Reset();
+            Resources.__Reset();
+            Application.__Reset();
+            EventSystem.current = null;
+            Time.time = Time.deltaTime = 0;
+            Time.frameCount = 0;
+            Input.mousePosition = Vector3.zero;
+            Screen.SetResolution(1136, 640, false);
+        }
+
+        /// <summary>The object at a path from the scene root ("GameRoot/UIRoot/Layer0"), or null.</summary>
+        public static GameObject Find(string path)
+        {
+            int slash = path.IndexOf('/');
+            string first = slash < 0 ? path : path.Substring(0, slash);
+            GameObject root = null;
+            foreach (var go in Runtime.roots)
+                if (go.name == first && (root == null || !root.activeSelf)) root = go;
+            if (root == null || slash < 0) return root;
+            return root.transform.__Find(path.Substring(slash + 1), false)?.gameObject;
+        }
+
+        static GameObject Active(string path)
+        {
+            GameObject go = Find(path);
+            if (go == null || !go.activeInHierarchy) throw new InvalidOperationException("no active object at " + path);
+            return go;
+        }
+
+        static PointerEventData Pointer(GameObject go)
+        {
+            Vector2 p = go.transform.position;
+            Input.mousePosition = p;
+            var r = new RaycastResult { gameObject = go, screenPosition = p };
+            return new PointerEventData(EventSystem.current) { position = p, pressPosition = p, pointerCurrentRaycast = r, pointerPressRaycast = r };
+        }
+
+        /// <summary>A tap: pointer down, up and click to the first handler from the object upwards (Button, Toggle, IPointerClickHandler).</summary>
+        public static void Click(string path)
+        {
+            GameObject go = Active(path);
+            PointerEventData e = Pointer(go);
+            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
+            if (ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerClickHandler) == null)
+                throw new InvalidOperationException("nothing handles a click at " + path);
+        }
+
+        /// <summary>Types into an InputField: its text (onValueChanged) and then onEndEdit.</summary>
+        public static void Type(string path, string text)
+        {
+            InputField input = Active(path).GetComponent<InputField>() ?? throw new InvalidOperationException("no InputField at " + path);
+            input.text = text;
+            input.onEndEdit.Invoke(input.text);
+        }
+
+        /// <summary>A drag by (dx, dy): begin, drag and end drag to the first handler from the object upwards.</summary>
+        public static void Drag(string path, float dx, float dy)
+        {
+            GameObject go = Active(path);
+            PointerEventData e = Pointer(go);
+            GameObject target = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.beginDragHandler) ?? go;
+            e.delta = new Vector2(dx, dy);
+            e.position += e.delta;
+            Input.mousePosition = e.position;
+            ExecuteEvents.ExecuteHierarchy(target, e, ExecuteEvents.dragHandler);
+            ExecuteEvents.ExecuteHierarchy(target, e, ExecuteEvents.endDragHandler);
+        }
+
+        /// <summary>Every active object, indented by depth, with its text, sprite, toggle/slider state and local position when not zero.</summary>
+        public static string Dump(string path = null)
+        {
+            var sb = new StringBuilder();
+            if (path == null)
+                foreach (var go in Runtime.roots.ToArray()) Dump(go, 0, sb);
+            else Dump(Find(path) ?? throw new InvalidOperationException("no object at " + path), 0, sb);
+            return sb.ToString();
+        }
+
+        static string F(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }
+
+        static void Dump(GameObject go, int depth, StringBuilder sb)
+        {
+            if (!go.activeInHierarchy) return;
+            sb.Append(' ', depth * 2).Append(go.name);
+            foreach (var c in go.__components)
+                switch (c)
+                {
+                    case Text t: sb.Append(" \"").Append(t.text.Replace("\n", "\\n")).Append('"'); break;
+                    case TMPro.TMP_Text t: sb.Append(" \"").Append(t.text.Replace("\n", "\\n")).Append('"'); break;
+                    case InputField i: sb.Append(" [input \"").Append(i.text).Append("\"]"); break;
+                    case Image i when i.sprite != null: sb.Append(" [sprite ").Append(i.sprite.name).Append(']'); break;
+                    case Toggle t: sb.Append(t.isOn ? " [on]" : " [off]"); break;
+                    case Slider s: sb.Append(" [value ").Append(F(s.value)).Append(']'); break;
+                    case Spine.Unity.SkeletonAnimation s when s.AnimationName != null: sb.Append(" [anim ").Append(s.AnimationName).Append(']'); break;
+                }
+            Vector3 p = go.transform.localPosition;
+            if (p != Vector3.zero) sb.Append(" @(").Append(F(p.x)).Append(", ").Append(F(p.y)).Append(", ").Append(F(p.z)).Append(')');
+            sb.Append('\n');
+            foreach (var ch in go.transform.__children.ToArray()) Dump(ch.gameObject, depth + 1, sb);
+        }
+    }
+}
