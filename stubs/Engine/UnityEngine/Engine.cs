@@ -131,9 +131,7 @@ namespace UnityEngine
         Material() { }
         public Material(Material source) { name = source.name; mainTexture = source.mainTexture; __properties = new Dictionary<string, object>(source.__properties); }
         public void SetFloat(string name, float value) { __properties[name] = value; }
-        public float GetFloat(string name) { return __properties.TryGetValue(name, out object v) ? (float)v : 0f; }
         public void SetVector(string name, Vector4 value) { __properties[name] = value; }
-        public Vector4 GetVector(string name) { return __properties.TryGetValue(name, out object v) ? (Vector4)v : new Vector4(); }
         internal static Material __New(string name) { return new Material { name = name }; }
     }
 
@@ -162,15 +160,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [NonSerialized] public int lastStateHash, lastTriggerHash;
-        public static int StringToHash(string name)
-        {
-            unchecked
-            {
-                int h = (int)2166136261;
-                foreach (char c in name) h = (h ^ c) * 16777619;
-                return h;
-            }
-        }
+        public static int StringToHash(string name) { return name.GetHashCode(); }
         public void Play(string stateName) { lastStateHash = StringToHash(stateName); }
         public void Play(int stateNameHash) { lastStateHash = stateNameHash; }
         public void SetTrigger(int id) { lastTriggerHash = id; }

@@ -93,7 +93,7 @@ namespace UnityEngine
         /// <summary>A component added to a placeholder gets its unset serialized fields filled (views made on demand).</summary>
         internal static void FillPlaceholder(Component c)
         {
-            if (__fillDepth > 8) return;
+            if (__fillDepth > 8 || c.GetType().Assembly == typeof(Runtime).Assembly) return;
             __fillDepth++;
             try
             {

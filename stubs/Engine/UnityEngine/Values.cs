@@ -16,7 +16,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
     }
 
     public struct Vector3
@@ -77,7 +76,6 @@ namespace UnityEngine
         public static Color green { get { return new Color(0, 1, 0); } }
         public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f); } }
         public static Color clear { get { return new Color(0, 0, 0, 0); } }
-        public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }
 
     public struct Rect
@@ -129,12 +127,9 @@ namespace UnityEngine
             float change = current - target, temp = (currentVelocity + omega * change) * Time.deltaTime;
             currentVelocity = (currentVelocity - omega * temp) * exp;
             float output = target + (change + temp) * exp;
-            if (target - current > 0f == output > target)
-            {
-                output = target;
-                currentVelocity = (output - target) / Math.Max(Time.deltaTime, 1e-6f);
-            }
-            return output;
+            if (target - current > 0f != output > target) return output;
+            currentVelocity = 0;
+            return target;
         }
     }
 }

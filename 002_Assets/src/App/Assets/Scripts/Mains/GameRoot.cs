@@ -36,8 +36,6 @@ public class GameRoot : MonoBehaviour
     void Awake()
     {
         instance = this;
-        if (constantDefine == null)
-            constantDefine = GetComponent<GameDefine>();
         __logSystem = new LogSystem();
         if (logOnScreen)
             __logSystem.currentLogger = TextLog.Create(uiRoot);
