@@ -1,0 +1,43 @@
+using Logic;
+
+namespace Home
+{
+    /// <summary>
+    /// 主城状态(GameState.GAME_HOME): 主界面与主城网络消息
+    /// </summary>
+    public class HomeSystem : IGameStateSystem
+    {
+        /// <summary>
+        /// 主城各界面注册的网络消息处理
+        /// </summary>
+        public NetMsgMap netMsgMap = new NetMsgMap();
+        /// <summary>
+        /// 主界面
+        /// </summary>
+        public MainPannel mainPannel;
+
+        public void OnEnter(object parameters)
+        {
+            mainPannel = MainPannel.Create();
+        }
+
+        /// <summary>
+        /// 离开主城: 关闭主界面及所有弹出层界面
+        /// </summary>
+        public void OnExit()
+        {
+            for (int i = CommStaticVariable.Main_Hierarchy; i <= CommStaticVariable.PopUp_FourthHierarchy; ++i)
+                HomeCommMethod.DestroyInObj(GameRoot.instance.uiRoot.GetChild(i).gameObject);
+            mainPannel = null;
+        }
+
+        public void OnPushMsgNode(Net.NetClient.MsgNode msgNode)
+        {
+            netMsgMap.Dispatch(msgNode.msgId, msgNode.memStream, msgNode.length);
+        }
+
+        public void Run(float elpase)
+        {
+        }
+    }
+}

@@ -1,0 +1,188 @@
+using Logic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Home
+{
+    /// <summary>
+    /// 主城主界面(uiRoot第0层, 顶栏在第4层). 每个按钮在视图(UI/HomeUI/MainPannel)中连到一个OnClickXXX方法,
+    /// 该方法打开其界面; 界面尚未加入时提示"暂未开放".
+    /// </summary>
+    public class MainPannel : MonoBehaviour
+    {
+        public PlayerHeadUI playerHeadUI;
+        public PlayerTopUI playerTopUI;
+        public PlayerFooterUI playerFooterUI;
+        public GameObject mailPanel;
+        /// <summary>
+        /// 房间队友列表, 每个队友一行(节点名为playerId)
+        /// </summary>
+        public Transform obj_Team;
+
+        /// <summary>
+        /// 即将开始对战
+        /// </summary>
+        public bool isPreparedness;
+        [System.NonSerialized] public GameObject friendUI;
+        [System.NonSerialized] public GameObject TeamUIWidget;
+        [System.NonSerialized] public GameObject SettingUIWidget;
+        [System.NonSerialized] public GameObject TopUIPanel;
+        [System.NonSerialized] public GameObject panelRoleFaceSkin;
+        [System.NonSerialized] public GameObject Panel_CharacterInformation;
+
+        public static MainPannel Create()
+        {
+            GameObject go = Instantiate(Resources.Load<GameObject>(CommStaticVariable.UI_MainPannel), GameRoot.instance.uiRoot.GetChild(CommStaticVariable.Main_Hierarchy), false);
+            return go.GetComponent<MainPannel>();
+        }
+
+        private void Awake()
+        {
+            playerHeadUI.transform.SetParent(GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_FourthHierarchy), false);
+        }
+
+        private void Start()
+        {
+            playerTopUI.Init();
+            UpdateGold();
+            UpdateDiamond();
+            playerHeadUI.SetMailNum();
+            playerHeadUI.SetChatNum();
+            ShowTeam();
+        }
+
+        private void Update()
+        {
+            if (RedDotModel.Single.IsRefRedDot)
+            {
+                RedDotModel.Single.IsRefRedDot = false;
+                playerHeadUI.SetMailNum();
+                playerHeadUI.SetChatNum();
+            }
+        }
+
+        private void OnDestroy()
+        {
+            if (playerHeadUI != null)
+                Destroy(playerHeadUI.gameObject);
+        }
+
+        /// <summary>
+        /// 在uiRoot的layer层打开界面(预制体路径resPath), 返回界面节点
+        /// </summary>
+        public GameObject OpenScreen(string resPath, int layer)
+        {
+            return Instantiate(Resources.Load<GameObject>(resPath), GameRoot.instance.uiRoot.GetChild(layer), false);
+        }
+
+        private void __ShowNotOpen()
+        {
+            MessageBox.Instance().ShowMsgBox(CommMethod.GetStrLanguage(139049));
+        }
+
+        /// <summary>聊天(ChatUIPanel)</summary>
+        public void OnClickChat() { __ShowNotOpen(); }
+        /// <summary>侧边菜单(HomeSettingUIWidget, 存于SettingUIWidget)</summary>
+        public void OnClickMenu() { __ShowNotOpen(); }
+        /// <summary>好友(FriendUIPanel)</summary>
+        public void OnClickFriend() { __ShowNotOpen(); }
+        /// <summary>头像选择(HeadIconPanel)</summary>
+        public void OnClickHeadIcon() { __ShowNotOpen(); }
+        /// <summary>玩家信息(CharacterPannel, 存于Panel_CharacterInformation)</summary>
+        public void OnClickCharacter() { __ShowNotOpen(); }
+        /// <summary>设置(旧版HomeSettingsUI)</summary>
+        public void OnClickSetting() { __ShowNotOpen(); }
+        /// <summary>天赋(TalentInfoUIPanel)</summary>
+        public void OnClickTalent() { __ShowNotOpen(); }
+        /// <summary>月卡(ActivityMonth)</summary>
+        public void OnClickMonthCard() { __ShowNotOpen(); }
+        /// <summary>荣誉之路奖励(HonorRoadReward3CellItem)</summary>
+        public void OnClickHonorRoad() { __ShowNotOpen(); }
+        /// <summary>背包(BackPackUIMode)</summary>
+        public void OnClickBackPack() { __ShowNotOpen(); }
+
+        public void UpdateGold()
+        {
+            playerHeadUI.txt_Gold.text = GameRoot.instance.gamePlayer.gold.ToString();
+        }
+
+        public void UpdateDiamond()
+        {
+            playerHeadUI.txt_Gem.text = GameRoot.instance.gamePlayer.diamond.ToString();
+        }
+
+        /// <summary>
+        /// 关闭其他界面后显示主界面
+        /// </summary>
+        public void OnOpenMainUI()
+        {
+            playerFooterUI.MoveShow();
+            playerTopUI.MoveShow();
+            ResetToggle();
+            ResetButton();
+        }
+
+        /// <summary>
+        /// 下方按钮栏的页签回到未选中
+        /// </summary>
+        public void ResetToggle()
+        {
+            foreach (Toggle toggle in playerFooterUI.GetComponentsInChildren<Toggle>(true))
+                toggle.isOn = false;
+        }
+
+        /// <summary>
+        /// 顶栏按钮回到主界面状态
+        /// </summary>
+        public void ResetButton()
+        {
+            playerHeadUI.panelButton.SetActive(true);
+            playerHeadUI.panelButton1.SetActive(false);
+            playerHeadUI.panelSkin.SetActive(false);
+            playerHeadUI.panelBackMain.SetActive(false);
+        }
+
+        public void CloseFriendUi()
+        {
+            if (friendUI != null)
+                Destroy(friendUI);
+            friendUI = null;
+        }
+
+        /// <summary>
+        /// 房间人数(不在房间为0)
+        /// </summary>
+        public int GetPlayerNum()
+        {
+            var roomMsgInfo = GameRoot.instance.gamePlayer.roomMsgInfo;
+            return roomMsgInfo == null ? 0 : roomMsgInfo.playerInfos.Count;
+        }
+
+        /// <summary>
+        /// 显示房间队友
+        /// </summary>
+        public void ShowTeam()
+        {
+            HomeCommMethod.DestroyInObj(obj_Team.gameObject);
+            var roomMsgInfo = GameRoot.instance.gamePlayer.roomMsgInfo;
+            if (roomMsgInfo == null)
+                return;
+            foreach (var player in roomMsgInfo.playerInfos)
+            {
+                GameObject row = new GameObject(player.playerId);
+                row.transform.SetParent(obj_Team, false);
+                row.AddComponent<Text>().text = player.name;
+            }
+        }
+
+        /// <summary>
+        /// 队友被踢出房间: 移除其显示
+        /// </summary>
+        public void KickOutShow(string playerId)
+        {
+            Transform row = obj_Team.Find(playerId);
+            if (row != null)
+                Destroy(row.gameObject);
+        }
+    }
+}
