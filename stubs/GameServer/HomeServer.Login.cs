@@ -35,6 +35,7 @@ namespace GameServer
             {
                 state = ErrorCode.OK, playerId = player.playerId, userId = player.userId, roleName = player.roleName,
                 level = player.level, exp = player.exp, heroId = player.heroId, cup = player.cup, head = player.head,
+                gold = player.gold, diamond = player.diamond,
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             });
         }

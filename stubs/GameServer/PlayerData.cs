@@ -15,5 +15,7 @@ namespace GameServer
         public string heroId;
         public int cup;
         public string head;
+        public int gold;
+        public int diamond;
     }
 }

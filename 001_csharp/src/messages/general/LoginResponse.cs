@@ -15,5 +15,7 @@ namespace com.storm.message.general
         [ProtoMember(8)] public int cup;
         [ProtoMember(9)] public string head;
         [ProtoMember(10)] public long serverTime;
+        [ProtoMember(11)] public int gold;
+        [ProtoMember(12)] public int diamond;
     }
 }

@@ -35,7 +35,7 @@ namespace Net
                 __tcpClient = new TcpClient();
                 __tcpClient.Connect(ip, port);
             }
-            catch (SocketException)
+            catch (Exception e) when (e is SocketException || e is ArgumentException)
             {
                 return false;
             }

@@ -1,5 +1,8 @@
 using System;
+using com.storm.message;
 using Log;
+using Logic;
+using Net;
 using UnityEngine;
 
 /// <summary>
@@ -8,6 +11,10 @@ using UnityEngine;
 public class GameRoot : MonoBehaviour
 {
     public static GameRoot instance;
+    /// <summary>
+    /// 进入登录状态时自动登录; 退出账号时置false
+    /// </summary>
+    public static bool isReLogin = true;
 
     /// <summary>
     /// 全局设置 (场景中同一节点上的GameDefine)
@@ -29,9 +36,12 @@ public class GameRoot : MonoBehaviour
     /// 状态切换后通知, 参数为新状态
     /// </summary>
     public Action<int> stateChangeHandler;
+    public GamePlayer gamePlayer;
 
     private IGameStateSystem[] __gameStates = new IGameStateSystem[GameState.GAME_STATE_COUNT];
     private LogSystem __logSystem;
+    private NetClient __netClient;
+    private GameObject __loading;
 
     void Awake()
     {
@@ -41,6 +51,7 @@ public class GameRoot : MonoBehaviour
             __logSystem.currentLogger = TextLog.Create(uiRoot);
         else
             __logSystem.currentLogger = new DebugLog();
+        __gameStates[GameState.GAME_LOGIN] = new LoginSystem();
     }
 
     void Start()
@@ -50,8 +61,67 @@ public class GameRoot : MonoBehaviour
 
     void Update()
     {
+        if (__netClient != null)
+            __netClient.DispatchMsgs(OnPushMsgNode);
         if (currentGameState != null)
             currentGameState.Run(Time.deltaTime);
+    }
+
+    void OnDestroy()
+    {
+        if (__netClient != null)
+            __netClient.Close();
+    }
+
+    private void OnPushMsgNode(NetClient.MsgNode msgNode)
+    {
+        if (currentGameState != null)
+            currentGameState.OnPushMsgNode(msgNode);
+    }
+
+    /// <summary>
+    /// (重新)连接主服务器 constantDefine.connectIP:connectPort
+    /// </summary>
+    public bool Connect()
+    {
+        if (__netClient != null)
+            __netClient.Close();
+        __netClient = new NetClient();
+        return __netClient.Connect(constantDefine.connectIP, constantDefine.connectPort);
+    }
+
+    public bool IsConnected()
+    {
+        return __netClient != null && __netClient.IsConnected();
+    }
+
+    /// <summary>
+    /// 发送消息到主服务器; showLoading: 显示加载遮罩直到回复处理时DestroyLoading
+    /// </summary>
+    public void SendData(int msgId, object msg, bool showLoading)
+    {
+        if (showLoading && __loading == null)
+        {
+            __loading = new GameObject("Loading");
+            __loading.transform.SetParent(uiRoot.GetChild(5), false);
+        }
+        if (__netClient != null)
+            __netClient.Send(msgId, msg);
+    }
+
+    public void SendData(ProtobufMessageCommand cmd, object msg, bool showLoading = false)
+    {
+        SendData((int)cmd, msg, showLoading);
+    }
+
+    /// <summary>
+    /// 关闭加载遮罩 (调用者都传false)
+    /// </summary>
+    public void DestroyLoading(bool isTimeOut)
+    {
+        if (__loading != null)
+            Destroy(__loading);
+        __loading = null;
     }
 
     /// <summary>
@@ -62,6 +132,7 @@ public class GameRoot : MonoBehaviour
         if (currentGameState != null)
             currentGameState.OnExit();
         currentState = state;
+        Debug.Log("game state " + state);
         currentGameState = __gameStates[state];
         if (currentGameState != null)
             currentGameState.OnEnter(parameters);

@@ -1,0 +1,56 @@
+using com.storm.message;
+using com.storm.message.general;
+using Logic;
+using Message;
+using UnityEngine;
+
+/// <summary>
+/// 登录状态: 连接主服务器, 发送登录请求; 收到回复后填充玩家数据并进入主界面
+/// </summary>
+public class LoginSystem : IGameStateSystem
+{
+    public void OnEnter(object parameters)
+    {
+        GameRoot root = GameRoot.instance;
+        if (!GameRoot.isReLogin)
+            return;
+        if (!root.Connect())
+        {
+            Debug.LogError("connect " + root.constantDefine.connectIP + ":" + root.constantDefine.connectPort + " failed");
+            return;
+        }
+        var request = new LoginRequest { account = PlayerPrefs.GetString("account_k", "guest") };
+        root.SendData(request.cmd, request, true);
+    }
+
+    public void OnExit()
+    {
+    }
+
+    public void OnPushMsgNode(Net.NetClient.MsgNode msgNode)
+    {
+        if (msgNode.msgId != (int)G2C_PROTO.LOGIN_RESPONSE)
+            return;
+        GameRoot root = GameRoot.instance;
+        root.DestroyLoading(false);
+        var response = ProtoMsgHeader.GetMsg<LoginResponse>(msgNode.memStream, msgNode.length);
+        Debug.Log("login reply: " + response.state + " player " + response.playerId + " " + response.roleName + " level " + response.level
+            + " exp " + response.exp + " hero " + response.heroId + " cup " + response.cup + " gold " + response.gold + " diamond " + response.diamond);
+        if (response.state != ErrorCode.OK)
+            return;
+        root.gamePlayer = new GamePlayer
+        {
+            playerId = response.playerId, userId = response.userId, roleName = response.roleName, level = response.level, exp = response.exp,
+            heroId = response.heroId, curCup = response.cup, HeadImg = response.head, gold = response.gold, diamond = response.diamond,
+        };
+        GameDefine define = root.constantDefine;
+        define.serverTime = response.serverTime;
+        define.initServerTime = System.DateTimeOffset.FromUnixTimeMilliseconds(response.serverTime).LocalDateTime;
+        define.clientSubServerTimeSpan = define.initServerTime - System.DateTime.Now;
+        root.SetGameState(GameState.GAME_HOME);
+    }
+
+    public void Run(float elpase)
+    {
+    }
+}
