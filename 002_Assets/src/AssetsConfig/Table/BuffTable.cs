@@ -1,0 +1,20 @@
+using Utils;
+
+namespace Table
+{
+    /// <summary>
+    /// Buff表
+    /// </summary>
+    public class BuffTable : ConfigTable<BuffTable.Config>
+    {
+        public class Config : TableConfig
+        {
+            public int scriptType;                  //脚本类型
+            public int modelType;                   //表现类型
+            public FFloat keepTime;                 //持续时间（小于0永久存在）
+            public ScriptValue[] scriptValues;
+            public string modelRes;
+            public string stringValue;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using Utils;
+
+namespace Table
+{
+    /// <summary>
+    /// 技能表（技能组的各级技能）
+    /// </summary>
+    public class SkillTable : ConfigTable<SkillTable.Config>
+    {
+        public class Config : TableConfig
+        {
+            public int groupId;                     //技能组
+            public int level;                       //技能组等级
+            public int lType;                       //技能节点类型
+            public int scriptType;                  //技能脚本类型
+            public ScriptValue[] scriptValues;
+        }
+
+        /// <summary>
+        /// 按技能组和等级查技能的下标，找不到返回 -1
+        /// </summary>
+        public int GetSkillConfigIndexByGroupIdAndLevel(int groupId, int level)
+        {
+            for (int i = 0; i < configs.Count; ++i)
+            {
+                if (configs[i].groupId == groupId && configs[i].level == level) return i;
+            }
+            return -1;
+        }
+    }
+}
