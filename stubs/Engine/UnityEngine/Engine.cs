@@ -142,7 +142,11 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class Collider : Component { }
+    public class Collider : Component
+    {
+        /// <summary>World-space box of the collider (set from the view's JSON).</summary>
+        public Bounds bounds;
+    }
 
     public static class Physics
     {

@@ -1,3 +1,5 @@
 // Namespaces named by `using` in first-commit files that hold nothing the callers use.
 namespace Component { }
 namespace Utils { }
+namespace ExcelConfig { }
+namespace Framework.ResourceSystem { }

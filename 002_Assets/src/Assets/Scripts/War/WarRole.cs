@@ -1,0 +1,227 @@
+using System;
+using UnityEngine;
+using Utils;
+using War.Actor;
+using Table;
+
+namespace War
+{
+    /// <summary>
+    /// 战斗中的角色（逻辑）
+    /// </summary>
+    public class WarRole
+    {
+        public const int IDLE_ACTION_INDEX = 0;
+        public const int MOVE_ACTION_INDEX = 1;
+
+        /// <summary>
+        /// 角色事件（死亡、复活）
+        /// </summary>
+        public delegate void OnRoleEvent(WarRole role);
+
+        /// <summary>
+        /// 被飞镖击退（来源角色、目标角色）
+        /// </summary>
+        public delegate void OnRoleDarttedRepel(WarRole sourceRole, WarRole targetRole);
+
+        /// <summary>
+        /// 血量变化
+        /// </summary>
+        public delegate void OnRoleHPChanged(int sourceHP, int currentHP, int sourceRoleIndex);
+
+        /// <summary>
+        /// 角色放下了地形道具
+        /// </summary>
+        public delegate void OnSkillTerrainItemAdd(int terrainItemConfigId);
+
+        public OnRoleEvent roleDeadHandler;
+        public OnRoleEvent roleReliveHandler;
+        public OnRoleDarttedRepel roleDarttedRepelHandler;
+        public OnRoleHPChanged roleHPChangedHandler;
+        public OnSkillTerrainItemAdd skillTerrainItemAdd;
+
+        protected WarLogic __mainLogic;
+
+        public int index { get; private set; }
+        public int camp { get; private set; }
+        public int configIndex { get; private set; }
+        public int level { get; private set; }
+
+        public int hp;
+        public int maxHP;
+        public int initAttack;
+        public int additionAttack;
+        public FFloat additionSpeedPercent;
+        public FFloat additionCritPercent;
+        public FFloat additionDefencePercent;
+        public FFloat damageSubPercent;
+        public int shieldValue;
+
+        /// <summary>
+        /// 碰撞半径
+        /// </summary>
+        public FFloat roleRadius;
+
+        /// <summary>
+        /// 角色高度
+        /// </summary>
+        public float roleHeight;
+
+        /// <summary>
+        /// 当前朝向（角度，0为+z，顺时针）
+        /// </summary>
+        public FFloat currentRotate;
+
+        /// <summary>
+        /// 角色的逻辑节点（位置）
+        /// </summary>
+        public Transform roleTransform { get; private set; }
+
+        public NavAgent navAgent { get; private set; }
+        public RoleStateManager roleStateManager { get; private set; }
+        public IRoleActor roleActor;
+
+        /// <summary>
+        /// 是否死亡
+        /// </summary>
+        public bool isDead
+        {
+            get { return roleStateManager.HasState(ActionDisableTable.ActionType.DIE); }
+        }
+
+        /// <summary>
+        /// 是否可以被选为目标
+        /// </summary>
+        public bool isTarget
+        {
+            get { return !isDead; }
+        }
+
+        /// <summary>
+        /// 初始化（放入战斗时）
+        /// </summary>
+        public void Init(WarLogic mainLogic, int index, int configIndex, int level, int camp)
+        {
+            __mainLogic = mainLogic;
+            this.index = index;
+            this.configIndex = configIndex;
+            this.level = level;
+            this.camp = camp;
+            RoleTable.Config config = GameTableManager.instance.GetTable<RoleTable>().configs[configIndex];
+            maxHP = hp = config.hp;
+            initAttack = config.attack;
+            roleRadius = config.roleRadius;
+            roleHeight = config.roleHeight;
+            roleTransform = new GameObject("WarRole" + index).transform;
+            navAgent = new NavAgent(this, config.speed);
+            roleStateManager = new RoleStateManager();
+        }
+
+        public Vector3 GetPosition()
+        {
+            return roleTransform.position;
+        }
+
+        /// <summary>
+        /// 朝向的单位向量（xz平面）
+        /// </summary>
+        public Vector3 GetForward()
+        {
+            double radian = currentRotate.toRoundFloat() * Math.PI / 180;
+            return new Vector3((float)Math.Sin(radian), 0, (float)Math.Cos(radian));
+        }
+
+        /// <summary>
+        /// 移动到指定位置
+        /// </summary>
+        public void MoveTo(Vector3 position)
+        {
+            roleTransform.position = position;
+            if (navAgent.roleMoveHandler != null) navAgent.roleMoveHandler(position);
+        }
+
+        /// <summary>
+        /// 直接放到指定位置（不插值）
+        /// </summary>
+        public void SetPosition(Vector3 position)
+        {
+            roleTransform.position = position;
+            if (roleActor != null) roleActor.SetPosition(position);
+        }
+
+        /// <summary>
+        /// 设置朝向
+        /// </summary>
+        public void Rotate(FFloat rotate)
+        {
+            currentRotate = rotate;
+            if (roleActor != null) roleActor.Rotate(rotate.toRoundFloat());
+        }
+
+        /// <summary>
+        /// 朝向指定方向
+        /// </summary>
+        public void Rotate(Vector3 direction)
+        {
+            Rotate(new FFloat((float)(Math.Atan2(direction.x, direction.z) * 180 / Math.PI)));
+        }
+
+        public void SetCamp(int camp)
+        {
+            this.camp = camp;
+            if (roleActor != null) roleActor.ChangeCamp(camp);
+        }
+
+        /// <summary>
+        /// 播放默认动作（站立或移动）
+        /// </summary>
+        public void PlayDefault()
+        {
+            if (roleActor != null) roleActor.PlayAction(navAgent.isMoving ? MOVE_ACTION_INDEX : IDLE_ACTION_INDEX, true);
+        }
+
+        /// <summary>
+        /// 死亡
+        /// </summary>
+        public void OnDead()
+        {
+            if (isDead) return;
+            roleStateManager.AddState(ActionDisableTable.ActionType.DIE, true);
+            navAgent.Stop();
+            if (roleActor != null) roleActor.OnDead();
+            if (roleDeadHandler != null) roleDeadHandler(this);
+        }
+
+        /// <summary>
+        /// 在指定位置复活（满血）
+        /// </summary>
+        public void Relive(Vector3 position)
+        {
+            if (isDead) roleStateManager.AddState(ActionDisableTable.ActionType.DIE, false);
+            int sourceHP = hp;
+            hp = maxHP;
+            SetPosition(position);
+            if (roleActor != null)
+            {
+                roleActor.OnRelive();
+                roleActor.SetHP(sourceHP, hp);
+            }
+            PlayDefault();
+            if (roleReliveHandler != null) roleReliveHandler(this);
+        }
+
+        /// <summary>
+        /// 逻辑帧
+        /// </summary>
+        public virtual void Run(FFloat elapse)
+        {
+            navAgent.Run(elapse);
+        }
+
+        public void Destroy()
+        {
+            if (roleActor != null) roleActor.Destroy();
+            UnityEngine.Object.Destroy(roleTransform.gameObject);
+        }
+    }
+}
