@@ -60,7 +60,7 @@ namespace War.GameMode
         void OnPlayerTakeFlaging(int ownerCamp, int playerIndex)
         {
             var actualPlayer = mainLogic.GetWarPlayerByIndex(playerIndex);
-            bool sameCamp = ownerCamp == GameWarSystem.GetWarSystem().clientMode.clientPlayer.camp;
+            bool sameCamp = ownerCamp == GameRoot.instance.gamePlayer.warCamp;
 
             actualPlayer.roleActor.SetFlagActive(true, sameCamp, false);
         }
@@ -68,7 +68,7 @@ namespace War.GameMode
         void OnPlayerInterruptTakeFlaging(int ownerCamp, int playerIndex)
         {
             var actualPlayer = mainLogic.GetWarPlayerByIndex(playerIndex);
-            bool sameCamp = ownerCamp == GameWarSystem.GetWarSystem().clientMode.clientPlayer.camp;
+            bool sameCamp = ownerCamp == GameRoot.instance.gamePlayer.warCamp;
 
             actualPlayer.roleActor.SetFlagActive(false, sameCamp, false);
         }
@@ -76,7 +76,7 @@ namespace War.GameMode
         void OnFlagWin(int ownerCamp,int playerIndex)
         {
             var actualPlayer = mainLogic.GetWarPlayerByIndex(playerIndex);
-            bool sameCamp = ownerCamp == GameWarSystem.GetWarSystem().clientMode.clientPlayer.camp;
+            bool sameCamp = ownerCamp == GameRoot.instance.gamePlayer.warCamp;
 
             actualPlayer.roleActor.SetFlagActive(false, sameCamp, false);
             this.__playersScoreData[playerIndex]++;
@@ -85,7 +85,7 @@ namespace War.GameMode
         void OnTakeFlagPlayer(int ownerCamp,int playerIndex)
         {
             var actualPlayer = mainLogic.GetWarPlayerByIndex(playerIndex);
-            bool sameCamp = ownerCamp == GameWarSystem.GetWarSystem().clientMode.clientPlayer.camp;
+            bool sameCamp = ownerCamp == GameRoot.instance.gamePlayer.warCamp;
             
             actualPlayer.roleActor.SetFlagActive(true, sameCamp, true);
         }
@@ -93,7 +93,7 @@ namespace War.GameMode
         void OnFlagDropDown(int ownerCamp,int playerIndex)
         {
             var actualPlayer = mainLogic.GetWarPlayerByIndex(playerIndex);
-            bool sameCamp = ownerCamp == GameWarSystem.GetWarSystem().clientMode.clientPlayer.camp;
+            bool sameCamp = ownerCamp == GameRoot.instance.gamePlayer.warCamp;
 
             actualPlayer.roleActor.SetFlagActive(false, sameCamp, false);
         }
