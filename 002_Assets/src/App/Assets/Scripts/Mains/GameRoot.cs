@@ -26,10 +26,6 @@ public class GameRoot : MonoBehaviour
     public RectTransform uiRoot;
     public Camera uiCamera;
     /// <summary>
-    /// 本地玩家
-    /// </summary>
-    public GamePlayer gamePlayer = new GamePlayer();
-    /// <summary>
     /// 日志显示在屏幕上 (TextLog), 否则输出到控制台 (DebugLog)
     /// </summary>
     public bool logOnScreen;
@@ -40,7 +36,7 @@ public class GameRoot : MonoBehaviour
     /// 状态切换后通知, 参数为新状态
     /// </summary>
     public Action<int> stateChangeHandler;
-    public GamePlayer gamePlayer;
+    public GamePlayer gamePlayer = new GamePlayer();
 
     private IGameStateSystem[] __gameStates = new IGameStateSystem[GameState.GAME_STATE_COUNT];
     private LogSystem __logSystem;
