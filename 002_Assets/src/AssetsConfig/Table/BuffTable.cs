@@ -15,6 +15,7 @@ namespace Table
             public ScriptValue[] scriptValues;
             public string modelRes;
             public string stringValue;
+            public string icon;
         }
     }
 }

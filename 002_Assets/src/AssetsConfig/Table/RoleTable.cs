@@ -19,6 +19,8 @@ namespace Table
             public int OperationType;               //操作类型
             public string icon;
             public string uiRes;
+            public int Quality;                     //品质(从1开始)
+            public int nameIndex;                   //名字(语言id)
             public string warRes;                   //战斗模型
             public int hp;                          //最大血量
             public int attack;                      //攻击力

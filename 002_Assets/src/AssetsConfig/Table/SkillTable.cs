@@ -14,6 +14,9 @@ namespace Table
             public int lType;                       //技能节点类型
             public int scriptType;                  //技能脚本类型
             public ScriptValue[] scriptValues;
+            public int raity;                       //品质(从1开始)
+            public string icon;
+            public int levelUpExp;                  //升级所需经验(小于0为满级)
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace Logic
         }
 
         /// <summary>
-        /// 奖励名字: 英雄/皮肤/技能书取其表中的名字, 其他为 "id x数量"
+        /// 奖励名字: 英雄/皮肤取其表中的名字, 其他为 "id x数量"
         /// </summary>
         public static string GetRewardName(string reward)
         {
@@ -46,8 +46,6 @@ namespace Logic
                     return GetStrLanguage(__GetConfig<RoleTable, RoleTable.Config>(values[1]).nameIndex);
                 case "skin":
                     return GetStrLanguage(__GetConfig<SkinShop, SkinShop.Config>(values[1]).name);
-                case "skillItem":
-                    return GetStrLanguage(__GetConfig<SkillTable, SkillTable.Config>(values[1]).nameIndex);
                 default:
                     return values[1] + " x" + values[2];
             }

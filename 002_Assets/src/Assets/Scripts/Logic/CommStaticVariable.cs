@@ -16,7 +16,6 @@ namespace Logic
         public const int Top_Hierarchy = 5;
 
         public const string UI_MainPannel = "UI/HomeUI/MainPannel";
-        public const string UI_PlayerHead = "UI/HomeUI/PlayerHeadUI";
         public const string UI_MsgBox = "UI/Common/MsgBox";
         public const string UI_Talent = "UI/Talent/";
         public const string UI_TreeRoom = "UI/TreeRoom/";

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using com.storm.message;
+
 namespace Logic
 {
     /// <summary>
@@ -24,6 +27,32 @@ namespace Logic
         public string HeadImg;
         public int gold;
         public int diamond;
+        /// <summary>
+        /// 拥有的头像id
+        /// </summary>
+        public List<string> headList = new List<string>();
+        /// <summary>
+        /// 当前英雄的等级和经验
+        /// </summary>
+        public int heroLv;
+        public int heroExp;
+        /// <summary>
+        /// 所在房间(不在房间为null)
+        /// </summary>
+        public RoomMsgInfo roomMsgInfo;
+        /// <summary>
+        /// 战队id(没有为空), 职位(3队长, 大于1可审批), 战队人数上限
+        /// </summary>
+        public string unionId;
+        public int untionTitle;
+        public int unionMaxNum;
+        public bool isDoNotDisturb;
+        public bool intimacyInviteEnable;
+        public string inviteCode;
+        /// <summary>
+        /// 新手引导进度
+        /// </summary>
+        public int guideStep;
         /// <summary>
         /// 战斗中本地玩家的阵营
         /// </summary>

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using com.storm.message;
 using Log;
 using Logic;
 using Net;
+using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
@@ -37,11 +39,16 @@ public class GameRoot : MonoBehaviour
     /// </summary>
     public Action<int> stateChangeHandler;
     public GamePlayer gamePlayer = new GamePlayer();
+    /// <summary>
+    /// 多语言文字
+    /// </summary>
+    public LanguageController languageController = new LanguageController();
 
     private IGameStateSystem[] __gameStates = new IGameStateSystem[GameState.GAME_STATE_COUNT];
     private LogSystem __logSystem;
     private NetClient __netClient;
     private GameObject __loading;
+    private Dictionary<string, string> __teamIconDic;
 
     void Awake()
     {
@@ -52,6 +59,20 @@ public class GameRoot : MonoBehaviour
         else
             __logSystem.currentLogger = new DebugLog();
         __gameStates[GameState.GAME_LOGIN] = new LoginSystem();
+        __gameStates[GameState.GAME_HOME] = new Home.HomeSystem();
+    }
+
+    /// <summary>
+    /// 战队图标: 图标id -> 图片路径 (Resources/Table/TeamIconDic.json)
+    /// </summary>
+    public Dictionary<string, string> TeamIconDic
+    {
+        get
+        {
+            if (__teamIconDic == null)
+                __teamIconDic = JsonConvert.DeserializeObject<Dictionary<string, string>>(Resources.Load<TextAsset>("Table/TeamIconDic").text);
+            return __teamIconDic;
+        }
     }
 
     void Start()
