@@ -254,6 +254,7 @@ namespace War.GameMode
 
         protected override void OnTimeEnd()
         {
+            if (__state == State.END) return;
             __state = State.END;
 
             if (__teamScore[0] > __teamScore[1])
