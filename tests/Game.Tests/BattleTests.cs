@@ -30,6 +30,7 @@ namespace Game.Tests
             SceneTests.Scene("\"logicElapse\": 0.1");
             var war = new GameWarSystem();
             GameRoot.instance.currentGameState = war;
+            GameRoot.instance.gamePlayer = new Logic.GamePlayer();
             var roles = GameTableManager.instance.GetTable<RoleTable>();
             var data = new WarGameMode.ModeData
             {

@@ -24,5 +24,9 @@ namespace Logic
         public string HeadImg;
         public int gold;
         public int diamond;
+        /// <summary>
+        /// 战斗中本地玩家的阵营
+        /// </summary>
+        public int warCamp;
     }
 }

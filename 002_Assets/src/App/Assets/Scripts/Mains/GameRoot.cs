@@ -26,10 +26,6 @@ public class GameRoot : MonoBehaviour
     public RectTransform uiRoot;
     public Camera uiCamera;
     /// <summary>
-    /// 本地玩家
-    /// </summary>
-    public GamePlayer gamePlayer = new GamePlayer();
-    /// <summary>
     /// 日志显示在屏幕上 (TextLog), 否则输出到控制台 (DebugLog)
     /// </summary>
     public bool logOnScreen;
