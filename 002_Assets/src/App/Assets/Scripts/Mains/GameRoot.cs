@@ -36,7 +36,7 @@ public class GameRoot : MonoBehaviour
     /// 状态切换后通知, 参数为新状态
     /// </summary>
     public Action<int> stateChangeHandler;
-    public GamePlayer gamePlayer;
+    public GamePlayer gamePlayer = new GamePlayer();
 
     private IGameStateSystem[] __gameStates = new IGameStateSystem[GameState.GAME_STATE_COUNT];
     private LogSystem __logSystem;
