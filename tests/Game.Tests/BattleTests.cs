@@ -25,12 +25,11 @@ namespace Game.Tests
         }
 
         /// <summary>A match of two teams of two (players 0,1 camp 0; 2,3 camp 1) in the mode with this WarModeTable id.</summary>
-        internal static WarLogic Match(int modeId, Func<WarGameMode.ModeData, WarGameMode> create)
+        internal static WarLogic Match(int modeId, Func<WarGameMode.ModeData, WarGameMode> create, Func<GameObject> map = null)
         {
             SceneTests.Scene("\"logicElapse\": 0.1");
             var war = new GameWarSystem();
             GameRoot.instance.currentGameState = war;
-            GameRoot.instance.gamePlayer = new Logic.GamePlayer();
             var roles = GameTableManager.instance.GetTable<RoleTable>();
             var data = new WarGameMode.ModeData
             {
@@ -44,7 +43,7 @@ namespace Game.Tests
                 for (int i = 0; i < 2; i++)
                     data.totalUserInfo[2 * c + i] = new WarGameMode.UserInfo { camp = c, level = 1, configIndex = roles.indexMap[1001 + i], skillGroup0 = 101, skillGroup1 = 102, skillGroupLevelMap = new Dictionary<int, int>() };
             }
-            war.mainLogic = new WarLogic(create(data), 7, (IActorFactory)DispatchProxy.Create(typeof(IActorFactory), typeof(NullView)), new WarScene(null));
+            war.mainLogic = new WarLogic(create(data), 7, (IActorFactory)DispatchProxy.Create(typeof(IActorFactory), typeof(NullView)), new WarScene(map == null ? null : map()));
             war.mainLogic.StartGame();
             return war.mainLogic;
         }
@@ -170,6 +169,36 @@ namespace Game.Tests
             Assert.True(doubled);
             logic.logicActionManager.OnSubHP(logic.warPlayerIndices[3], logic.warPlayerIndices[0], 1000);
             Assert.Equal(2 + 4, mode.teamScore[0]);
+        }
+
+        [Fact]
+        public void TeleporterMovesAPlayerWhoStaysItsBuffTimeAndNotBack()
+        {
+            WarLogic logic = Match(1, d => new BossGameMode(d));
+            WarPlayer player = logic.GetWarPlayerByIndex(0);
+            Walk(logic, 30, V(-8, 8));
+            Walk(logic, 16);                                            // stays on the point 1.5 s
+            Assert.True(Vector3.Distance(player.GetPosition(), V(8, -8)) < 0.01f);
+            Walk(logic, 30);
+            Assert.True(Vector3.Distance(player.GetPosition(), V(8, -8)) < 0.01f);
+        }
+
+        [Fact]
+        public void GrassGivesTheSneakBuffWhileARoleIsInside()
+        {
+            WarLogic logic = Match(1, d => new BossGameMode(d), () =>
+            {
+                var grass = new GameObject("Grass");
+                grass.AddComponent<Collider>().bounds = new Bounds(V(-12, 5), new Vector3(4, 4, 4));
+                grass.AddComponent<War.GameMode.Config.GrassAreaGroupConfig>();
+                return grass;
+            });
+            int sneak = GameTableManager.instance.GetTable<BuffTable>().indexMap[4003], role = logic.warPlayerIndices[0];
+            Walk(logic, 20, V(-12, 5));
+            Assert.NotEqual(-1, logic.bufferManager.FindBuffer(sneak, role));
+            Assert.Equal(-1, logic.bufferManager.FindBuffer(sneak, logic.warPlayerIndices[1]));
+            Walk(logic, 20, V(-12, -2));
+            Assert.Equal(-1, logic.bufferManager.FindBuffer(sneak, role));
         }
 
         [Fact]
