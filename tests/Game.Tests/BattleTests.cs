@@ -114,6 +114,7 @@ namespace Game.Tests
             }
             Assert.Equal(new List<int> { 1, 2, 3 }, scores);
             Assert.Equal(3, mode.playersScore[0]);
+            Assert.Single(logic.GetWarPlayerByIndex(0).currentSkillItems);   // picked the skill item at midfield
             Assert.Equal(0, winCamp);
             Assert.Equal(AbstractCommonMode.State.END, mode.state);
         }
