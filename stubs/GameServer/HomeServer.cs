@@ -32,6 +32,7 @@ namespace GameServer
         {
             __players = JsonConvert.DeserializeObject<List<PlayerData>>(File.ReadAllText(playersPath)).ToDictionary(p => p.account);
             RegisterLogin();
+            RegisterMatch();
         }
 
         public void Start(int port)
@@ -40,11 +41,13 @@ namespace GameServer
             __listener.Start();
             this.port = ((IPEndPoint)__listener.LocalEndpoint).Port;
             new Thread(AcceptLoop) { IsBackground = true }.Start();
+            warServer.Start(0);
         }
 
         public void Stop()
         {
             __listener.Stop();
+            warServer.Stop();
             lock (__sessions) __sessions.ForEach(s => s.tcpClient.Close());
         }
 

@@ -17,5 +17,11 @@ namespace GameServer
         public string head;
         public int gold;
         public int diamond;
+        /// <summary>
+        /// Matches played and won, and the last war result reported.
+        /// </summary>
+        public int warCount;
+        public int winCount;
+        public com.storm.message.pvp.WCBattleFinishRequest lastWarResult;
     }
 }

@@ -81,14 +81,15 @@ namespace UnityEngine
             return new PointerEventData(EventSystem.current) { position = p, pressPosition = p, pointerCurrentRaycast = r, pointerPressRaycast = r };
         }
 
-        /// <summary>A tap: pointer down, up and click to the first handler from the object upwards (Button, Toggle, IPointerClickHandler).</summary>
+        /// <summary>A tap: pointer down, up and click to the first handler from the object upwards (Button, Toggle, IPointerClickHandler);
+        /// throws when none of the three is handled.</summary>
         public static void Click(string path)
         {
             GameObject go = Active(path);
             PointerEventData e = Pointer(go);
-            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
-            if (ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerClickHandler) == null)
+            GameObject down = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
+            GameObject up = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
+            if (ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerClickHandler) == null && down == null && up == null)
                 throw new InvalidOperationException("nothing handles a click at " + path);
         }
 

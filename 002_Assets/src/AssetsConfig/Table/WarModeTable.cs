@@ -12,6 +12,7 @@ namespace Table
             public string battleBanner;
             public string configPrefab;             //玩法配置
             public int gameTime;                    //比赛时长（秒）
+            public string[] mapRes;                 //地图预制体（按地图下标）
         }
     }
 }

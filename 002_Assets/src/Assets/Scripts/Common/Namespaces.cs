@@ -3,3 +3,6 @@ namespace Component { }
 namespace Utils { }
 namespace ExcelConfig { }
 namespace Framework.ResourceSystem { }
+namespace War.Ball { }
+namespace Stage { }
+namespace Skill { }

@@ -57,5 +57,10 @@ namespace Logic
         /// 战斗中本地玩家的阵营
         /// </summary>
         public int warCamp;
+        /// <summary>
+        /// 战斗中本地玩家的sid（战斗服消息头）和玩家下标
+        /// </summary>
+        public int warRoleSid;
+        public int warRoleIndex;
     }
 }

@@ -23,6 +23,23 @@ namespace War
         public int currentBearDamage;
 
         /// <summary>
+        /// 玩家的天赋变化
+        /// </summary>
+        public delegate void OnPlayerSetTalent(WarPlayer player);
+
+        public OnPlayerSetTalent playerSetTalentHandler;
+
+        private List<int> __talentBuffIndices = new List<int>();
+
+        /// <summary>
+        /// 已生效的天赋 buff（bufferPool 下标），按选择顺序
+        /// </summary>
+        public List<int> GetTanlentBuffIndices()
+        {
+            return __talentBuffIndices;
+        }
+
+        /// <summary>
         /// 道具技能类型
         /// </summary>
         public enum SkillItemType

@@ -60,6 +60,7 @@ public class GameRoot : MonoBehaviour
             __logSystem.currentLogger = new DebugLog();
         __gameStates[GameState.GAME_LOGIN] = new LoginSystem();
         __gameStates[GameState.GAME_HOME] = new Home.HomeSystem();
+        __gameStates[GameState.GAME_WAR] = new War.GameWarSystem();
     }
 
     /// <summary>

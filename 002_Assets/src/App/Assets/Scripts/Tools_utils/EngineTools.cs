@@ -23,5 +23,17 @@ namespace Utils
             }
             return null;
         }
+
+        /// <summary>
+        /// 设置父节点; isResetLocal: 放到父节点原点, 不旋转(保留缩放)
+        /// </summary>
+        public static void SetParent(Transform child, Transform parent, bool worldPositionStays, bool isResetLocal)
+        {
+            child.SetParent(parent, worldPositionStays);
+            if (!isResetLocal)
+                return;
+            child.localPosition = Vector3.zero;
+            child.localEulerAngles = Vector3.zero;
+        }
     }
 }

@@ -17,6 +17,24 @@ namespace GameUtils
         }
 
         /// <summary>
+        /// 玩家在两队并列的界面格子中的位置：前一半格子为阵营0（isInvert 时为阵营1），每队按玩家顺序
+        /// </summary>
+        public static int GetUISlotIndexForPlayerIndex(int playerIndex, int playerCount, int slotCount, bool isInvert)
+        {
+            int campPlayerCount = playerCount / 2;
+            int camp = playerIndex / campPlayerCount;
+            if (isInvert) camp = 1 - camp;
+            return camp * (slotCount / 2) + playerIndex % campPlayerCount;
+        }
+
+        /// <summary>
+        /// 客户端加载的表现物体的修正(资源包在编辑器中的着色器等); 替身引擎的资源没有要修正的
+        /// </summary>
+        public static void ClientGameObjectCheck(GameObject gameObject)
+        {
+        }
+
+        /// <summary>
         /// 服务器时间(毫秒时间戳)转为本地时间
         /// </summary>
         public static DateTime GetServerTime(long time)

@@ -340,6 +340,16 @@ namespace War.ClientMode
                 UnityEngine.Object.Destroy(__playerDeadUI.gameObject);
                 __playerDeadUI = null;
             }
+            if (__killAnimationUILogic != null)
+            {
+                __killAnimationUILogic.Destroy();
+                __killAnimationUILogic = null;
+            }
+            if (__deadDragPannelUI != null)
+            {
+                UnityEngine.Object.Destroy(__deadDragPannelUI.gameObject);
+                __deadDragPannelUI = null;
+            }
             base.Destroy();
         }
     }

@@ -7,7 +7,7 @@ using System;
 using War.UI;
 using DG.Tweening;
 using War.Ball;
-using War.Utils;
+using Utils;
 
 namespace War.ClientMode
 {

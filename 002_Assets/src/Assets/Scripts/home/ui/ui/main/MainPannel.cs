@@ -1,3 +1,6 @@
+using System.IO;
+using com.storm.message;
+using com.storm.message.pvp;
 using Logic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,6 +33,8 @@ namespace Home
         [System.NonSerialized] public GameObject panelRoleFaceSkin;
         [System.NonSerialized] public GameObject Panel_CharacterInformation;
 
+        private HomeSystem __homeSystem;
+
         public static MainPannel Create()
         {
             GameObject go = Instantiate(Resources.Load<GameObject>(CommStaticVariable.UI_MainPannel), GameRoot.instance.uiRoot.GetChild(CommStaticVariable.Main_Hierarchy), false);
@@ -43,6 +48,8 @@ namespace Home
 
         private void Start()
         {
+            __homeSystem = GameRoot.instance.currentGameState as HomeSystem;
+            __homeSystem.netMsgMap.RegisterEvent((int)G2C_PROTO.NOTIFY_WAR_INFO_RESPONSE, OnNotifyWarInfoResponse);
             playerTopUI.Init();
             UpdateGold();
             UpdateDiamond();
@@ -63,6 +70,8 @@ namespace Home
 
         private void OnDestroy()
         {
+            if (__homeSystem != null)
+                __homeSystem.netMsgMap.UnRegisterMessage((int)G2C_PROTO.NOTIFY_WAR_INFO_RESPONSE, OnNotifyWarInfoResponse);
             if (playerHeadUI != null)
                 Destroy(playerHeadUI.gameObject);
         }
@@ -100,6 +109,26 @@ namespace Home
         public void OnClickHonorRoad() { __ShowNotOpen(); }
         /// <summary>背包(BackPackUIMode)</summary>
         public void OnClickBackPack() { __ShowNotOpen(); }
+
+        /// <summary>
+        /// 匹配对战(参数为WarModeTable的玩法id), 等待服务器的战斗信息
+        /// </summary>
+        public void OnClickMatch(int warModeId)
+        {
+            isPreparedness = true;
+            var request = new BattleMatchRequest { warModeId = warModeId.ToString() };
+            GameRoot.instance.SendData(request.cmd, request, true);
+        }
+
+        /// <summary>
+        /// 匹配成功: 进入战斗
+        /// </summary>
+        private void OnNotifyWarInfoResponse(MemoryStream memStream, int length)
+        {
+            GameRoot.instance.DestroyLoading(false);
+            isPreparedness = false;
+            GameRoot.instance.SetGameState(GameState.GAME_WAR, Message.ProtoMsgHeader.GetMsg<NotifyWarInfoResponse>(memStream, length));
+        }
 
         public void UpdateGold()
         {

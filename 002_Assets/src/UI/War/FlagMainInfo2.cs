@@ -1,0 +1,56 @@
+using UnityEngine;
+using UnityEngine.UI;
+using War.GameMode;
+
+namespace War.UI
+{
+    /// <summary>
+    /// Boss玩法的主信息栏：我方、敌方的队伍分数和比赛剩余时间
+    /// </summary>
+    public class FlagMainInfo2 : MonoBehaviour
+    {
+        public const string RES_NAME = "UI/War/FlagMainInfo2";
+
+        public Text uiSelfScore;
+        public Text uiEnemyScore;
+        public Text uiTime;
+
+        private int __camp;
+        private BossGameMode __mode;
+
+        /// <summary>
+        /// camp：本地玩家的阵营（显示为我方）
+        /// </summary>
+        public static FlagMainInfo2 Create(int camp)
+        {
+            FlagMainInfo2 ui = Instantiate(Resources.Load<FlagMainInfo2>(RES_NAME), GameRoot.instance.uiRoot.GetChild(0), false);
+            ui.__camp = camp;
+            return ui;
+        }
+
+        public void OnInit()
+        {
+            __mode = (BossGameMode)GameWarSystem.GetWarSystem().clientMode.gameMode;
+            __mode.teamScoreChangedHandler += OnTeamScoreChanged;
+            OnTeamScoreChanged(__camp, __mode.teamScore[__camp]);
+        }
+
+        private void OnTeamScoreChanged(int camp, int score)
+        {
+            uiSelfScore.text = __mode.teamScore[__camp].ToString();
+            uiEnemyScore.text = __mode.teamScore[1 - __camp].ToString();
+        }
+
+        private void Update()
+        {
+            if (__mode == null) return;
+            int time = Mathf.Max(0, __mode.timeLast.toInt());
+            uiTime.text = string.Format("{0:D2}:{1:D2}", time / 60, time % 60);
+        }
+
+        private void OnDestroy()
+        {
+            if (__mode != null) __mode.teamScoreChangedHandler -= OnTeamScoreChanged;
+        }
+    }
+}

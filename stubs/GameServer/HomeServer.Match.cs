@@ -1,0 +1,75 @@
+// Stand-in of the game's server (not part of the game).
+using System.Linq;
+using com.storm.message;
+using com.storm.message.pvp;
+
+namespace GameServer
+{
+    public partial class HomeServer
+    {
+        /// <summary>
+        /// The war server the matches run on (started with the home server).
+        /// </summary>
+        public readonly WarServer warServer = new WarServer();
+
+        /// <summary>
+        /// The stored player of an account.
+        /// </summary>
+        public PlayerData GetPlayer(string account)
+        {
+            lock (__handlers) return __players[account];
+        }
+
+        private void RegisterMatch()
+        {
+            On<BattleMatchRequest>(OnMatch);
+            warServer.resultHandler = OnWarResult;
+        }
+
+        /// <summary>
+        /// A match of the mode asked: the player and two robots against three robots, in a new room of the war server.
+        /// </summary>
+        private void OnMatch(Session session, BattleMatchRequest request)
+        {
+            PlayerData player = session.player;
+            var msg = new NotifyWarInfoResponse { groupInfos1 = new BattleGroupMessage(), groupInfos2 = new BattleGroupMessage(), warModeId = request.warModeId };
+            msg.groupInfos1.memberInfos.Add(Member(player.playerId, player.roleName, player.head, player.level, player.heroId, player.cup, false));
+            for (int i = 1; i < 6; i++)
+                (i < 3 ? msg.groupInfos1 : msg.groupInfos2).memberInfos.Add(Member("robot" + i, "Robot" + i, "1", player.level, (1001 + i % 4).ToString(), 0, true));
+            warServer.CreateRoom(msg);
+            Log("match " + player.roleName + " in mode " + request.warModeId + ": " + msg.roomId + " on war port " + msg.port);
+            session.Send((int)G2C_PROTO.NOTIFY_WAR_INFO_RESPONSE, msg);
+        }
+
+        /// <summary>
+        /// A room member with the hero (and skin) heroId and skill groups 101 and 102.
+        /// </summary>
+        public static MemberMsgInfo Member(string playerId, string name, string head, int level, string heroId, int cup, bool robot)
+        {
+            var member = new MemberMsgInfo
+            {
+                playerId = playerId, name = name, head = head, photoFrame = "", level = level, robot = robot,
+                heroInfo = new MemberHeroMsgInfo { heroId = heroId, skin = heroId, level = 1, cup = cup },
+            };
+            member.skillInfos.Add(new MemberSkillMsgInfo { groupId = "101", level = 1 });
+            member.skillInfos.Add(new MemberSkillMsgInfo { groupId = "102", level = 1 });
+            return member;
+        }
+
+        /// <summary>
+        /// Records a war result on its player: one more match, a win when the player's group won.
+        /// </summary>
+        private void OnWarResult(string playerId, WCBattleFinishRequest result)
+        {
+            lock (__handlers)
+            {
+                PlayerData player = __players.Values.FirstOrDefault(p => p.playerId == playerId);
+                if (player == null) return;
+                WCBattleFinishGroupInfo group = result.groupInfo1.playerInfos.Any(p => p.playerId == playerId) ? result.groupInfo1 : result.groupInfo2;
+                player.warCount++;
+                if (group.winState == (int)PBMessage.BATTLE_RES.WIN) player.winCount++;
+                player.lastWarResult = result;
+            }
+        }
+    }
+}

@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using com.storm.message.pvp;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using War;
+using War.ClientMode;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class WarTests
+    {
+        const string MAIN = "GameRoot/UIRoot/Layer0/MainPannel(Clone)/";
+        const string CARD = "GameRoot/UIRoot/Layer4/WarLoadingUI(Clone)/uiRoleContent/WarLoadingUIRoleItem(Clone)/uiLoadingText";
+
+        /// <summary>Frames (with the server's time to answer) until the condition holds or max frames passed.</summary>
+        static bool Frames(Func<bool> until, int max = 300, Action each = null)
+        {
+            for (int i = 0; i < max && !until(); i++)
+            {
+                EngineHost.Frame(0.03f);
+                each?.Invoke();
+                Thread.Sleep(2);
+            }
+            return until();
+        }
+
+        /// <summary>A server whose war frames come every millisecond, and the game logged in on it at home.</summary>
+        static GameRoot Home(out HomeServer server)
+        {
+            server = new HomeServer(Path.Combine(AppContext.BaseDirectory, "players.json"));
+            server.warServer.frameSeconds = 0.001;
+            server.Start(0);
+            GameRoot root = SceneTests.Scene("\"logicElapse\": 0.066, \"connectIP\": \"127.0.0.1\", \"connectPort\": " + server.port);
+            Assert.True(Frames(() => EngineHost.Find(MAIN + "Btn_BossMatch") != null));
+            return root;
+        }
+
+        /// <summary>Clicks a match button, sees the loading reach 100 % and the game start, plays until back home.</summary>
+        static WarNetMode PlayMatch(GameRoot root, string button)
+        {
+            EngineHost.Click(MAIN + button);
+            Assert.True(Frames(() => root.currentState == GameState.GAME_WAR));
+            WarNetMode mode = ((GameWarSystem)root.currentGameState).clientMode;
+            bool loaded = false;
+            Assert.True(Frames(() => (loaded |= EngineHost.Find(CARD)?.GetComponent<Text>().text == "100%") && mode.isUIEnable));
+            Assert.True(Frames(() => root.currentState == GameState.GAME_HOME, 3000));
+            Assert.NotNull(EngineHost.Find(MAIN + "Btn_FlagMatch"));
+            return mode;
+        }
+
+        [Fact]
+        public void BossMatchFromHomeRunsToItsTimeEndAndTheServerRecordsTheResult()
+        {
+            GameRoot root = Home(out HomeServer server);
+            try
+            {
+                Assert.IsType<FlagWarMode>(PlayMatch(root, "Btn_BossMatch"));
+                PlayerData player = server.GetPlayer("guest");
+                Assert.Equal(1, player.warCount);
+                Assert.Equal(1, player.lastWarResult.type);
+                Assert.Equal(300, player.lastWarResult.time);
+                Assert.Equal(3, player.lastWarResult.groupInfo1.playerInfos.Count);
+                Assert.Equal((int)PBMessage.BATTLE_RES.FLAT, player.lastWarResult.groupInfo1.winState);
+            }
+            finally
+            {
+                EngineHost.Reset();
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void TakeFlagMatchFromHomeRunsToItsEndAndTheServerRecordsTheResult()
+        {
+            GameRoot root = Home(out HomeServer server);
+            try
+            {
+                Assert.IsType<TakeFlagClientMode>(PlayMatch(root, "Btn_FlagMatch"));
+                PlayerData player = server.GetPlayer("guest");
+                Assert.Equal(1, player.warCount);
+                Assert.Equal(2, player.lastWarResult.type);
+                Assert.Equal("10001", player.lastWarResult.groupInfo1.playerInfos[0].playerId);
+                Assert.Equal(3, player.lastWarResult.groupInfo2.playerInfos.Count);
+            }
+            finally
+            {
+                EngineHost.Reset();
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void JoystickInputFramesMoveTheHeroIdenticallyOnTwoClients()
+        {
+            GameRoot root = Home(out HomeServer server);
+            server.warServer.frameSeconds = 0.005;
+            WarNetMode other = null;
+            try
+            {
+                var msg = new NotifyWarInfoResponse { groupInfos1 = new BattleGroupMessage(), groupInfos2 = new BattleGroupMessage(), warModeId = "2" };
+                msg.groupInfos1.memberInfos.Add(HomeServer.Member("10001", "Guest", "1", 3, "1001", 0, false));
+                msg.groupInfos2.memberInfos.Add(HomeServer.Member("10002", "Friend", "1", 3, "1002", 0, false));
+                server.warServer.CreateRoom(msg);
+                root.gamePlayer.playerId = "10002";
+                other = new TakeFlagClientMode(1, 0);
+                other.Init(msg);
+                root.gamePlayer.playerId = "10001";
+                root.SetGameState(GameState.GAME_WAR, msg);
+                WarNetMode mode = ((GameWarSystem)root.currentGameState).clientMode;
+                var frames = new[] { new Dictionary<int, string>(), new Dictionary<int, string>() };
+                Assert.True(Frames(() => mode.isUIEnable && other.isUIEnable, 300, other.Run));
+                WarNetMode[] modes = { mode, other };
+                for (int i = 0; i < 2; i++)
+                {
+                    WarLogic logic = modes[i].gameMode.mainLogic;
+                    var record = frames[i];
+                    logic.endFrameHandler += e => record[logic.frameCount] = logic.GetWarPlayerByIndex(0).GetPosition() + " " + logic.hashValue;
+                }
+                Vector3 start = mode.clientPlayer.GetPosition();
+                EngineHost.Drag("GameRoot/UIRoot/Layer0/WarTinyButtonUI(Clone)/Joystick", 0, 80);
+                Frames(() => false, 60, other.Run);
+                Vector3 moved = mode.clientPlayer.GetPosition();
+                Assert.True(moved.z - start.z > 2 && Math.Abs(moved.x - start.x) < 0.01f);
+                int common = 0;
+                foreach (var frame in frames[0])
+                {
+                    if (!frames[1].TryGetValue(frame.Key, out string state)) continue;
+                    Assert.Equal(frame.Value, state);
+                    common++;
+                }
+                Assert.True(common > 30);
+            }
+            finally
+            {
+                other?.Destroy();
+                EngineHost.Reset();
+                server.Stop();
+            }
+        }
+    }
+}
