@@ -1,4 +1,6 @@
 // Stand-in of the game's server (not part of the game).
+using System.Collections.Generic;
+
 namespace GameServer
 {
     /// <summary>
@@ -15,5 +17,14 @@ namespace GameServer
         public string heroId;
         public int cup;
         public string head;
+        public int gold;
+        public int diamond;
+        public List<string> headList = new List<string>();
+        /// <summary>
+        /// Claimed attachments other than gold and diamond: "kind#id" -> count.
+        /// </summary>
+        public Dictionary<string, int> bag = new Dictionary<string, int>();
+        public string unionId;
+        public int unionTitle;
     }
 }

@@ -34,8 +34,6 @@ namespace com.storm.message.friend
     [ProtoContract] public class RemoveFeedbackFriendResponse : Extensible { }
     [ProtoContract] public class ShieldAddListRequest : Extensible { }
     [ProtoContract] public class ShieldAddListResponse : Extensible { }
-    [ProtoContract] public class UnionDetailRequest : Extensible { }
-    [ProtoContract] public class UnionDetailResponse : Extensible { }
     [ProtoContract] public class UnionExitRequest : Extensible { }
     [ProtoContract] public class UnionExitResponse : Extensible { }
     [ProtoContract] public class UnionKickRequest : Extensible { }

@@ -10,7 +10,6 @@ namespace com.storm.message.player
     [ProtoContract] public class BattleFinishADRewardResponse : Extensible { }
     [ProtoContract] public class BindInviteCodeRequest : Extensible { }
     [ProtoContract] public class BindInviteCodeResponse : Extensible { }
-    [ProtoContract] public class ChangeBalanceResponse : Extensible { }
     [ProtoContract] public class ChangePlayerStateRequest : Extensible { }
     [ProtoContract] public class ChangePlayerStateResponse : Extensible { }
     [ProtoContract] public class ComplicatedConditionInfoResponse : Extensible { }
