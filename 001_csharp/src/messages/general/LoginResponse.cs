@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace com.storm.message.general
@@ -17,5 +18,8 @@ namespace com.storm.message.general
         [ProtoMember(10)] public long serverTime;
         [ProtoMember(11)] public int gold;
         [ProtoMember(12)] public int diamond;
+        [ProtoMember(13)] public List<string> headList = new List<string>();
+        [ProtoMember(14)] public string unionId;
+        [ProtoMember(15)] public int unionTitle;
     }
 }

@@ -24,6 +24,7 @@ namespace Logic
         public string HeadImg;
         public int gold;
         public int diamond;
+        public HeadManager headManager = new HeadManager();
         /// <summary>
         /// 战斗中本地玩家的阵营
         /// </summary>
