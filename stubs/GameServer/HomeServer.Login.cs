@@ -36,7 +36,7 @@ namespace GameServer
                 state = ErrorCode.OK, playerId = player.playerId, userId = player.userId, roleName = player.roleName,
                 level = player.level, exp = player.exp, heroId = player.heroId, cup = player.cup, head = player.head,
                 gold = player.gold, diamond = player.diamond,
-                headList = player.headList, unionId = player.unionId, unionTitle = player.unionTitle,
+                headList = player.headList, unionId = player.unionId, unionTitle = player.untionTitle,
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             });
         }

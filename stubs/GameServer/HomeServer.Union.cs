@@ -27,11 +27,11 @@ namespace GameServer
             if (string.IsNullOrEmpty(player.unionId))
             {
                 player.unionId = "U" + (__unions.Count + 1);
-                player.unionTitle = 3;
+                player.untionTitle = 3;
                 __unions[player.unionId] = new UnionDetailMsgInfo { name = request.name };
                 Log(player.roleName + " creates union " + player.unionId + " " + request.name);
             }
-            if (player.unionTitle == 3)
+            if (player.untionTitle == 3)
             {
                 UnionDetailMsgInfo union = __unions[player.unionId];
                 union.desc = request.desc;

@@ -25,6 +25,6 @@ namespace GameServer
         /// </summary>
         public Dictionary<string, int> bag = new Dictionary<string, int>();
         public string unionId;
-        public int unionTitle;
+        public int untionTitle;
     }
 }
