@@ -37,6 +37,7 @@ namespace GameServer
                 level = player.level, exp = player.exp, heroId = player.heroId, cup = player.cup, head = player.head,
                 gold = player.gold, diamond = player.diamond,
                 headList = player.headList, unionId = player.unionId, unionTitle = player.untionTitle,
+                mailNum = Mailbox(player).Count(m => !m.isRead),
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             });
         }

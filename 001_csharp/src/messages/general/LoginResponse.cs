@@ -21,5 +21,9 @@ namespace com.storm.message.general
         [ProtoMember(13)] public List<string> headList = new List<string>();
         [ProtoMember(14)] public string unionId;
         [ProtoMember(15)] public int unionTitle;
+        /// <summary>
+        /// Unread mails.
+        /// </summary>
+        [ProtoMember(16)] public int mailNum;
     }
 }

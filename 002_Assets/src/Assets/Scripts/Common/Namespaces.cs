@@ -3,3 +3,4 @@ namespace Component { }
 namespace Utils { }
 namespace ExcelConfig { }
 namespace Framework.ResourceSystem { }
+namespace com.storm.common.model.player { }

@@ -42,7 +42,9 @@ public class LoginSystem : IGameStateSystem
         {
             playerId = response.playerId, userId = response.userId, roleName = response.roleName, level = response.level, exp = response.exp,
             heroId = response.heroId, curCup = response.cup, HeadImg = response.head, gold = response.gold, diamond = response.diamond,
+            headList = response.headList, unionId = response.unionId, untionTitle = response.unionTitle,
         };
+        RedDotModel.Single.Mail_RedDot = response.mailNum;
         GameDefine define = root.constantDefine;
         define.serverTime = response.serverTime;
         define.initServerTime = System.DateTimeOffset.FromUnixTimeMilliseconds(response.serverTime).LocalDateTime;

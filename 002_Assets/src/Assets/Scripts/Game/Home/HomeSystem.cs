@@ -19,6 +19,7 @@ namespace Home
         public void OnEnter(object parameters)
         {
             mainPannel = MainPannel.Create();
+            netMsgMap.RegisterEvent((int)com.storm.message.G2C_PROTO.CHANGE_BALANCE_RESPONSE, UpdatePlayerDataModel.Single.OnChangeBalanceResponse);
         }
 
         /// <summary>

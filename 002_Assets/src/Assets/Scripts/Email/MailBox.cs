@@ -1,0 +1,12 @@
+namespace StringMail
+{
+    public class MailBox : MailParent
+    {
+        public int boxCount;
+
+        public MailBox()
+        {
+            typeEnum = MyEnum.MAILBOX;
+        }
+    }
+}

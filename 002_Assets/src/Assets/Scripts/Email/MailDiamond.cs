@@ -1,0 +1,12 @@
+namespace StringMail
+{
+    public class MailDiamond : MailParent
+    {
+        public int diamondCount;
+
+        public MailDiamond()
+        {
+            typeEnum = MyEnum.MAILDIAMOND;
+        }
+    }
+}

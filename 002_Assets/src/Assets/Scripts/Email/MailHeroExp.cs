@@ -1,0 +1,12 @@
+namespace StringMail
+{
+    public class MailHeroExp : MailParent
+    {
+        public int expCount;
+
+        public MailHeroExp()
+        {
+            typeEnum = MyEnum.MAILHEROEXP;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace StringMail
+{
+    public class MailItem : MailParent
+    {
+        public int itemCount;
+
+        public MailItem()
+        {
+            typeEnum = MyEnum.MAILITEM;
+        }
+    }
+}

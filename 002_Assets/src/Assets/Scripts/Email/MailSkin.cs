@@ -1,0 +1,12 @@
+namespace StringMail
+{
+    public class MailSkin : MailParent
+    {
+        public int skinId;
+
+        public MailSkin()
+        {
+            typeEnum = MyEnum.MAILSKIN;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace StringMail
+{
+    public class MailSkinTicket : MailParent
+    {
+        public int goldCount;
+
+        public MailSkinTicket()
+        {
+            typeEnum = MyEnum.MAILSKINTICKET;
+        }
+    }
+}
