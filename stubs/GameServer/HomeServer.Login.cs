@@ -27,6 +27,7 @@ namespace GameServer
                 player.account = player.roleName = account;
                 player.playerId = (__players.Values.Max(p => long.Parse(p.playerId)) + 1).ToString();
                 player.userId = "u" + player.playerId;
+                player.guideId = 1;
                 __players[account] = player;
             }
             session.player = player;
@@ -35,7 +36,7 @@ namespace GameServer
             {
                 state = ErrorCode.OK, playerId = player.playerId, userId = player.userId, roleName = player.roleName,
                 level = player.level, exp = player.exp, heroId = player.heroId, cup = player.cup, head = player.head,
-                gold = player.gold, diamond = player.diamond,
+                gold = player.gold, diamond = player.diamond, guideId = player.guideId,
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             });
         }

@@ -32,6 +32,7 @@ namespace GameServer
         {
             __players = JsonConvert.DeserializeObject<List<PlayerData>>(File.ReadAllText(playersPath)).ToDictionary(p => p.account);
             RegisterLogin();
+            RegisterGuide();
         }
 
         public void Start(int port)

@@ -17,5 +17,7 @@ namespace GameServer
         public string head;
         public int gold;
         public int diamond;
+        /// <summary>Beginner guide progress (the last nextGuideId; 1 = START_WAR for a new player, 8 = complete).</summary>
+        public int guideId;
     }
 }

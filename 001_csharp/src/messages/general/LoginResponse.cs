@@ -17,5 +17,6 @@ namespace com.storm.message.general
         [ProtoMember(10)] public long serverTime;
         [ProtoMember(11)] public int gold;
         [ProtoMember(12)] public int diamond;
+        [ProtoMember(13)] public int guideId;
     }
 }

@@ -14,7 +14,6 @@ namespace com.storm.message.pvp
     [ProtoContract] public class BattleInviteResponse : Extensible { }
     [ProtoContract] public class BattleInviteSettingRequest : Extensible { }
     [ProtoContract] public class BattleInviteSettingResponse : Extensible { }
-    [ProtoContract] public class BattleMatchRequest : Extensible { }
     [ProtoContract] public class BattleMatchResponse : Extensible { }
     [ProtoContract] public class BattleMemberMessage : Extensible { }
     [ProtoContract] public class BattleQuitMatchRequest : Extensible { }

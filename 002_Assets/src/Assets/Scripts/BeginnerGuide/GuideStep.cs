@@ -22,6 +22,7 @@ namespace BeginnerGuide
         {
             com.storm.message.player.UpdateGuideRequest request = new com.storm.message.player.UpdateGuideRequest();
             request.nextGuideId = (int)step + 1;
+            GameRoot.instance.gamePlayer.guideStep = request.nextGuideId;
             GameRoot.instance.SendData((int)request.cmd, request, false);
         }
 

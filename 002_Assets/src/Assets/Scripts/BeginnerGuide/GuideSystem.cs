@@ -44,7 +44,7 @@ namespace BeginnerGuide
                 if (__currentStep.step != Step.STEP_COUNT)
                 {
                     Step nextStep = __currentStep.step + 1;
-                    if (nextStep != Step.STEP_COUNT)
+                    if (nextStep != Step.STEP_COUNT && nextStep <= Step.ITEM_LEVEL_UP)
                         __currentStep = __CreateGuide(nextStep);
                     else
                         OnComplete();

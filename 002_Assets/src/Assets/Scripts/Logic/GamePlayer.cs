@@ -25,6 +25,10 @@ namespace Logic
         public int gold;
         public int diamond;
         /// <summary>
+        /// 新手引导进度 (BeginnerGuide.GuideSystem.Step)
+        /// </summary>
+        public int guideStep;
+        /// <summary>
         /// 战斗中本地玩家的阵营
         /// </summary>
         public int warCamp;
