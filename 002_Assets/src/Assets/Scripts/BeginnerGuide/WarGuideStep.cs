@@ -21,7 +21,7 @@ namespace BeginnerGuide
         void OnStartWar()
         {
             com.storm.message.pvp.BattleMatchRequest request = new com.storm.message.pvp.BattleMatchRequest();
-            GameRoot.instance.SendData((int)request.cmd, request, true);
+            GameRoot.instance.SendData((int)request.cmd, request, false);
             __innerStep = 1;
         }
 
