@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Threading;
+using BeginnerGuide;
+using GameServer;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GuideTests : IDisposable
+    {
+        const string TALK = "GameRoot/UIRoot/Layer5/Tteaching(Clone)";
+        const string PANEL = "GameRoot/UIRoot/Layer5/GuidePannel(Clone)";
+        HomeServer __server;
+
+        /// <summary>Logs "guest" in and runs to home; the first call starts a server where guest's guide progress is guideId.</summary>
+        GameRoot Login(int guideId = 0)
+        {
+            if (__server == null)
+            {
+                var players = JArray.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "players.json")));
+                players[0]["guideId"] = guideId;
+                string file = Path.GetTempFileName();
+                File.WriteAllText(file, players.ToString());
+                __server = new HomeServer(file);
+                __server.Start(0);
+                PlayerPrefs.SetString("account_k", "guest");
+            }
+            GameRoot root = SceneTests.Scene("\"connectIP\": \"127.0.0.1\", \"connectPort\": " + __server.port);
+            Frames(() => root.currentState == GameState.GAME_HOME);
+            Frames(() => false, 3);
+            return root;
+        }
+
+        static void Frames(Func<bool> until, int max = 300)
+        {
+            for (int i = 0; i < max && !until(); i++)
+            {
+                EngineHost.Frame(0.03f);
+                Thread.Sleep(5);
+            }
+        }
+
+        static string TalkText()
+        {
+            return EngineHost.Find(TALK + "/Txt_Talk").GetComponent<TMPro.TextMeshProUGUI>().text;
+        }
+
+        /// <summary>Clicks a talk line to its end (completes the typing, then goes on); returns the line.</summary>
+        static string ReadLine()
+        {
+            EngineHost.Click(TALK);
+            string line = TalkText();
+            EngineHost.Click(TALK);
+            return line;
+        }
+
+        public void Dispose()
+        {
+            PlayerPrefs.DeleteKey("account_k");
+            EngineHost.Reset();
+            __server?.Stop();
+        }
+
+        [Fact]
+        public void MatchStepPointsAtItsButtonAndClickingItCompletesTheGuideOnTheServer()
+        {
+            Login((int)GuideSystem.Step.MATCH);
+            Frames(() => TalkText().Length > 5, 20);
+            Assert.StartsWith(TalkText(), "You are ready. Press Match to find a real battle!");
+            Assert.NotEqual("You are ready. Press Match to find a real battle!", TalkText());
+            Assert.Equal("You are ready. Press Match to find a real battle!", ReadLine());
+            Frames(() => false, 5);
+            Vector3 target = EngineHost.Find("GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/Btn_Match").transform.position;
+            Assert.Equal(target, EngineHost.Find(PANEL + "/ClickNode").transform.position);
+            Assert.Equal(target, EngineHost.Find(PANEL + "/Finger").transform.position);
+
+            EngineHost.Click("GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/Btn_Match");
+            Frames(() => false, 2);
+            Assert.True(GuideSystem.instance == null);
+            Assert.Null(EngineHost.Find(PANEL));
+            Assert.Null(EngineHost.Find(TALK));
+
+            GameRoot again = Login();
+            Assert.Equal((int)GuideSystem.Step.STEP_COUNT, again.gamePlayer.guideStep);
+            Assert.True(GuideSystem.instance == null);
+            Assert.Null(EngineHost.Find(TALK));
+        }
+
+        [Fact]
+        public void BattleRuleTalksItsLinesThenMatchStepFollowsAndIsStored()
+        {
+            Login((int)GuideSystem.Step.BATTLE_RULE);
+            Assert.Equal("In battle, two teams fight for the most points.", ReadLine());
+            ReadLine();
+            ReadLine();
+            Frames(() => false, 3);
+            Assert.Equal("You are ready. Press Match to find a real battle!", ReadLine());
+            Assert.Equal((int)GuideSystem.Step.MATCH, Login().gamePlayer.guideStep);
+            Assert.True(GuideSystem.instance != null);
+        }
+
+        [Fact]
+        public void GuideCompletesAfterItemLevelUp()
+        {
+            Login((int)GuideSystem.Step.ITEM_LEVEL_UP);
+            Assert.Equal("Items can be upgraded too. Open the backpack.", ReadLine());
+            GuideSystem.instance.NextStep();
+            Frames(() => false, 2);
+            Assert.True(GuideSystem.instance == null);
+            Assert.Null(EngineHost.Find(TALK));
+            Assert.Equal((int)GuideSystem.Step.ITEM_LEVEL_UP + 1, Login().gamePlayer.guideStep);
+            Assert.True(GuideSystem.instance == null);
+        }
+    }
+}
