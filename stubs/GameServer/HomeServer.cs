@@ -35,6 +35,7 @@ namespace GameServer
             RegisterMail();
             RegisterUnion();
             RegisterHead();
+            RegisterGuide();
         }
 
         public void Start(int port)

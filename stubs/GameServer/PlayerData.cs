@@ -26,5 +26,7 @@ namespace GameServer
         public Dictionary<string, int> bag = new Dictionary<string, int>();
         public string unionId;
         public int untionTitle;
+        /// <summary>Beginner guide progress (the last nextGuideId; 1 = START_WAR for a new player, 8 = complete).</summary>
+        public int guideId;
     }
 }

@@ -25,5 +25,6 @@ namespace com.storm.message.general
         /// Unread mails.
         /// </summary>
         [ProtoMember(16)] public int mailNum;
+        [ProtoMember(17)] public int guideId;
     }
 }
