@@ -27,17 +27,19 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A match of the mode asked: the player and two robots against three robots, in a new room of the war server.
+        /// A match of the mode asked (the boss mode when none, as the guide's teaching match): the player and two robots
+        /// against three robots, in a new room of the war server.
         /// </summary>
         private void OnMatch(Session session, BattleMatchRequest request)
         {
             PlayerData player = session.player;
-            var msg = new NotifyWarInfoResponse { groupInfos1 = new BattleGroupMessage(), groupInfos2 = new BattleGroupMessage(), warModeId = request.warModeId };
+            string warModeId = string.IsNullOrEmpty(request.warModeId) ? "1" : request.warModeId;
+            var msg = new NotifyWarInfoResponse { groupInfos1 = new BattleGroupMessage(), groupInfos2 = new BattleGroupMessage(), warModeId = warModeId };
             msg.groupInfos1.memberInfos.Add(Member(player.playerId, player.roleName, player.head, player.level, player.heroId, player.cup, false));
             for (int i = 1; i < 6; i++)
                 (i < 3 ? msg.groupInfos1 : msg.groupInfos2).memberInfos.Add(Member("robot" + i, "Robot" + i, "1", player.level, (1001 + i % 4).ToString(), 0, true));
             warServer.CreateRoom(msg);
-            Log("match " + player.roleName + " in mode " + request.warModeId + ": " + msg.roomId + " on war port " + msg.port);
+            Log("match " + player.roleName + " in mode " + warModeId + ": " + msg.roomId + " on war port " + msg.port);
             session.Send((int)G2C_PROTO.NOTIFY_WAR_INFO_RESPONSE, msg);
         }
 

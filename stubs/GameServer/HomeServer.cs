@@ -32,6 +32,10 @@ namespace GameServer
         {
             __players = JsonConvert.DeserializeObject<List<PlayerData>>(File.ReadAllText(playersPath)).ToDictionary(p => p.account);
             RegisterLogin();
+            RegisterMail();
+            RegisterUnion();
+            RegisterHead();
+            RegisterGuide();
             RegisterMatch();
         }
 

@@ -259,7 +259,7 @@ namespace GameServer
                 {
                     member.stream?.Write(frame, 0, frame.Length);
                 }
-                catch (IOException)
+                catch (Exception e) when (e is IOException || e is ObjectDisposedException)
                 {
                     member.stream = null;
                 }

@@ -37,6 +37,7 @@ namespace Game.Tests
             server.Start(0);
             GameRoot root = SceneTests.Scene("\"logicElapse\": 0.066, \"connectIP\": \"127.0.0.1\", \"connectPort\": " + server.port);
             Assert.True(Frames(() => EngineHost.Find(MAIN + "Btn_BossMatch") != null));
+            EngineHost.Frame(0.03f);
             return root;
         }
 
@@ -98,7 +99,6 @@ namespace Game.Tests
         public void JoystickInputFramesMoveTheHeroIdenticallyOnTwoClients()
         {
             GameRoot root = Home(out HomeServer server);
-            server.warServer.frameSeconds = 0.005;
             WarNetMode other = null;
             try
             {
@@ -123,7 +123,7 @@ namespace Game.Tests
                 }
                 Vector3 start = mode.clientPlayer.GetPosition();
                 EngineHost.Drag("GameRoot/UIRoot/Layer0/WarTinyButtonUI(Clone)/Joystick", 0, 80);
-                Frames(() => false, 60, other.Run);
+                Assert.True(Frames(() => frames[0].Count > 60 && frames[1].Count > 60, 1000, other.Run));
                 Vector3 moved = mode.clientPlayer.GetPosition();
                 Assert.True(moved.z - start.z > 2 && Math.Abs(moved.x - start.x) < 0.01f);
                 int common = 0;
@@ -133,7 +133,7 @@ namespace Game.Tests
                     Assert.Equal(frame.Value, state);
                     common++;
                 }
-                Assert.True(common > 30);
+                Assert.True(common > 50);
             }
             finally
             {

@@ -6,3 +6,4 @@ namespace Framework.ResourceSystem { }
 namespace War.Ball { }
 namespace Stage { }
 namespace Skill { }
+namespace com.storm.common.model.player { }

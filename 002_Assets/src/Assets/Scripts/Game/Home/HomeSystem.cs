@@ -1,3 +1,4 @@
+using BeginnerGuide;
 using Logic;
 
 namespace Home
@@ -19,6 +20,10 @@ namespace Home
         public void OnEnter(object parameters)
         {
             mainPannel = MainPannel.Create();
+            netMsgMap.RegisterEvent((int)com.storm.message.G2C_PROTO.CHANGE_BALANCE_RESPONSE, UpdatePlayerDataModel.Single.OnChangeBalanceResponse);
+            int guideStep = GameRoot.instance.gamePlayer.guideStep;
+            if (GuideSystem.instance == null && guideStep > (int)GuideSystem.Step.UN_ENTER && guideStep != (int)GuideSystem.Step.STEP_COUNT && guideStep <= (int)GuideSystem.Step.ITEM_LEVEL_UP)
+                GuideSystem.Create().Reset((GuideSystem.Step)guideStep);
         }
 
         /// <summary>
