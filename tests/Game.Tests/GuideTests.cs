@@ -78,7 +78,7 @@ namespace Game.Tests
             Assert.Equal(target, EngineHost.Find(PANEL + "/Finger").transform.position);
 
             EngineHost.Click("GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/Btn_Match");
-            Frames(() => false, 2);
+            Frames(() => __server.GetPlayer("guest").guideId == (int)GuideSystem.Step.STEP_COUNT);
             Assert.True(GuideSystem.instance == null);
             Assert.Null(EngineHost.Find(PANEL));
             Assert.Null(EngineHost.Find(TALK));

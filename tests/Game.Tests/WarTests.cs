@@ -14,7 +14,7 @@ namespace Game.Tests
 {
     public class WarTests
     {
-        const string MAIN = "GameRoot/UIRoot/Layer0/MainPannel(Clone)/";
+        const string MAIN = "GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/";
         const string CARD = "GameRoot/UIRoot/Layer4/WarLoadingUI(Clone)/uiRoleContent/WarLoadingUIRoleItem(Clone)/uiLoadingText";
 
         /// <summary>Frames (with the server's time to answer) until the condition holds or max frames passed.</summary>
@@ -36,7 +36,7 @@ namespace Game.Tests
             server.warServer.frameSeconds = 0.001;
             server.Start(0);
             GameRoot root = SceneTests.Scene("\"logicElapse\": 0.066, \"connectIP\": \"127.0.0.1\", \"connectPort\": " + server.port);
-            Assert.True(Frames(() => EngineHost.Find(MAIN + "Btn_BossMatch") != null));
+            Assert.True(Frames(() => EngineHost.Find(MAIN + "Btn_Match") != null));
             EngineHost.Frame(0.03f);
             return root;
         }
@@ -60,7 +60,7 @@ namespace Game.Tests
             GameRoot root = Home(out HomeServer server);
             try
             {
-                Assert.IsType<FlagWarMode>(PlayMatch(root, "Btn_BossMatch"));
+                Assert.IsType<FlagWarMode>(PlayMatch(root, "Btn_Match"));
                 PlayerData player = server.GetPlayer("guest");
                 Assert.Equal(1, player.warCount);
                 Assert.Equal(1, player.lastWarResult.type);
