@@ -11,6 +11,7 @@ namespace Table
         {
             public int scriptType;                  //脚本类型
             public int modelType;                   //表现类型
+            public ActionDisableTable.ActionType roleState;     //SetRoleStateScript 加上的角色状态
             public FFloat keepTime;                 //持续时间（小于0永久存在）
             public ScriptValue[] scriptValues;
             public string modelRes;

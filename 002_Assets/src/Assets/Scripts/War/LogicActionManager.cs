@@ -143,13 +143,27 @@ namespace War
         public void OnAttack(int sourceRoleIndex, int targetRoleIndex)
         {
             WarRole source = __mainLogic.warRoles[sourceRoleIndex];
-            int damage = source.initAttack + source.additionAttack;
-            if (source.additionCritPercent > 0 && __mainLogic.logicRandom.NextFloat(0, 1) < source.additionCritPercent.toRoundFloat())
+            int damage = source.initAttack + source.additionAttack + source.additionDartAttack;
+            bool isCrit = source.additionCritPercent > 0 && __mainLogic.logicRandom.NextFloat(0, 1) < source.additionCritPercent.toRoundFloat();
+            if (isCrit)
             {
                 damage <<= 1;
                 if (source.roleActor != null) source.roleActor.PlayCritEffect();
             }
-            OnSubHP(targetRoleIndex, sourceRoleIndex, damage);
+            __OnHit(source, targetRoleIndex, damage, isCrit);
+        }
+
+        /// <summary>
+        /// 攻击命中：受击方修改伤害，扣血后通知双方
+        /// </summary>
+        private void __OnHit(WarRole source, int targetRoleIndex, int damage, bool isCrit)
+        {
+            WarRole target = __mainLogic.warRoles[targetRoleIndex];
+            int sourceDamage = damage;
+            if (target.roleChangedHitDamageHandler != null) target.roleChangedHitDamageHandler(source.index, ref damage);
+            int destDamage = __SubHP(target, source.index, damage);
+            if (target.roleHitDamageHandler != null) target.roleHitDamageHandler(source.index, sourceDamage, destDamage, isCrit);
+            if (source.roleSkillHitTargetRoleHandler != null) source.roleSkillHitTargetRoleHandler(targetRoleIndex, destDamage, isCrit, source.index);
         }
 
         public void OnSkillAttack(int sourceRoleIndex, int targetRoleIndex)
@@ -163,7 +177,7 @@ namespace War
         public void OnSkillAttack(int sourceRoleIndex, int targetRoleIndex, FFloat skillMulti)
         {
             WarRole source = __mainLogic.warRoles[sourceRoleIndex];
-            OnSubHP(targetRoleIndex, sourceRoleIndex, ((source.initAttack + source.additionAttack) * skillMulti).toInt());
+            __OnHit(source, targetRoleIndex, ((source.initAttack + source.additionAttack) * skillMulti).toInt(), false);
         }
 
         /// <summary>
@@ -180,13 +194,22 @@ namespace War
         public void OnSubHP(int targetRoleIndex, int sourceRoleIndex, int damage)
         {
             WarRole target = __mainLogic.warRoles[targetRoleIndex];
-            if (target.isDead || damage <= 0) return;
+            if (target.roleChangedLoseHPHandler != null) target.roleChangedLoseHPHandler(sourceRoleIndex, ref damage);
+            __SubHP(target, sourceRoleIndex, damage);
+        }
+
+        /// <returns>实际扣掉的血量</returns>
+        private int __SubHP(WarRole target, int sourceRoleIndex, int damage)
+        {
+            int targetRoleIndex = target.index;
+            if (target.isDead || damage <= 0) return 0;
             damage = (damage * (1 - target.additionDefencePercent) * (1 - target.damageSubPercent)).toInt();
             if (target.shieldValue > 0)
             {
                 int absorb = Mathf.Min(target.shieldValue, damage);
                 target.shieldValue -= absorb;
                 damage -= absorb;
+                if (target.shiledUsedHandler != null) target.shiledUsedHandler(target.shieldValue);
             }
             damage = Mathf.Min(damage, target.hp);
             if (sourceRoleIndex >= 0)
@@ -199,6 +222,7 @@ namespace War
             if (targetPlayer != null) targetPlayer.currentBearDamage += damage;
             __SetHP(target, target.hp - damage, sourceRoleIndex);
             if (target.hp <= 0) __mainLogic.KillRole(sourceRoleIndex, targetRoleIndex);
+            return damage;
         }
 
         /// <summary>

@@ -61,6 +61,7 @@ namespace War
             Vector3 position = __role.GetPosition();
             position.x += (new FFloat(forward.x) * distance).toRoundFloat();
             position.z += (new FFloat(forward.z) * distance).toRoundFloat();
+            if (__role.correctPositionHandler != null) __role.correctPositionHandler(ref position);
             __role.MoveTo(position);
         }
     }

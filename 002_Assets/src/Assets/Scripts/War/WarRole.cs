@@ -34,11 +34,53 @@ namespace War
         /// </summary>
         public delegate void OnSkillTerrainItemAdd(int terrainItemConfigId);
 
+        /// <summary>
+        /// 修正移动的目标位置
+        /// </summary>
+        public delegate void OnCorrectPosition(ref Vector3 targetPosition);
+
+        /// <summary>
+        /// 护盾被消耗（剩余护盾）
+        /// </summary>
+        public delegate void OnShieldUsed(int currentShieldValue);
+
+        /// <summary>
+        /// 修改将要受到的伤害
+        /// </summary>
+        public delegate void OnRoleChangedLoseHP(int sourceRoleIndex, ref int hp);
+
+        /// <summary>
+        /// 受到攻击（原伤害、实际伤害、是否暴击）
+        /// </summary>
+        public delegate void OnRoleHitDamage(int sourceRoleIndex, int sourceDamage, int destDamage, bool isCrit);
+
+        /// <summary>
+        /// 攻击命中目标（目标、实际伤害、是否暴击、来源）
+        /// </summary>
+        public delegate void OnRoleSkillHitTargetRole(int targetRoleIndex, int destDamage, bool isCrit, int sourceRoleIndex);
+
+        /// <summary>
+        /// 角色标记
+        /// </summary>
+        public enum RoleFlagIndex
+        {
+            CLOSE_ATTACK_SHIFT = 0      //关闭走转
+        }
+
         public OnRoleEvent roleDeadHandler;
         public OnRoleEvent roleReliveHandler;
         public OnRoleDarttedRepel roleDarttedRepelHandler;
         public OnRoleHPChanged roleHPChangedHandler;
         public OnSkillTerrainItemAdd skillTerrainItemAdd;
+        public OnCorrectPosition correctPositionHandler;
+        public OnShieldUsed shiledUsedHandler;
+        public OnRoleChangedLoseHP roleChangedResboundLoseHandler;
+        public OnRoleChangedLoseHP roleChangedHitDamageHandler;
+        public OnRoleChangedLoseHP roleChangedLoseHPHandler;
+        public OnRoleHitDamage roleHitDamageHandler;
+        public OnRoleSkillHitTargetRole roleSkillHitTargetRoleHandler;
+        public OnRoleEvent roleEndDartRepelHandler;
+        public OnRoleEvent roleEndDartRepelErrorHandler;
 
         protected WarLogic __mainLogic;
 
@@ -56,6 +98,24 @@ namespace War
         public FFloat additionDefencePercent;
         public FFloat damageSubPercent;
         public int shieldValue;
+        public int additionDartAttack;          //只加飞镖（普攻）的攻击力
+
+        private int __sneakCount;
+        private int __sneakShowCount;
+        private bool[] __flags = new bool[1];
+
+        /// <summary>
+        /// 是否潜行（在草丛里且没有被显形）：敌方看不到
+        /// </summary>
+        public bool isSneak
+        {
+            get { return __sneakCount > 0 && __sneakShowCount == 0; }
+        }
+
+        /// <summary>
+        /// 是否可以穿越障碍
+        /// </summary>
+        public bool isAcrossHazard { get; private set; }
 
         /// <summary>
         /// 碰撞半径
@@ -178,6 +238,55 @@ namespace War
         public void PlayDefault()
         {
             if (roleActor != null) roleActor.PlayAction(navAgent.isMoving ? MOVE_ACTION_INDEX : IDLE_ACTION_INDEX, true);
+        }
+
+        /// <summary>
+        /// 进入（true）或离开（false）一层潜行
+        /// </summary>
+        public void Sneak(bool isSneak)
+        {
+            __sneakCount += isSneak ? 1 : -1;
+            __OnSneakChanged();
+        }
+
+        /// <summary>
+        /// 加上（true）或去掉（false）一层显形：显形时潜行无效
+        /// </summary>
+        public void SneakShow(bool isShow)
+        {
+            __sneakShowCount += isShow ? 1 : -1;
+            __OnSneakChanged();
+        }
+
+        private void __OnSneakChanged()
+        {
+            if (roleActor != null && camp != GameRoot.instance.gamePlayer.warCamp) roleActor.Show(!isSneak);
+        }
+
+        public void SetAcrossHazardEnable(bool enable)
+        {
+            isAcrossHazard = enable;
+        }
+
+        public void SetFlag(RoleFlagIndex flag, bool value)
+        {
+            __flags[(int)flag] = value;
+        }
+
+        /// <summary>
+        /// 被飞镖击退结束
+        /// </summary>
+        public void OnDartReplEnd()
+        {
+            if (roleEndDartRepelHandler != null) roleEndDartRepelHandler(this);
+        }
+
+        /// <summary>
+        /// 被飞镖击中但没能击退
+        /// </summary>
+        public void OnDartReplEndError()
+        {
+            if (roleEndDartRepelErrorHandler != null) roleEndDartRepelErrorHandler(this);
         }
 
         /// <summary>

@@ -100,8 +100,8 @@ namespace War
                 {
                     buff.isStart = true;
                     buff.scriptLogic.OnBind(i);
-                    buff.scriptLogic.OnStart(buff.configIndex);
                     buff.buffActor = __mainLogic.actorFactory.CreateBuffActor(__mainLogic, buff, buff.config.modelType);
+                    buff.scriptLogic.OnStart(buff.configIndex);
                     if (buff.buffActor != null) buff.buffActor.OnAddBuff();
                 }
                 buff.scriptLogic.Tick(elapse);

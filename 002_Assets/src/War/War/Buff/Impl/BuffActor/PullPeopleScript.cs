@@ -40,6 +40,7 @@ namespace War.BuffScript
 				position = centerPosition;
 			else
 			{
+				elapse *= __currentScriptValues[SPEED_VALUE_INDEX].fValue;
 				position.x += (elapse * __currentSpeed.x).toRoundFloat();//通过内核deltatime*速度获得当前移动距离,记录当前位置，再次设置
 				position.z += (elapse * __currentSpeed.z).toRoundFloat();//通过内核deltatime*速度获得当前移动距离,记录当前位置，再次设置
 			}

@@ -31,6 +31,7 @@ namespace War.BuffScript.Talent
             if (__bindRole.roleStateManager.HasState(ActionDisableTable.ActionType.ATTACK))
             {
                 DartLogic dartLogic = __bindRole.skillBag.GetCommonAttackNode().skillScriptLogic as DartLogic;
+                __targetNodes.Clear();
                 __mainLogic.logicActionManager.GetTargetFlagRoles(__bindRole.GetPosition(), __bindRole.camp, dartLogic.currentDartRdius, 
                     __targetNodes, (int)LogicActionManager.RoleNode.Type.TROOP, 
                     (int)LogicActionManager.LogicCampType.TEAM, 1, __bindRole.index);

@@ -1,0 +1,30 @@
+namespace War.BuffScript.Talent
+{
+    /// <summary>
+    /// 加速度同时加防御力
+    /// </summary>
+    public class AddSpeedAndDefence : BuffScriptLogic
+    {
+        public const int ADD_SPEED_VALUE_INDEX = 0;
+        public const int ADD_DEFENCE_VALUE_INDEX = 1;
+
+        public override void OnStart(int index)
+        {
+            base.OnStart(index);
+            __bindRole.additionSpeedPercent += __currentScriptValues[ADD_SPEED_VALUE_INDEX].fValue;
+            __bindRole.additionDefencePercent += __currentScriptValues[ADD_DEFENCE_VALUE_INDEX].fValue;
+        }
+
+        public override void OnEnd()
+        {
+            base.OnEnd();
+            __bindRole.additionSpeedPercent -= __currentScriptValues[ADD_SPEED_VALUE_INDEX].fValue;
+            __bindRole.additionDefencePercent -= __currentScriptValues[ADD_DEFENCE_VALUE_INDEX].fValue;
+        }
+
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
+    }
+}
