@@ -23,7 +23,7 @@ namespace UnityEngine
         public static string PlayerPrefsPath = "PlayerPrefs.json";
 
         /// <summary>Receives AndroidJavaObject.Call(class, method, args): the platform stand-in.</summary>
-        public static Action<string, string, object[]> AndroidCall;
+        public static Action<string, string, object[]> AndroidCall = Platform.WinnerPlatform.Call;
 
         static string FindResources(string dir)
         {
