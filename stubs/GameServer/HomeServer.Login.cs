@@ -27,6 +27,9 @@ namespace GameServer
                 player.account = player.roleName = account;
                 player.playerId = (__players.Values.Max(p => long.Parse(p.playerId)) + 1).ToString();
                 player.userId = "u" + player.playerId;
+                player.inviteCode = "IV" + player.playerId;
+                player.myWayReceived.Clear();
+                player.monthCards.Clear();
                 __players[account] = player;
             }
             session.player = player;
@@ -35,6 +38,7 @@ namespace GameServer
             {
                 state = ErrorCode.OK, playerId = player.playerId, userId = player.userId, roleName = player.roleName,
                 level = player.level, exp = player.exp, heroId = player.heroId, cup = player.cup, head = player.head,
+                heroes = player.heroes, inviteCode = player.inviteCode, intimacyInvite = player.intimacyInvite,
                 gold = player.gold, diamond = player.diamond,
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             });

@@ -32,6 +32,9 @@ namespace GameServer
         {
             __players = JsonConvert.DeserializeObject<List<PlayerData>>(File.ReadAllText(playersPath)).ToDictionary(p => p.account);
             RegisterLogin();
+            RegisterSettings();
+            RegisterHero();
+            RegisterActivity();
         }
 
         public void Start(int port)

@@ -1,4 +1,7 @@
 // Stand-in of the game's server (not part of the game).
+using System.Collections.Generic;
+using com.storm.message.player;
+
 namespace GameServer
 {
     /// <summary>
@@ -17,5 +20,12 @@ namespace GameServer
         public string head;
         public int gold;
         public int diamond;
+        public List<HeroMsgData> heroes = new List<HeroMsgData>();
+        public string inviteCode;
+        public bool intimacyInvite;
+        /// <summary>Honor-road (RankTable) rewards claimed, by id.</summary>
+        public List<string> myWayReceived = new List<string>();
+        /// <summary>Month cards bought: card id -> day of the last claim ("" = never).</summary>
+        public Dictionary<string, string> monthCards = new Dictionary<string, string>();
     }
 }

@@ -47,8 +47,6 @@ namespace com.storm.message.activity
     [ProtoContract] public class ReceiveLivenessBoxResponse : Extensible { }
     [ProtoContract] public class ReceiveLivenessQuestRequest : Extensible { }
     [ProtoContract] public class ReceiveLivenessQuestResponse : Extensible { }
-    [ProtoContract] public class ReceiveRechargeRequest : Extensible { }
-    [ProtoContract] public class ReceiveRechargeResponse : Extensible { }
     [ProtoContract] public class ReceiveSevenDayRequest : Extensible { }
     [ProtoContract] public class ReceiveSevenDayResponse : Extensible { }
     [ProtoContract] public class ReceiveSignInRequest : Extensible { }

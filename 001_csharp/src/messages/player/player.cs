@@ -21,7 +21,6 @@ namespace com.storm.message.player
     [ProtoContract] public class ExpireInfoResponse : Extensible { }
     [ProtoContract] public class ExpMsgData : Extensible { }
     [ProtoContract] public class GoldShopMsgInfo : Extensible { }
-    [ProtoContract] public class HeroMsgData : Extensible { }
     [ProtoContract] public class HeroUpLevelRequest : Extensible { }
     [ProtoContract] public class HeroUpLevelResponse : Extensible { }
     [ProtoContract] public class HomeADRewardRequest : Extensible { }
@@ -66,10 +65,6 @@ namespace com.storm.message.player
     [ProtoContract] public class PaySkinRequest : Extensible { }
     [ProtoContract] public class PaySkinResponse : Extensible { }
     [ProtoContract] public class PlayerMysteryShopItem : Extensible { }
-    [ProtoContract] public class PlayerRankMsgInfo : Extensible { }
-    [ProtoContract] public class RankListRequest : Extensible { }
-    [ProtoContract] public class RankListResponse : Extensible { }
-    public enum RankType { }
     [ProtoContract] public class RareMedalInfoRequest : Extensible { }
     [ProtoContract] public class RareMedalInfoResponse : Extensible { }
     [ProtoContract] public class ReceiveHeroSkinTryRequest : Extensible { }

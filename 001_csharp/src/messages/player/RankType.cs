@@ -1,0 +1,7 @@
+namespace com.storm.message.player
+{
+    public enum RankType
+    {
+        CUP = 1, UNION = 2
+    }
+}
