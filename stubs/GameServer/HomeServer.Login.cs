@@ -38,7 +38,7 @@ namespace GameServer
             {
                 state = ErrorCode.OK, playerId = player.playerId, userId = player.userId, roleName = player.roleName,
                 level = player.level, exp = player.exp, heroId = player.heroId, cup = player.cup, head = player.head,
-                heroes = player.heroes, inviteCode = player.inviteCode, intimacyInvite = player.intimacyInvite,
+                heroes = player.heroes, inviteCode = player.inviteCode, intimacyInvite = player.intimacyInvite, myWayList = MyWayList(player),
                 gold = player.gold, diamond = player.diamond,
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             });

@@ -34,6 +34,7 @@ namespace GameServer
             RegisterLogin();
             RegisterSettings();
             RegisterHero();
+            RegisterRank();
             RegisterActivity();
         }
 

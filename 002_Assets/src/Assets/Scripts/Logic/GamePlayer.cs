@@ -57,5 +57,11 @@ namespace Logic
         /// 战斗中本地玩家的阵营
         /// </summary>
         public int warCamp;
+        public HeroManager heroManager = new HeroManager();
+        public ItemManager itemManager = new ItemManager();
+        /// <summary>
+        /// 荣誉之路各段位奖励的领取状态
+        /// </summary>
+        public List<com.storm.message.player.MyWayMsgInfo> myWayList = new List<com.storm.message.player.MyWayMsgInfo>();
     }
 }

@@ -42,7 +42,17 @@ public class LoginSystem : IGameStateSystem
         {
             playerId = response.playerId, userId = response.userId, roleName = response.roleName, level = response.level, exp = response.exp,
             heroId = response.heroId, curCup = response.cup, HeadImg = response.head, gold = response.gold, diamond = response.diamond,
+            inviteCode = response.inviteCode, intimacyInviteEnable = response.intimacyInvite, myWayList = response.myWayList,
         };
+        foreach (var hero in response.heroes)
+        {
+            root.gamePlayer.heroManager.HeroMap[hero.heroId] = new HeroInfo { heroId = hero.heroId, level = hero.level, exp = hero.exp, cup = hero.cup, talentList = hero.talentList };
+            if (hero.heroId == response.heroId)
+            {
+                root.gamePlayer.heroLv = hero.level;
+                root.gamePlayer.heroExp = hero.exp;
+            }
+        }
         GameDefine define = root.constantDefine;
         define.serverTime = response.serverTime;
         define.initServerTime = System.DateTimeOffset.FromUnixTimeMilliseconds(response.serverTime).LocalDateTime;

@@ -19,6 +19,7 @@ namespace Home
         public void OnEnter(object parameters)
         {
             mainPannel = MainPannel.Create();
+            netMsgMap.RegisterEvent(30002, __OnBack2LoginResponse);
         }
 
         /// <summary>
@@ -29,6 +30,15 @@ namespace Home
             for (int i = CommStaticVariable.Main_Hierarchy; i <= CommStaticVariable.PopUp_FourthHierarchy; ++i)
                 HomeCommMethod.DestroyInObj(GameRoot.instance.uiRoot.GetChild(i).gameObject);
             mainPannel = null;
+            netMsgMap.UnRegisterMessage(30002, __OnBack2LoginResponse);
+        }
+
+        /// <summary>
+        /// 退出账号(Back2LoginRequest)的回复: 回到登录状态
+        /// </summary>
+        private void __OnBack2LoginResponse(System.IO.MemoryStream memStream, int length)
+        {
+            GameRoot.instance.SetGameState(GameState.GAME_LOGIN);
         }
 
         public void OnPushMsgNode(Net.NetClient.MsgNode msgNode)

@@ -211,7 +211,7 @@ public class HomeSettingsUINew :PFUI.TUINode<HomeSettingsUI>
         }
         else
         {
-            GameRoot.instance.SetGameState(GameState.LOGIN);
+            GameRoot.instance.SetGameState(GameState.GAME_LOGIN);
         }
 
     }

@@ -83,7 +83,13 @@ namespace Home
         /// <summary>聊天(ChatUIPanel)</summary>
         public void OnClickChat() { __ShowNotOpen(); }
         /// <summary>侧边菜单(HomeSettingUIWidget, 存于SettingUIWidget)</summary>
-        public void OnClickMenu() { __ShowNotOpen(); }
+        public void OnClickMenu()
+        {
+            if (SettingUIWidget == null)
+                SettingUIWidget = OpenScreen("UI/HomeUI/HomeSettingUIWidget", CommStaticVariable.PopUp_FourthHierarchy);
+            else
+                SettingUIWidget.GetComponent<HomeSettingUIWidget>().OnClickClose();
+        }
         /// <summary>好友(FriendUIPanel)</summary>
         public void OnClickFriend() { __ShowNotOpen(); }
         /// <summary>头像选择(HeadIconPanel)</summary>
@@ -91,7 +97,12 @@ namespace Home
         /// <summary>玩家信息(CharacterPannel, 存于Panel_CharacterInformation)</summary>
         public void OnClickCharacter() { __ShowNotOpen(); }
         /// <summary>设置(旧版HomeSettingsUI)</summary>
-        public void OnClickSetting() { __ShowNotOpen(); }
+        public void OnClickSetting()
+        {
+            HomeSettingsUI ui = PFUI.UINodeSystem.instance.CreateUINode<HomeSettingsUI>(HomeSettingsUI.RES_NAME);
+            ui.transform.SetParent(GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_ThirdHierarchy), false);
+            ui.ShowUI(true);
+        }
         /// <summary>天赋(TalentInfoUIPanel)</summary>
         public void OnClickTalent() { __ShowNotOpen(); }
         /// <summary>月卡(ActivityMonth)</summary>

@@ -1,0 +1,63 @@
+// Stand-in of the game's server (not part of the game).
+using System.Collections.Generic;
+using System.Linq;
+using com.storm.message;
+using com.storm.message.player;
+using Table;
+
+namespace GameServer
+{
+    public partial class HomeServer
+    {
+        private void RegisterRank()
+        {
+            On<RankListRequest>(OnRankList);
+            On<ReceiveMyWayRequest>(OnReceiveMyWay);
+        }
+
+        /// <summary>
+        /// The player's honor road: one entry per RankTable row, claimed / claimable by cups / not yet.
+        /// </summary>
+        private static List<MyWayMsgInfo> MyWayList(PlayerData player)
+        {
+            return GameTableManager.instance.GetTable<RankTable>().configs.Select(c => new MyWayMsgInfo
+            {
+                id = c.id.ToString(),
+                state = (int)(player.myWayReceived.Contains(c.id.ToString()) ? RECEIVE_STATE.HAS_RECEIVED
+                    : player.cup >= c.cupCount ? RECEIVE_STATE.RECEIVE : RECEIVE_STATE.NOT_RECEIVE),
+            }).ToList();
+        }
+
+        /// <summary>
+        /// The cup leaderboard: every player by cups (most first) and the asker's place (0 when not listed).
+        /// </summary>
+        private void OnRankList(Session session, RankListRequest request)
+        {
+            var response = new RankListResponse { type = request.type };
+            List<PlayerData> players = __players.Values.OrderByDescending(p => p.cup).Take(50).ToList();
+            response.rankInfoList = players.Select(p => new PlayerRankMsgInfo { playerId = p.playerId, name = p.roleName, head = p.head, cup = p.cup }).ToList();
+            response.rank = players.IndexOf(session.player) + 1;
+            session.Send(30064, response);
+        }
+
+        /// <summary>
+        /// Gives an honor-road reward once, when the player has its cups.
+        /// </summary>
+        private void OnReceiveMyWay(Session session, ReceiveMyWayRequest request)
+        {
+            PlayerData player = session.player;
+            RankTable table = GameTableManager.instance.GetTable<RankTable>();
+            RankTable.Config config = table.configs[table.indexMap[int.Parse(request.dataId)]];
+            var response = new ReceiveMyWayResponse();
+            if (player.cup < config.cupCount) response.state = ErrorCode.CUP_NOT_ENOUGH;
+            else if (player.myWayReceived.Contains(request.dataId)) response.state = ErrorCode.REWARD_RECEIVED;
+            else
+            {
+                player.myWayReceived.Add(request.dataId);
+                GiveReward(player, config.smallDanReward);
+            }
+            Log(player.roleName + " (" + player.cup + " cups) honor road " + request.dataId + ": " + response.state);
+            session.Send(30085, response);
+        }
+    }
+}
