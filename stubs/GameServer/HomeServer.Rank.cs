@@ -29,14 +29,17 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The cup leaderboard: every player by cups (most first) and the asker's place (0 when not listed).
+        /// The leaderboards: the cup one lists every player by cups (most first) with the asker's place (0 when not listed).
         /// </summary>
         private void OnRankList(Session session, RankListRequest request)
         {
             var response = new RankListResponse { type = request.type };
-            List<PlayerData> players = __players.Values.OrderByDescending(p => p.cup).Take(50).ToList();
-            response.rankInfoList = players.Select(p => new PlayerRankMsgInfo { playerId = p.playerId, name = p.roleName, head = p.head, cup = p.cup }).ToList();
-            response.rank = players.IndexOf(session.player) + 1;
+            if (request.type == RankType.CUP)
+            {
+                List<PlayerData> players = __players.Values.OrderByDescending(p => p.cup).Take(50).ToList();
+                response.info.rankInfoList = players.Select(p => new PlayerRankMsgInfo { playerId = p.playerId, name = p.roleName, head = p.head, cup = p.cup }).ToList();
+                response.info.rank = players.IndexOf(session.player) + 1;
+            }
             session.Send(30064, response);
         }
 

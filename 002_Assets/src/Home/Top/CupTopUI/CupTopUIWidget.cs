@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using Home;
+using Logic;
 
 public class CupTopUIWidget : MonoBehaviour
 {
