@@ -16,7 +16,8 @@ public static class Program
 {
     /// <summary>
     /// The first scene: GameRoot with GameDefine (settings from the file), the UI camera, the canvas UIRoot
-    /// (CanvasScaler, UIScreenCanvasAdjustor) with its UI layers Layer0..Layer5, and the TestDOTew image on it.
+    /// (CanvasScaler, UIScreenCanvasAdjustor) with its UI layers Layer0..Layer5, the TestDOTew image on it, and the
+    /// WinnerSDK object that the platform's answers are sent to.
     /// </summary>
     public static GameRoot BuildScene(string settingsPath)
     {
@@ -44,6 +45,7 @@ public static class Program
         test.transform.SetParent(canvas.transform, false);
         test.AddComponent<TestDOTew>().image = test.AddComponent<Image>();
 
+        new GameObject("WinnerSDK").AddComponent<SDK.WinnerSDK>();
         root.SetActive(true);
         return gameRoot;
     }

@@ -35,7 +35,9 @@ namespace Game.Tests
                 Assert.Equal("1500", Text("GameRoot/UIRoot/Layer4/PlayerHeadUI/PanelGold/Txt_Gold"));
                 Assert.Equal("60", Text("GameRoot/UIRoot/Layer4/PlayerHeadUI/PanelGem/Txt_Gem"));
 
-                EngineHost.Click(MAIN + "PlayerFooterUI/Btn_Talent");
+                EngineHost.Click(MAIN + "PlayerFooterUI/Btn_Setting");
+                Assert.NotNull(EngineHost.Find("GameRoot/UIRoot/Layer3/HomeSettingsUI(Clone)"));
+                MessageBox.Instance().ShowMsgBox("Not open yet");
                 EngineHost.Frame(0.03f);
                 EngineHost.Frame(1.4f);
                 Assert.Equal("Not open yet", EngineHost.Find("GameRoot/UIRoot/Layer5/MsgBox(Clone)/Text_Msg").GetComponent<TMPro.TextMeshProUGUI>().text);

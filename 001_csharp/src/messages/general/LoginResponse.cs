@@ -19,9 +19,9 @@ namespace com.storm.message.general
         [ProtoMember(10)] public long serverTime;
         [ProtoMember(11)] public int gold;
         [ProtoMember(12)] public int diamond;
-        [ProtoMember(13)] public List<HeroMsgData> heroes = new List<HeroMsgData>();
-        [ProtoMember(14)] public string inviteCode;
-        [ProtoMember(15)] public bool intimacyInvite;
-        [ProtoMember(16)] public List<MyWayMsgInfo> myWayList = new List<MyWayMsgInfo>();
+        [ProtoMember(20)] public List<HeroMsgData> heroes = new List<HeroMsgData>();
+        [ProtoMember(21)] public string inviteCode;
+        [ProtoMember(22)] public bool intimacyInvite;
+        [ProtoMember(23)] public List<MyWayMsgInfo> myWayList = new List<MyWayMsgInfo>();
     }
 }

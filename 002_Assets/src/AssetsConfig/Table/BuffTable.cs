@@ -16,6 +16,7 @@ namespace Table
             public string modelRes;
             public string stringValue;
             public string icon;
+            public int nameIndex;                   //名字(语言id), 天赋用
         }
     }
 }

@@ -12,6 +12,12 @@ namespace Table
             public string battleBanner;
             public string configPrefab;             //玩法配置
             public int gameTime;                    //比赛时长（秒）
+            public int[][] talentLevelIndices;      //每个天赋等级可选的天赋(BuffTable下标)
+        }
+
+        public Config GetModelById(int id)
+        {
+            return configs[indexMap[id]];
         }
     }
 }

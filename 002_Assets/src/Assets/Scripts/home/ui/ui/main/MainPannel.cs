@@ -104,7 +104,16 @@ namespace Home
             ui.ShowUI(true);
         }
         /// <summary>天赋(TalentInfoUIPanel)</summary>
-        public void OnClickTalent() { __ShowNotOpen(); }
+        public void OnClickTalent()
+        {
+            GamePlayer player = GameRoot.instance.gamePlayer;
+            if (player.roomMsgInfo == null)
+            {
+                MessageBox.Instance().ShowMsgBox(CommMethod.GetStrLanguage(131126));
+                return;
+            }
+            TalentInfoUIPanel.Create().Init(player.heroId, false, player.heroManager.HeroMap[player.heroId].talentList);
+        }
         /// <summary>月卡(ActivityMonth)</summary>
         public void OnClickMonthCard() { __ShowNotOpen(); }
         /// <summary>荣誉之路奖励(HonorRoadReward3CellItem)</summary>
