@@ -1,4 +1,6 @@
+using com.storm.message.player;
 using Logic;
+using Table;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -117,7 +119,22 @@ namespace Home
         /// <summary>月卡(ActivityMonth)</summary>
         public void OnClickMonthCard() { __ShowNotOpen(); }
         /// <summary>荣誉之路奖励(HonorRoadReward3CellItem)</summary>
-        public void OnClickHonorRoad() { __ShowNotOpen(); }
+        public void OnClickHonorRoad()
+        {
+            GamePlayer player = GameRoot.instance.gamePlayer;
+            RankTable table = GameTableManager.instance.GetTable<RankTable>();
+            for (int i = 0; i < player.myWayList.Count; ++i)
+            {
+                MyWayMsgInfo info = player.myWayList[i];
+                HonorRoadReward3CellItem cell = HonorRoadReward3CellItem.Create();
+                cell.name = "HonorRoad" + info.id;
+                cell.transform.localPosition = new Vector3(i * 200 - 300, 0, 0);
+                cell.Init(table.configs[table.indexMap[int.Parse(info.id)]], player.curCup, info);
+                playerHeadUI.objs.Add(cell.gameObject);
+            }
+            playerHeadUI.panelButton.SetActive(false);
+            playerHeadUI.panelBackMain.SetActive(true);
+        }
         /// <summary>背包(BackPackUIMode)</summary>
         public void OnClickBackPack() { __ShowNotOpen(); }
 
