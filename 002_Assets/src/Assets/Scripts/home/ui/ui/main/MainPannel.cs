@@ -136,7 +136,12 @@ namespace Home
             playerHeadUI.panelBackMain.SetActive(true);
         }
         /// <summary>背包(BackPackUIMode)</summary>
-        public void OnClickBackPack() { __ShowNotOpen(); }
+        public void OnClickBackPack()
+        {
+            OpenScreen(CommStaticVariable.UI_TreeRoom + "BackPackUIMode", CommStaticVariable.PopUp_FirstHierarchy);
+            playerHeadUI.panelButton.SetActive(false);
+            playerHeadUI.panelButton1.SetActive(true);
+        }
 
         public void UpdateGold()
         {
