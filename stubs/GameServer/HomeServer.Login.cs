@@ -28,6 +28,9 @@ namespace GameServer
                 player.playerId = (__players.Values.Max(p => long.Parse(p.playerId)) + 1).ToString();
                 player.userId = "u" + player.playerId;
                 player.guideId = 1;
+                player.inviteCode = "IV" + player.playerId;
+                player.myWayReceived.Clear();
+                player.monthCards.Clear();
                 __players[account] = player;
             }
             session.player = player;
@@ -39,6 +42,7 @@ namespace GameServer
                 headList = player.headList, unionId = player.unionId, unionTitle = player.untionTitle,
                 mailNum = Mailbox(player).Count(m => !m.isRead),
                 gold = player.gold, diamond = player.diamond, guideId = player.guideId,
+                heroes = player.heroes, inviteCode = player.inviteCode, intimacyInvite = player.intimacyInvite, myWayList = MyWayList(player),
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             });
         }

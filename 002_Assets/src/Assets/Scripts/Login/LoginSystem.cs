@@ -44,7 +44,17 @@ public class LoginSystem : IGameStateSystem
             heroId = response.heroId, curCup = response.cup, HeadImg = response.head, gold = response.gold, diamond = response.diamond,
             headList = response.headList, unionId = response.unionId, untionTitle = response.unionTitle,
             guideStep = response.guideId,
+            inviteCode = response.inviteCode, intimacyInviteEnable = response.intimacyInvite, myWayList = response.myWayList,
         };
+        foreach (var hero in response.heroes)
+        {
+            root.gamePlayer.heroManager.HeroMap[hero.heroId] = new HeroInfo { heroId = hero.heroId, level = hero.level, exp = hero.exp, cup = hero.cup, talentList = hero.talentList };
+            if (hero.heroId == response.heroId)
+            {
+                root.gamePlayer.heroLv = hero.level;
+                root.gamePlayer.heroExp = hero.exp;
+            }
+        }
         RedDotModel.Single.Mail_RedDot = response.mailNum;
         GameDefine define = root.constantDefine;
         define.serverTime = response.serverTime;

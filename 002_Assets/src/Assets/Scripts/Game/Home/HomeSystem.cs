@@ -24,6 +24,7 @@ namespace Home
             int guideStep = GameRoot.instance.gamePlayer.guideStep;
             if (GuideSystem.instance == null && guideStep > (int)GuideSystem.Step.UN_ENTER && guideStep != (int)GuideSystem.Step.STEP_COUNT && guideStep <= (int)GuideSystem.Step.ITEM_LEVEL_UP)
                 GuideSystem.Create().Reset((GuideSystem.Step)guideStep);
+            netMsgMap.RegisterEvent(30002, __OnBack2LoginResponse);
         }
 
         /// <summary>
@@ -34,6 +35,15 @@ namespace Home
             for (int i = CommStaticVariable.Main_Hierarchy; i <= CommStaticVariable.PopUp_FourthHierarchy; ++i)
                 HomeCommMethod.DestroyInObj(GameRoot.instance.uiRoot.GetChild(i).gameObject);
             mainPannel = null;
+            netMsgMap.UnRegisterMessage(30002, __OnBack2LoginResponse);
+        }
+
+        /// <summary>
+        /// 退出账号(Back2LoginRequest)的回复: 回到登录状态
+        /// </summary>
+        private void __OnBack2LoginResponse(System.IO.MemoryStream memStream, int length)
+        {
+            GameRoot.instance.SetGameState(GameState.GAME_LOGIN);
         }
 
         public void OnPushMsgNode(Net.NetClient.MsgNode msgNode)
