@@ -88,7 +88,7 @@ namespace Game.Tests
         {
             WarLogic logic = Boss();
             WarPlayer hero = P(logic, 0);
-            int buff = logic.bufferManager.AddBuffer(Buff(4204), hero.index, hero.index);
+            int buff = logic.bufferManager.AddBuffer(Buff(5014), hero.index, hero.index);
             Walk(logic, 1);
             logic.logicActionManager.OnSubHP(hero.index, P(logic, 2).index, 20);
             Assert.Equal(hero.maxHP, hero.hp);
