@@ -24,8 +24,8 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>A match of two teams of two (players 0,1 camp 0; 2,3 camp 1) in the mode with this WarModeTable id.</summary>
-        internal static WarLogic Match(int modeId, Func<WarGameMode.ModeData, WarGameMode> create, Func<GameObject> map = null)
+        /// <summary>A match of two teams of two (players 0,1 camp 0; 2,3 camp 1) in the mode with this WarModeTable id (heroes by player, default 1001/1002).</summary>
+        internal static WarLogic Match(int modeId, Func<WarGameMode.ModeData, WarGameMode> create, Func<GameObject> map = null, int[] heroes = null)
         {
             SceneTests.Scene("\"logicElapse\": 0.1");
             var war = new GameWarSystem();
@@ -41,7 +41,7 @@ namespace Game.Tests
             {
                 data.teamCamps[c] = new WarGameMode.TeamInfo { teamPlayerIndices = new[] { 2 * c, 2 * c + 1 }, teamSkillGroupIdArray = new[] { 101, 102, 103, 104 } };
                 for (int i = 0; i < 2; i++)
-                    data.totalUserInfo[2 * c + i] = new WarGameMode.UserInfo { camp = c, level = 1, configIndex = roles.indexMap[1001 + i], skillGroup0 = 101, skillGroup1 = 102, skillGroupLevelMap = new Dictionary<int, int>() };
+                    data.totalUserInfo[2 * c + i] = new WarGameMode.UserInfo { camp = c, level = 1, configIndex = roles.indexMap[heroes == null ? 1001 + i : heroes[2 * c + i]], skillGroup0 = 101, skillGroup1 = 102, skillGroupLevelMap = new Dictionary<int, int>() };
             }
             war.mainLogic = new WarLogic(create(data), 7, (IActorFactory)DispatchProxy.Create(typeof(IActorFactory), typeof(NullView)), new WarScene(map == null ? null : map()));
             war.mainLogic.StartGame();

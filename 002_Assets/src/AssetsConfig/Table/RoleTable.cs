@@ -29,6 +29,8 @@ namespace Table
             public float roleHeight;                //角色高度
             public FFloat eyeRadius;                //视野半径
             public RoleLayerAction[] roleLayerActions;
+            public int attackSkillId;               //普攻（SkillTable id，0 无）
+            public int heroSkillId;                 //英雄技（SkillTable id，0 无）
         }
 
         /// <summary>

@@ -17,6 +17,14 @@ namespace Table
             public int raity;                       //品质(从1开始)
             public string icon;
             public int levelUpExp;                  //升级所需经验(小于0为满级)
+            public FFloat cdTime;                   //冷却时间
+            public FFloat delayTime;                //前摇时间
+            public FFloat distance;                 //选目标的距离
+            public FFloat radius;                   //作用半径（飞镖的命中半径）
+            public int targetFlag;                  //目标：0 自己，1 敌方，2 友方，3 全部（LogicCampType）
+            public int targetCount;                 //目标个数（0 不需要目标）
+            public int attackType;
+            public int value0;                      //子弹或地形道具 id
         }
 
         /// <summary>

@@ -33,8 +33,8 @@ namespace War.AttackorScript.Bullet
                 targetFlag, attackType, sourceRoleIndex);
             if (__skillTargets.Count > 0)
                 OnHitTargetRole(__skillTargets[0].index);
-
-            base.Run(elapse);
+            else
+                base.Run(elapse);
         }
     }
 }

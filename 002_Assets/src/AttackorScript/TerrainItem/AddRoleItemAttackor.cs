@@ -31,7 +31,7 @@ namespace War.AttackorScript.TerrainItem
             if (gameMode.modeData.totalUserInfo[warPlayer.playerIndex].skillGroupLevelMap.ContainsKey(__campItemGroupId[warPlayer.camp])) level = gameMode.modeData.totalUserInfo[warPlayer.playerIndex].skillGroupLevelMap[__campItemGroupId[warPlayer.camp]];
 
             int groupItemConfigIndex = itemTable.GetSkillConfigIndexByGroupIdAndLevel(__campItemGroupId[warPlayer.camp], level);
-            if (groupItemConfigIndex < 0 || groupItemConfigIndex > itemTable.configs.Count)
+            if (groupItemConfigIndex < 0 || groupItemConfigIndex >= itemTable.configs.Count)
             {
                 Debug.LogError(__campItemGroupId[warPlayer.camp] + " level " + level + " is error");
             }

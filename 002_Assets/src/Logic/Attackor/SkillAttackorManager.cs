@@ -5,6 +5,7 @@ using Utils;
 using War.AttackorScript;
 using War.AttackorScript.TerrainItem;
 using War.AttackorScript.Trap;
+using War.AttackorScript.TrapEffect;
 
 namespace War
 {
@@ -21,7 +22,24 @@ namespace War
             TERRAIN_ITEM = 0,       //只触发表现
             ADD_HP_ITEM = 1,        //加血道具
             ADD_ROLE_ITEM = 2,      //技能道具
-            TRAP = 4                //陷阱
+            TIMER_BOMB = 3,         //定时炸弹
+            TRAP = 4,               //陷阱
+            ADD_FIXED_PLAYER_ITEM = 5,  //固定技能道具
+            AUTO_DESTROY = 6,       //碰到就消失
+            ADD_BUFF_TRAP = 7,
+            ADD_TERRAIN_ITEM_TRAP = 8,
+            EFFECT = 9,             //只触发表现的效果
+            ADD_BUFF_EFFECT = 10,
+            BEETLE_HIT_DOWN = 11,
+            BOMB = 12,
+            CURSE_BOMB = 13,
+            DAMAGE = 14,
+            DAMAGE_SUB_SPEED = 15,
+            HORNET_SKILL = 16,
+            POISON = 17,
+            PULL_PEOPLE = 18,
+            SKILL_DAMAGE = 19,
+            SUB_CD_AND_SKILL_DAMAGE = 20
         }
 
         private WarLogic __mainLogic;
@@ -54,7 +72,23 @@ namespace War
                 case TerrainItemType.TERRAIN_ITEM: return new TerrainItemAttackor(configIndex, camp, roleIndex);
                 case TerrainItemType.ADD_HP_ITEM: return new AddHPItemAttackor(configIndex, camp, roleIndex);
                 case TerrainItemType.ADD_ROLE_ITEM: return new AddRoleItemAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.TIMER_BOMB: return new TimerBombAttackor(configIndex, camp, roleIndex);
                 case TerrainItemType.TRAP: return new TrapAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.ADD_FIXED_PLAYER_ITEM: return new AddFixedPlayerItemAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.AUTO_DESTROY: return new AutoDestroyAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.ADD_BUFF_TRAP: return new AddBuffAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.ADD_TERRAIN_ITEM_TRAP: return new AddTerrainItemAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.EFFECT: return new EffectAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.ADD_BUFF_EFFECT: return new AddBuffEffectAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.BEETLE_HIT_DOWN: return new BeetleHitDownAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.BOMB: return new BombAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.CURSE_BOMB: return new CurseBombAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.DAMAGE: return new DamageAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.DAMAGE_SUB_SPEED: return new DamageSubSpeedAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.HORNET_SKILL: return new HornetSkillAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.POISON: return new PoisonAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.SKILL_DAMAGE: return new SkillDamageAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.SUB_CD_AND_SKILL_DAMAGE: return new SubCDAndSkillDamageAttackor(configIndex, camp, roleIndex);
             }
             return null;
         }

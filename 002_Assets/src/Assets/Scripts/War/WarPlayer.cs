@@ -45,7 +45,7 @@ namespace War
         public Queue<SkillItemNode> currentSkillItems = new Queue<SkillItemNode>();
 
         /// <summary>
-        /// 拾取一个道具技能
+        /// 拾取一个道具技能（排在最前的放进技能包）
         /// </summary>
         public void PushSkillItemNode(int type, int skillConfigIndex)
         {
@@ -53,6 +53,7 @@ namespace War
             node.type = type;
             node.skillConfigIndex = skillConfigIndex;
             currentSkillItems.Enqueue(node);
+            if (currentSkillItems.Count == 1) skillBag.AddSkillNode(skillConfigIndex);
         }
     }
 }

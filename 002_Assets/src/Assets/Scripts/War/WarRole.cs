@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Utils;
 using War.Actor;
@@ -13,6 +14,8 @@ namespace War
     {
         public const int IDLE_ACTION_INDEX = 0;
         public const int MOVE_ACTION_INDEX = 1;
+        public const int ATTACK_ACTION_INDEX = 2;
+        public const int SKILL_ACTION_INDEX = 3;
 
         /// <summary>
         /// 角色事件（死亡、复活）
@@ -34,11 +37,30 @@ namespace War
         /// </summary>
         public delegate void OnSkillTerrainItemAdd(int terrainItemConfigId);
 
+        /// <summary>
+        /// 技能命中的目标个数
+        /// </summary>
+        public delegate void OnSkillHitTargetCount(int targetCount);
+
+        /// <summary>
+        /// 飞镖命中
+        /// </summary>
+        public delegate void OnRoleDartOK(List<LogicActionManager.RoleNode> targetNodes);
+
+        /// <summary>
+        /// 释放技能（技能格下标）
+        /// </summary>
+        public delegate void OnFireSkill(int skillNodeIndex);
+
         public OnRoleEvent roleDeadHandler;
         public OnRoleEvent roleReliveHandler;
         public OnRoleDarttedRepel roleDarttedRepelHandler;
         public OnRoleHPChanged roleHPChangedHandler;
         public OnSkillTerrainItemAdd skillTerrainItemAdd;
+        public OnSkillHitTargetCount skillHitTargetCountHandler;
+        public OnRoleDartOK roleDartOKHandler;
+        public OnRoleEvent roleDartFailHandler;
+        public OnFireSkill fireSkillHandler;
 
         protected WarLogic __mainLogic;
 
@@ -80,6 +102,7 @@ namespace War
         public NavAgent navAgent { get; private set; }
         public RoleStateManager roleStateManager { get; private set; }
         public IRoleActor roleActor;
+        public SkillBag skillBag;
 
         /// <summary>
         /// 是否死亡
@@ -216,10 +239,20 @@ namespace War
         public virtual void Run(FFloat elapse)
         {
             navAgent.Run(elapse);
+            skillBag.Run(elapse);
+        }
+
+        /// <summary>
+        /// 技能命中了 count 个目标
+        /// </summary>
+        public void OnSkillHitTargetRoleCount(int count)
+        {
+            if (skillHitTargetCountHandler != null) skillHitTargetCountHandler(count);
         }
 
         public void Destroy()
         {
+            skillBag.Destroy();
             if (roleActor != null) roleActor.Destroy();
             UnityEngine.Object.Destroy(roleTransform.gameObject);
         }
