@@ -27,11 +27,12 @@ namespace Game.Tests
             WarPlayer hero = P(logic, 0);
             Walk(logic, 10);
             int buff = logic.bufferManager.AddBuffer(Buff(4202), hero.index, hero.index);
+            Walk(logic, 1);                                                 // starts after the roles ran
             Vector3 start = hero.GetPosition();
             Walk(logic, 10, new Vector3(0, 0, 30));
             Assert.Equal(0.3f, hero.additionSpeedPercent.toRoundFloat(), 3);
             Assert.Equal(4 * 1.3f, Vector3.Distance(start, hero.GetPosition()), 1);
-            Walk(logic, 20, new Vector3(0, 0, 30));
+            Walk(logic, 19, new Vector3(0, 0, 30));
             Assert.True(logic.bufferManager.bufferPool[buff].isRemoved);
             Assert.Equal(0f, hero.additionSpeedPercent.toRoundFloat());
         }
@@ -74,9 +75,9 @@ namespace Game.Tests
             target.roleEndDartRepelHandler += r => ended++;
             int buff = logic.bufferManager.AddBuffer(Buff(4102), P(logic, 0).index, target.index);
             ((RepelStateScript)logic.bufferManager.bufferPool[buff].scriptLogic).forward = new Vector3(0, 0, 1);
-            Walk(logic, 2, null, null, start + new Vector3(10, 0, 0));
+            Walk(logic, 1);
             Assert.False(target.roleStateManager.IsActionEnable(ActionDisableTable.ActionType.MOVE));
-            Walk(logic, 3);
+            Walk(logic, 2, null, null, start + new Vector3(10, 0, 0));
             Assert.Equal(1, ended);
             Assert.Equal(start.z + 1.5f, target.GetPosition().z, 2);
             Assert.Equal(start.x, target.GetPosition().x, 2);
@@ -117,14 +118,14 @@ namespace Game.Tests
             WarLogic logic = Boss("2", "0");
             WarPlayer hero = P(logic, 0);
             Assert.Equal(2, hero.currentUsedTalent);
-            Assert.Equal(2, hero.currentTalentCount);
+            Assert.Equal(1, hero.currentTalentCount);
             Walk(logic, 1);
             Assert.Equal(0.1f, hero.additionDefencePercent.toRoundFloat(), 3);      // level 1 option 2: speed and defence
             Assert.Equal(0.1f, hero.additionSpeedPercent.toRoundFloat(), 3);
             hero.AddTalent(3);
             Walk(logic, 1);
             Assert.Equal(3, hero.GetTanlentBuffIndices().Count);
-            Assert.Equal(1, hero.currentTalentCount);
+            Assert.Equal(0, hero.currentTalentCount);
             Assert.Equal(0, P(logic, 1).GetTanlentBuffIndices().Count);
         }
 

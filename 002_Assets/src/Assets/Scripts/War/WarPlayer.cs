@@ -107,7 +107,7 @@ namespace War
         }
 
         /// <summary>
-        /// 拾取一个道具技能
+        /// 拾取一个道具技能（排在最前的放进技能包）
         /// </summary>
         public void PushSkillItemNode(int type, int skillConfigIndex)
         {
@@ -115,6 +115,7 @@ namespace War
             node.type = type;
             node.skillConfigIndex = skillConfigIndex;
             currentSkillItems.Enqueue(node);
+            if (currentSkillItems.Count == 1) skillBag.AddSkillNode(skillConfigIndex);
         }
     }
 }

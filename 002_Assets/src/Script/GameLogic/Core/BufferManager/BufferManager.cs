@@ -51,7 +51,7 @@ namespace War
             logic.roleIndex = targetRoleIndex;
             logic.sourceRoleIndex = sourceRoleIndex;
             logic.currentKeepTime = logic.config.keepTime;
-            logic.scriptLogic = new BuffScriptLogic();
+            logic.scriptLogic = BuffScriptLogicFactory.Create(logic.config.scriptType);
             __bufferPool.Add(logic);
             return logic.index;
         }
