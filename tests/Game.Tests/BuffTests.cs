@@ -130,6 +130,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DartTalentsAddDamageHealPerEnemyHitAndShortenTheCooldown()
+        {
+            WarLogic logic = Boss("1", "1", "2");                           // +3 dart damage, -0.2 s dart cooldown, +5 HP per enemy hit
+            WarPlayer hero = P(logic, 0), enemy = P(logic, 2);
+            hero.SetPosition(new Vector3(0, 0, -16));
+            enemy.SetPosition(new Vector3(2, 0, -16));
+            P(logic, 3).SetPosition(new Vector3(20, 0, 16));
+            logic.logicActionManager.OnSubHP(hero.index, enemy.index, 20);
+            Walk(logic, 1);
+            Assert.True(hero.skillBag.FireSkill((int)SkillBag.SkillNode.Type.COMMON_ATTACK));
+            Walk(logic, 5);
+            Assert.Equal(enemy.maxHP - 13, enemy.hp);
+            Assert.Equal(hero.maxHP - 20 + 5, hero.hp);
+            Walk(logic, 1);
+            Assert.Equal(SkillBag.SkillNode.State.FIRE_ENABLE, hero.skillBag.GetCommonAttackNode().state);
+        }
+
+        [Fact]
         public void GrassHidesAHeroFromTheEnemyUntilSneakShowRevealsIt()
         {
             WarLogic logic = Boss();

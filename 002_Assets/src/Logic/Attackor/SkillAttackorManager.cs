@@ -87,6 +87,7 @@ namespace War
                 case TerrainItemType.DAMAGE_SUB_SPEED: return new DamageSubSpeedAttackor(configIndex, camp, roleIndex);
                 case TerrainItemType.HORNET_SKILL: return new HornetSkillAttackor(configIndex, camp, roleIndex);
                 case TerrainItemType.POISON: return new PoisonAttackor(configIndex, camp, roleIndex);
+                case TerrainItemType.PULL_PEOPLE: return new PullPeopleAttackor(configIndex, camp, roleIndex);
                 case TerrainItemType.SKILL_DAMAGE: return new SkillDamageAttackor(configIndex, camp, roleIndex);
                 case TerrainItemType.SUB_CD_AND_SKILL_DAMAGE: return new SubCDAndSkillDamageAttackor(configIndex, camp, roleIndex);
             }
