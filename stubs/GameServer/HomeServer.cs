@@ -36,6 +36,10 @@ namespace GameServer
             RegisterUnion();
             RegisterHead();
             RegisterGuide();
+            RegisterSettings();
+            RegisterHero();
+            RegisterRank();
+            RegisterActivity();
             RegisterMatch();
         }
 

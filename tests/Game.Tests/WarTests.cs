@@ -96,7 +96,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void JoystickInputFramesMoveTheHeroIdenticallyOnTwoClients()
+        public void JoystickAndSkillInputFramesMoveTheHeroIdenticallyOnTwoClients()
         {
             GameRoot root = Home(out HomeServer server);
             WarNetMode other = null;
@@ -111,21 +111,38 @@ namespace Game.Tests
                 other.Init(msg);
                 root.gamePlayer.playerId = "10001";
                 root.SetGameState(GameState.GAME_WAR, msg);
-                WarNetMode mode = ((GameWarSystem)root.currentGameState).clientMode;
+                var war = (GameWarSystem)root.currentGameState;
+                WarNetMode mode = war.clientMode;
+                // the battle reads its WarLogic from the war state (one match a process): the other client's while it runs
+                Action runOther = () =>
+                {
+                    WarLogic own = war.mainLogic;
+                    war.mainLogic = other.gameMode?.mainLogic ?? own;
+                    other.Run();
+                    war.mainLogic = own;
+                };
                 var frames = new[] { new Dictionary<int, string>(), new Dictionary<int, string>() };
-                Assert.True(Frames(() => mode.isUIEnable && other.isUIEnable, 300, other.Run));
+                var fired = new[] { new List<int>(), new List<int>() };
+                Assert.True(Frames(() => mode.isUIEnable && other.isUIEnable, 300, runOther));
                 WarNetMode[] modes = { mode, other };
                 for (int i = 0; i < 2; i++)
                 {
                     WarLogic logic = modes[i].gameMode.mainLogic;
                     var record = frames[i];
+                    var fire = fired[i];
                     logic.endFrameHandler += e => record[logic.frameCount] = logic.GetWarPlayerByIndex(0).GetPosition() + " " + logic.hashValue;
+                    logic.GetWarPlayerByIndex(0).fireSkillHandler += n => fire.Add(logic.frameCount * 10 + n);
                 }
+                const string HUD = "GameRoot/UIRoot/Layer0/WarTinyButtonUI(Clone)/";
                 Vector3 start = mode.clientPlayer.GetPosition();
-                EngineHost.Drag("GameRoot/UIRoot/Layer0/WarTinyButtonUI(Clone)/Joystick", 0, 80);
-                Assert.True(Frames(() => frames[0].Count > 60 && frames[1].Count > 60, 1000, other.Run));
+                WarPlayer enemy = mode.gameMode.mainLogic.GetWarPlayerByIndex(1);
+                EngineHost.Drag(HUD + "Joystick", 80, 0);
+                Assert.True(Frames(() => enemy.GetPosition().x - mode.clientPlayer.GetPosition().x < 5, 1000, runOther));
+                EngineHost.Click(HUD + "Joystick");
+                EngineHost.Click(HUD + "Skill1");
+                Assert.True(Frames(() => frames[0].Count > 60 && frames[1].Count > 60 && fired[1].Count > 0, 1000, runOther));
                 Vector3 moved = mode.clientPlayer.GetPosition();
-                Assert.True(moved.z - start.z > 2 && Math.Abs(moved.x - start.x) < 0.01f);
+                Assert.True(moved.x - start.x > 15 && Math.Abs(moved.z - start.z) < 0.01f);
                 int common = 0;
                 foreach (var frame in frames[0])
                 {
@@ -134,6 +151,8 @@ namespace Game.Tests
                     common++;
                 }
                 Assert.True(common > 50);
+                Assert.Equal(1, fired[0][0] % 10);
+                Assert.Equal(fired[0], fired[1]);
             }
             finally
             {

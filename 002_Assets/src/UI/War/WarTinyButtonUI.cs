@@ -34,7 +34,7 @@ namespace War.UI
         }
 
         /// <summary>
-        /// 技能按钮（按钮事件参数为技能下标）
+        /// 技能按钮（按钮事件参数为技能包的格子：0 普攻，1 英雄技，2 道具技能）
         /// </summary>
         public void OnSkillClick(int index)
         {

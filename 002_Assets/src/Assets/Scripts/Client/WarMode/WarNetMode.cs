@@ -190,6 +190,12 @@ namespace War.ClientMode
                 case WarConnector.END_MOVE:
                     player.navAgent.Stop();
                     break;
+                case WarConnector.SKILL:
+                    player.skillBag.FireSkill(command.value);
+                    break;
+                case WarConnector.TALENT:
+                    player.AddTalent(command.value);
+                    break;
             }
         }
 

@@ -18,5 +18,10 @@ namespace War.BuffScript
             base.OnEnd();
             __bindRole.additionCritPercent -= __currentScriptValues[CRIT_PERCENT_INDEX].fValue;
         }
+
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
     }
 }

@@ -1,7 +1,9 @@
 using System.IO;
 using com.storm.message;
 using com.storm.message.pvp;
+using com.storm.message.player;
 using Logic;
+using Table;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -92,7 +94,13 @@ namespace Home
         /// <summary>聊天(ChatUIPanel)</summary>
         public void OnClickChat() { __ShowNotOpen(); }
         /// <summary>侧边菜单(HomeSettingUIWidget, 存于SettingUIWidget)</summary>
-        public void OnClickMenu() { __ShowNotOpen(); }
+        public void OnClickMenu()
+        {
+            if (SettingUIWidget == null)
+                SettingUIWidget = OpenScreen("UI/HomeUI/HomeSettingUIWidget", CommStaticVariable.PopUp_FourthHierarchy);
+            else
+                SettingUIWidget.GetComponent<HomeSettingUIWidget>().OnClickClose();
+        }
         /// <summary>好友(FriendUIPanel)</summary>
         public void OnClickFriend() { __ShowNotOpen(); }
         /// <summary>头像选择(HeadIconPanel)</summary>
@@ -102,15 +110,49 @@ namespace Home
         /// <summary>玩家信息(CharacterPannel, 存于Panel_CharacterInformation)</summary>
         public void OnClickCharacter() { __ShowNotOpen(); }
         /// <summary>设置(旧版HomeSettingsUI)</summary>
-        public void OnClickSetting() { __ShowNotOpen(); }
+        public void OnClickSetting()
+        {
+            HomeSettingsUI ui = PFUI.UINodeSystem.instance.CreateUINode<HomeSettingsUI>(HomeSettingsUI.RES_NAME);
+            ui.transform.SetParent(GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_ThirdHierarchy), false);
+            ui.ShowUI(true);
+        }
         /// <summary>天赋(TalentInfoUIPanel)</summary>
-        public void OnClickTalent() { __ShowNotOpen(); }
+        public void OnClickTalent()
+        {
+            GamePlayer player = GameRoot.instance.gamePlayer;
+            if (player.roomMsgInfo == null)
+            {
+                MessageBox.Instance().ShowMsgBox(CommMethod.GetStrLanguage(131126));
+                return;
+            }
+            TalentInfoUIPanel.Create().Init(player.heroId, false, player.heroManager.HeroMap[player.heroId].talentList);
+        }
         /// <summary>月卡(ActivityMonth)</summary>
         public void OnClickMonthCard() { __ShowNotOpen(); }
         /// <summary>荣誉之路奖励(HonorRoadReward3CellItem)</summary>
-        public void OnClickHonorRoad() { __ShowNotOpen(); }
+        public void OnClickHonorRoad()
+        {
+            GamePlayer player = GameRoot.instance.gamePlayer;
+            RankTable table = GameTableManager.instance.GetTable<RankTable>();
+            for (int i = 0; i < player.myWayList.Count; ++i)
+            {
+                MyWayMsgInfo info = player.myWayList[i];
+                HonorRoadReward3CellItem cell = HonorRoadReward3CellItem.Create();
+                cell.name = "HonorRoad" + info.id;
+                cell.transform.localPosition = new Vector3(i * 200 - 300, 0, 0);
+                cell.Init(table.configs[table.indexMap[int.Parse(info.id)]], player.curCup, info);
+                playerHeadUI.objs.Add(cell.gameObject);
+            }
+            playerHeadUI.panelButton.SetActive(false);
+            playerHeadUI.panelBackMain.SetActive(true);
+        }
         /// <summary>背包(BackPackUIMode)</summary>
-        public void OnClickBackPack() { __ShowNotOpen(); }
+        public void OnClickBackPack()
+        {
+            OpenScreen(CommStaticVariable.UI_TreeRoom + "BackPackUIMode", CommStaticVariable.PopUp_FirstHierarchy);
+            playerHeadUI.panelButton.SetActive(false);
+            playerHeadUI.panelButton1.SetActive(true);
+        }
 
         /// <summary>
         /// 匹配对战(参数为WarModeTable的玩法id), 等待服务器的战斗信息
