@@ -30,6 +30,69 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CommonAttackDartsAtTheNearestEnemyHurtsAndRepelsItOrReportsAMiss()
+        {
+            WarLogic logic = Match(null, 0, -4, 2.5f, 20);
+            int ok = 0, fail = 0;
+            P(logic, 0).roleDartOKHandler += targets => ok += targets.Count;
+            P(logic, 0).roleDartFailHandler += role => fail++;
+            Assert.True(P(logic, 0).skillBag.FireSkill(0));
+            BattleTests.Walk(logic, 3);
+            Assert.Equal(90, P(logic, 2).hp);
+            Assert.NotEqual(-1, Buff(logic, 4102, 2));
+            Assert.Equal(new[] { 1, 0 }, new[] { ok, fail });
+            At(logic, 2, 30);
+            BattleTests.Walk(logic, 8);
+            Assert.True(P(logic, 0).skillBag.FireSkill(0));
+            BattleTests.Walk(logic, 5);
+            Assert.Equal(new[] { 1, 1 }, new[] { ok, fail });
+        }
+
+        [Fact]
+        public void HornetJumpsOntoItsTargetStingsAroundAndKillsResetItsCooldown()
+        {
+            WarLogic logic = Match(new[] { 1003, 1001, 1001, 1001 }, 0, -4, 5, 20);
+            int hits = 0;
+            P(logic, 0).skillHitTargetCountHandler += n => hits += n;
+            Assert.True(P(logic, 0).skillBag.FireSkill(1));
+            BattleTests.Walk(logic, 12);
+            Assert.True(Vector3.Distance(P(logic, 0).GetPosition(), new Vector3(5, 0, -16)) < 0.1f);   // landed
+            Assert.Equal(91, P(logic, 2).hp);
+            Assert.Equal(1, hits);
+            Assert.Equal(SkillBag.SkillNode.State.CD, P(logic, 0).skillBag.GetHeroSkillNode().state);
+            logic.logicActionManager.OnSubHP(P(logic, 2).index, P(logic, 0).index, 1000);
+            Assert.Equal(SkillBag.SkillNode.State.FIRE_ENABLE, P(logic, 0).skillBag.GetHeroSkillNode().state);
+        }
+
+        [Fact]
+        public void AntChargesToItsTargetAndKnocksDownTheEnemiesThere()
+        {
+            WarLogic logic = Match(null, 0, -4, 4, 20);
+            Assert.True(P(logic, 0).skillBag.FireSkill(1));
+            BattleTests.Walk(logic, 10);
+            Assert.True(Vector3.Distance(P(logic, 0).GetPosition(), new Vector3(4, 0, -16)) < 0.1f);
+            Assert.Equal(90, P(logic, 2).hp);
+            Assert.NotEqual(-1, Buff(logic, 4120, 2));
+        }
+
+        [Fact]
+        public void CricketMarksAnEnemyAndTheSecondCastDetonatesItShorteningTheCooldown()
+        {
+            WarLogic logic = Match(new[] { 1004, 1001, 1001, 1001 }, 0, -4, 4, 20);
+            SkillBag bag = P(logic, 0).skillBag;
+            Assert.True(bag.FireSkill(1));
+            Assert.NotEqual(-1, Buff(logic, 4113, 2));
+            Assert.Equal(SkillBag.SkillNode.State.MULTIPLY, bag.GetHeroSkillNode().state);
+            BattleTests.Walk(logic, 5);
+            Assert.True(bag.FireSkill(1));
+            Assert.Equal(-1, Buff(logic, 4113, 2));
+            BattleTests.Walk(logic, 1);
+            Assert.Equal(92, P(logic, 2).hp);
+            Assert.Equal(SkillBag.SkillNode.State.CD, bag.GetHeroSkillNode().state);
+            Assert.True(bag.GetHeroSkillNode().time < 9);
+        }
+
+        [Fact]
         public void SpiderShootsAWebForwardThatHurtsAndBindsTheFirstEnemy()
         {
             WarLogic logic = Match(new[] { 1002, 1001, 1001, 1001 }, 0, -4, 3, 20);

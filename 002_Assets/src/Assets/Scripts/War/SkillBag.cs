@@ -167,6 +167,9 @@ namespace War
                 case SkillScriptType.AddTerrainItem: return new AddTerrainItemLogic();
                 case SkillScriptType.AddTargetRoleBullet: return new AddTargetRoleBulletLogic();
                 case SkillScriptType.Spider: return new SpiderSkill();
+                case SkillScriptType.Hornet: return new HornetSkillLogic();
+                case SkillScriptType.AntCharge: return new AntChargeLogic();
+                case SkillScriptType.Cricket: return new CricketSkillLogic();
                 case SkillScriptType.Watermelon: return new WatermelonLogic();
                 case SkillScriptType.Glowworm: return new GlowwormLogic();
             }

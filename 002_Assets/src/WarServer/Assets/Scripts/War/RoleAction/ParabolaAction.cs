@@ -32,6 +32,7 @@ namespace War.RoleAction
 		protected override void OnEndTime(FFloat elapse)
 		{
 			base.OnEndTime(elapse);
+			__currentTime = __keepTime;
 			OnNormalTime(elapse);
 		}
 
