@@ -37,6 +37,8 @@ namespace GameServer
                 state = ErrorCode.OK, playerId = player.playerId, userId = player.userId, roleName = player.roleName,
                 level = player.level, exp = player.exp, heroId = player.heroId, cup = player.cup, head = player.head,
                 gold = player.gold, diamond = player.diamond, guideId = player.guideId,
+                headList = player.headList, unionId = player.unionId, unionTitle = player.untionTitle,
+                mailNum = Mailbox(player).Count(m => !m.isRead),
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             });
         }

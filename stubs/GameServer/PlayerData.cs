@@ -1,4 +1,6 @@
 // Stand-in of the game's server (not part of the game).
+using System.Collections.Generic;
+
 namespace GameServer
 {
     /// <summary>
@@ -17,6 +19,13 @@ namespace GameServer
         public string head;
         public int gold;
         public int diamond;
+        public List<string> headList = new List<string>();
+        /// <summary>
+        /// Claimed attachments other than gold and diamond: "kind#id" -> count.
+        /// </summary>
+        public Dictionary<string, int> bag = new Dictionary<string, int>();
+        public string unionId;
+        public int untionTitle;
         /// <summary>Beginner guide progress (the last nextGuideId; 1 = START_WAR for a new player, 8 = complete).</summary>
         public int guideId;
     }
