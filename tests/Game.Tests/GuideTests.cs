@@ -103,12 +103,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GuideCompletesAfterItemLevelUp()
+        public void ItemLevelUpLeadsThroughTheBackpackAndCompletesTheGuide()
         {
+            const string PACK = "GameRoot/UIRoot/Layer1/BackPackUIMode(Clone)";
             Login((int)GuideSystem.Step.ITEM_LEVEL_UP);
             Assert.Equal("Items can be upgraded too. Open the backpack.", ReadLine());
-            GuideSystem.instance.NextStep();
-            Frames(() => false, 2);
+            Frames(() => false, 5);
+            Assert.Equal(new Vector3(100, -280, 0), EngineHost.Find(PANEL + "/Finger").transform.position);
+            EngineHost.Click("GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/Btn_BackPack");
+            Frames(() => false, 3);
+            Assert.Equal("Here are your skill items. Upgrade one!", ReadLine());
+            Frames(() => false, 5);
+            Assert.True(EngineHost.Find(PANEL + "/Finger").activeInHierarchy);
+            Assert.Equal(EngineHost.Find(PACK + "/Toggles/ToggleSkill").transform.position, EngineHost.Find(PANEL + "/Finger").transform.position);
+            EngineHost.Click(PACK + "/Toggles/ToggleSkill");
+            EngineHost.Click(PACK + "/Btn_Back");
+            Frames(() => false, 3);
             Assert.True(GuideSystem.instance == null);
             Assert.Null(EngineHost.Find(TALK));
             Assert.Equal((int)GuideSystem.Step.ITEM_LEVEL_UP + 1, Login().gamePlayer.guideStep);

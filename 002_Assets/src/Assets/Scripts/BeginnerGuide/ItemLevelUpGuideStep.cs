@@ -6,7 +6,7 @@ namespace BeginnerGuide
     public class ItemLevelUpGuideStep : ScreenGuideStep
     {
         public ItemLevelUpGuideStep(IGuideSystem owner) : base(owner, GuideSystem.Step.ITEM_LEVEL_UP,
-            new[] { "Btn_BackPack", "Toggle_Skill" }, new[] { "PanelHeroUI(Clone)", "Panel_SkillPack(Clone)" }, new[] { 1100016, 1100017 })
+            new[] { "Btn_BackPack", "ToggleSkill" }, new[] { "PanelHeroUI(Clone)", "Panel_SkillPack(Clone)" }, new[] { 1100016, 1100017 })
         {
         }
     }
