@@ -18,7 +18,7 @@ namespace Game.Tests
         const string CARD = "GameRoot/UIRoot/Layer4/WarLoadingUI(Clone)/uiRoleContent/WarLoadingUIRoleItem(Clone)/uiLoadingText";
 
         /// <summary>Frames (with the server's time to answer) until the condition holds or max frames passed.</summary>
-        static bool Frames(Func<bool> until, int max = 300, Action each = null)
+        internal static bool Frames(Func<bool> until, int max = 300, Action each = null)
         {
             for (int i = 0; i < max && !until(); i++)
             {
@@ -30,7 +30,7 @@ namespace Game.Tests
         }
 
         /// <summary>A server whose war frames come every millisecond, and the game logged in on it at home.</summary>
-        static GameRoot Home(out HomeServer server)
+        internal static GameRoot Home(out HomeServer server)
         {
             server = new HomeServer(Path.Combine(AppContext.BaseDirectory, "players.json"));
             server.warServer.frameSeconds = 0.001;

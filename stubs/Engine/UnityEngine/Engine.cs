@@ -160,14 +160,36 @@ namespace UnityEngine
         public static int NameToLayer(string layerName) { return __layers.IndexOf(layerName); }
     }
 
-    /// <summary>Records the state played (no animation clips in the stand-in).</summary>
+    /// <summary>A clip's animation event: functionName is sent to the object's scripts `time` s after Play(state).</summary>
+    [Serializable]
+    public class AnimatorStateEvent
+    {
+        public string state;
+        public float time;
+        public string functionName;
+    }
+
+    /// <summary>Records the state played; no clips, only their animation events (set in the view JSON: "events").</summary>
     public class Animator : Behaviour
     {
         [NonSerialized] public int lastStateHash, lastTriggerHash;
+        public AnimatorStateEvent[] events = new AnimatorStateEvent[0];
+        [NonSerialized] float __stateTime;
         public static int StringToHash(string name) { return name.GetHashCode(); }
-        public void Play(string stateName) { lastStateHash = StringToHash(stateName); }
-        public void Play(int stateNameHash) { lastStateHash = stateNameHash; }
+        public void Play(string stateName) { Play(StringToHash(stateName)); }
+        public void Play(int stateNameHash) { lastStateHash = stateNameHash; __stateTime = 0; }
         public void SetTrigger(int id) { lastTriggerHash = id; }
+
+        internal void __Step(float deltaTime)
+        {
+            float before = __stateTime;
+            __stateTime += deltaTime;
+            int state = lastStateHash;
+            foreach (var e in events)
+                if (lastStateHash == state && StringToHash(e.state) == state && before <= e.time && e.time < __stateTime)
+                    foreach (var c in gameObject.__components.ToArray())
+                        if (c is MonoBehaviour mb && !mb.__destroyed) Runtime.Send(mb, e.functionName);
+        }
     }
 
     /// <summary>Screen/camera maths are identity-simple: world = screen = UI coordinates.</summary>

@@ -185,6 +185,8 @@ namespace UnityEngine
                     if (Send(mb, "Start") is IEnumerator e) mb.StartCoroutine(e);
                 }
             Call(list, "Update");
+            foreach (var b in list)
+                if (b is Animator a && !a.__destroyed && a.isActiveAndEnabled) a.__Step(deltaTime);
             foreach (var c in coroutines.ToArray())
                 if (!c.__done && c.__frame < Time.frameCount && Time.time >= c.__wakeTime && (c.__waitFor == null || c.__waitFor.__done))
                     Step(c);

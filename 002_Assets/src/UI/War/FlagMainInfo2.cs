@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using PFUI;
 using War.GameMode;
 
 namespace War.UI
@@ -14,6 +15,11 @@ namespace War.UI
         public Text uiSelfScore;
         public Text uiEnemyScore;
         public Text uiTime;
+        /// <summary>
+        /// 占领花的提示（0 我方占领，1 敌方占领）和提示的父节点
+        /// </summary>
+        public FlowerEventItem[] flowerItemFactories;
+        public Transform uiFlowerEvents;
 
         private int __camp;
         private BossGameMode __mode;
@@ -32,6 +38,7 @@ namespace War.UI
         {
             __mode = (BossGameMode)GameWarSystem.GetWarSystem().clientMode.gameMode;
             __mode.teamScoreChangedHandler += OnTeamScoreChanged;
+            __mode.flowerCampOccCompleteEventHandler += OnFlowerCampComplete;
             OnTeamScoreChanged(__camp, __mode.teamScore[__camp]);
         }
 
@@ -39,6 +46,26 @@ namespace War.UI
         {
             uiSelfScore.text = __mode.teamScore[__camp].ToString();
             uiEnemyScore.text = __mode.teamScore[1 - __camp].ToString();
+        }
+
+        private void OnFlowerCampComplete(int flowerIndex, int camp)
+        {
+            FlowerEventItem.CreateFlowerItem(flowerItemFactories[camp == __camp ? 0 : 1]).transform.SetParent(uiFlowerEvents, false);
+        }
+
+        /// <summary>
+        /// 点主信息栏：打开或关闭队伍详情（击杀、助攻、个人分、天赋）
+        /// </summary>
+        public void OnClickTeamInfo()
+        {
+            TeamInfoUI ui = UINodeSystem.instance.GetUINode<TeamInfoUI>();
+            if (ui == null)
+            {
+                ui = UINodeSystem.instance.CreateUINode<TeamInfoUI>(TeamInfoUI.RES_NAME);
+                ui.transform.SetParent(GameRoot.instance.uiRoot.GetChild(1), false);
+                ui.gameObject.SetActive(false);
+            }
+            ui.ShowUI(!ui.isShow);
         }
 
         private void Update()
@@ -50,7 +77,9 @@ namespace War.UI
 
         private void OnDestroy()
         {
-            if (__mode != null) __mode.teamScoreChangedHandler -= OnTeamScoreChanged;
+            if (__mode == null) return;
+            __mode.teamScoreChangedHandler -= OnTeamScoreChanged;
+            __mode.flowerCampOccCompleteEventHandler -= OnFlowerCampComplete;
         }
     }
 }

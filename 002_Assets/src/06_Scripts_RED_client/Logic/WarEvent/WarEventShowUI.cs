@@ -147,7 +147,7 @@ namespace War.UI
             if(!__currentEventItems.ContainsKey(index))
                 __currentEventItems.Add(index, index);
 
-            if(__currentEventItems.Count == 1)
+            if(!showObject.activeSelf)
             {
                 showObject.SetActive(true);
                 PlayFirst();

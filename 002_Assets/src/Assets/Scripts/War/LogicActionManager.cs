@@ -151,6 +151,7 @@ namespace War
                 if (source.roleActor != null) source.roleActor.PlayCritEffect();
             }
             __OnHit(source, targetRoleIndex, damage, isCrit);
+            if (source.endAttackHandler != null) source.endAttackHandler(__mainLogic.warRoles[targetRoleIndex], sourceRoleIndex);
         }
 
         /// <summary>
@@ -195,7 +196,9 @@ namespace War
         {
             WarRole target = __mainLogic.warRoles[targetRoleIndex];
             if (target.roleChangedLoseHPHandler != null) target.roleChangedLoseHPHandler(sourceRoleIndex, ref damage);
-            __SubHP(target, sourceRoleIndex, damage);
+            int lostHP = __SubHP(target, sourceRoleIndex, damage);
+            WarRole source = sourceRoleIndex < 0 ? null : __mainLogic.warRoles[sourceRoleIndex];
+            if (source != null && source.roleItemHitTargetRoleHandler != null) source.roleItemHitTargetRoleHandler(targetRoleIndex, lostHP, sourceRoleIndex);
         }
 
         /// <returns>实际扣掉的血量</returns>

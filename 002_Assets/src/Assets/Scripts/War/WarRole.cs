@@ -78,6 +78,12 @@ namespace War
         public delegate void OnRoleSkillHitTargetRole(int targetRoleIndex, int destDamage, bool isCrit, int sourceRoleIndex);
 
         /// <summary>
+        /// 普攻结束（攻击方收到）；道具、反弹伤害命中目标（来源方收到）
+        /// </summary>
+        public delegate void OnEndAttack(WarRole targetRole, int sourceRoleIndex);
+        public delegate void OnRoleItemHitTargetRole(int targetRoleIndex, int lostHP, int sourceRoleIndex);
+
+        /// <summary>
         /// 角色标记
         /// </summary>
         public enum RoleFlagIndex
@@ -103,6 +109,9 @@ namespace War
         public OnRoleDartOK roleDartOKHandler;
         public OnRoleEvent roleDartFailHandler;
         public OnFireSkill fireSkillHandler;
+        public OnEndAttack endAttackHandler;
+        public OnRoleItemHitTargetRole roleItemHitTargetRoleHandler;
+        public OnRoleItemHitTargetRole roleResboundHitTargetRoleHandler;
 
         protected WarLogic __mainLogic;
 

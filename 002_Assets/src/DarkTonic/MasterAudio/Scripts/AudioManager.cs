@@ -27,5 +27,15 @@ namespace Audio
             musicVolume = PlayerPrefs.GetFloat("mv_k", 1f);
             soundEffectVolume = PlayerPrefs.GetFloat("sev_k", 1f);
         }
+
+        /// <summary>
+        /// 播放音效（res 为 "资源包#资源名"），音效音量为0时不播；没有音频设备，只记日志；不循环的音效播完调用 callback
+        /// </summary>
+        public void AddSoundEffect(string res, bool isLoop, System.Action callback)
+        {
+            if (soundEffectVolume <= 0f) return;
+            Debug.Log("sound " + res);
+            if (!isLoop && callback != null) callback();
+        }
     }
 }

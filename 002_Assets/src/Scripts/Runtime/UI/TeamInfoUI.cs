@@ -56,7 +56,7 @@ namespace War.UI
             node.uiTanlentImages = new Image[4];
             for (int i = 0; i < 4; ++i)
                 node.uiTanlentImages[i] = itemTransform.GetChild(8 + i).GetComponent<Image>();
-            node.uiFlagPos = itemTransform.GetChild(11) as RectTransform;
+            node.uiFlagPos = itemTransform.GetChild(12) as RectTransform;
             return node;
         }
         public override void ShowUI(bool isShow)

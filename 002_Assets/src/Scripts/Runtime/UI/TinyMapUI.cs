@@ -148,6 +148,11 @@ namespace War.UI
                     node.uiImageNode.sprite = Resources.Load(roleTable.configs[player.configIndex].icon, typeof(Sprite)) as Sprite;
                     __playerIndexMap.Add(node.index, nodeList.Count);
                     nodeList.Add(node);
+                    player.endAttackHandler += OnRoleHitTarget;
+                    player.roleItemHitTargetRoleHandler += OnRoleItemHitTarget;
+                    player.roleResboundHitTargetRoleHandler += OnRoleItemHitTarget;
+                    player.roleSkillHitTargetRoleHandler += OnRoleSkillHitTarget;
+                    player.roleHPChangedHandler += OnPlayerHitted;
                 }
             }
             for (i = 0; i < lenIterator; ++i)
@@ -215,26 +220,27 @@ namespace War.UI
         }
         private void OnRoleItemHitTarget(int targetRoleIndex, int lostHP, int sourceRoleIndex)
         {
-            MapNode node = __dynamicNodes[__playerIndexMap[sourceRoleIndex]];
-            node.Play();
+            __PlayNode(sourceRoleIndex);
         }
         private void OnRoleSkillHitTarget(int targetRoleIndex, int damage, bool isCrit, int sourceRoleIndex)
         {
-            MapNode node = __dynamicNodes[__playerIndexMap[sourceRoleIndex]];
-            node.Play();
+            __PlayNode(sourceRoleIndex);
         }
         private void OnRoleHitTarget(WarRole targetRole, int sourceRoleIndex)
         {
-            MapNode node = __dynamicNodes[__playerIndexMap[sourceRoleIndex]];
-            node.Play();
+            __PlayNode(sourceRoleIndex);
         }
         private void OnPlayerHitted(int sourceHP, int currentHP, int sourceRoleIndex)
         {
             if (currentHP < sourceHP)
             {
-                MapNode node = __dynamicNodes[__playerIndexMap[sourceRoleIndex]];
-                node.Play();
+                __PlayNode(sourceRoleIndex);
             }
+        }
+        private void __PlayNode(int roleIndex)
+        {
+            int nodeIndex;
+            if (__playerIndexMap.TryGetValue(roleIndex, out nodeIndex)) __dynamicNodes[nodeIndex].Play();
         }
         private void OnFlowerStart()
         {
@@ -301,7 +307,7 @@ namespace War.UI
                         player = __mainLogic.GetWarPlayerByIndex(li);
                         if(player.camp != clientCamp && player.isTarget && !player.roleStateManager.HasState(ActionDisableTable.ActionType.DIE))
                         {
-                            roleConfig = GameTableManager.instance.GetTable<RoleTable>().configs[warRole.configIndex];
+                            roleConfig = GameTableManager.instance.GetTable<RoleTable>().configs[player.configIndex];
                             if(Vector3.Distance(player.GetPosition(), warRole.GetPosition()) <= eyeRadius.toRoundFloat() + roleConfig.roleRadius.toRoundFloat())
                             {
                                 ngo = __dynamicNodes[__playerIndexMap[player.index]].uiImageTransform.gameObject;

@@ -80,14 +80,14 @@ namespace War.UI
         {
             var buffTable = GameTableManager.instance.GetTable<BuffTable>();
 
-            var talentEffect = GameObject.Instantiate(
-                Resources.Load<GameObject>(RES_TALENT_EFFECT));
+            var talentEffect = Resources.Load<GameObject>(RES_TALENT_EFFECT);
 
             if (talentEffect == null)
             {
                 Debug.LogError("实例化天赋动画失败");
                 return;
             }
+            talentEffect = GameObject.Instantiate(talentEffect);
 
             talentEffect.transform.SetParent(uiTalentIcon[currentUsedTalent].transform, false);
             var buffConfig = buffTable.configs[__buffConfigIndices[addTalentIndex]];
@@ -96,7 +96,8 @@ namespace War.UI
                 return;
             }
 
-            var targetImage = talentEffect.transform.Find("tianfudi").GetComponent<Image>();
+            var targetNode = talentEffect.transform.Find("tianfudi");
+            var targetImage = targetNode == null ? null : targetNode.GetComponent<Image>();
             if(targetImage == null)
             {
                 Debug.LogError("获取动画的替代图片失败");

@@ -35,5 +35,14 @@ namespace Utils
             child.localPosition = Vector3.zero;
             child.localEulerAngles = Vector3.zero;
         }
+
+        /// <summary>
+        /// 世界坐标转为界面坐标：worldCamera（null 为主相机）投影到屏幕，再由界面相机转回
+        /// </summary>
+        public static Vector3 GetUIPositionFromWorldPosition(Vector3 worldPos, Camera uiCamera, Camera worldCamera)
+        {
+            Camera camera = worldCamera != null ? worldCamera : Camera.main;
+            return uiCamera.ScreenToWorldPoint(camera.WorldToScreenPoint(worldPos));
+        }
     }
 }

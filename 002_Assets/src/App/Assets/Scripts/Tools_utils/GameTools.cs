@@ -41,5 +41,14 @@ namespace GameUtils
         {
             return DateTimeOffset.FromUnixTimeMilliseconds(time).LocalDateTime;
         }
+
+        /// <summary>
+        /// 秒数显示为 "分:秒"（各两位，如 "04:05"）
+        /// </summary>
+        public static string GetTimeText(float seconds)
+        {
+            int time = Mathf.Max(0, (int)seconds);
+            return string.Format("{0:D2}:{1:D2}", time / 60, time % 60);
+        }
     }
 }

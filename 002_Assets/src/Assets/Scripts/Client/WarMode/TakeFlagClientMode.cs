@@ -1,4 +1,7 @@
+using System.Collections;
+using UnityEngine;
 using War.GameMode;
+using War.UI;
 
 namespace War.ClientMode
 {
@@ -7,6 +10,8 @@ namespace War.ClientMode
     /// </summary>
     public class TakeFlagClientMode : AbstractCommonClientMode
     {
+        private FlagScoreboard __scoreboardUI;
+
         public TakeFlagClientMode(int modeConfigIndex, int modeMapIndex) : base(modeConfigIndex, modeMapIndex)
         {
         }
@@ -14,6 +19,27 @@ namespace War.ClientMode
         protected override WarGameMode GetGameMode(WarGameMode.ModeData modeData)
         {
             return new TakeFlagGameMode(modeData);
+        }
+
+        /// <summary>
+        /// 夺旗比分牌（两队得分和剩余时间）
+        /// </summary>
+        protected override IEnumerator StartLoad()
+        {
+            yield return base.StartLoad();
+            __scoreboardUI = FlagScoreboard.Create(GameRoot.instance.gamePlayer.warCamp);
+        }
+
+        public override void OnClientStartGame(uint randomSeed)
+        {
+            base.OnClientStartGame(randomSeed);
+            if (GameWarSystem.GetMainLogic() == gameMode.mainLogic) __scoreboardUI.OnInit();
+        }
+
+        public override void Destroy()
+        {
+            if (__scoreboardUI != null) Object.Destroy(__scoreboardUI.gameObject);
+            base.Destroy();
         }
     }
 }

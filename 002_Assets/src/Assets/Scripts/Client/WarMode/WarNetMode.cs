@@ -42,6 +42,9 @@ namespace War.ClientMode
         private Dictionary<int, int> __sidPlayerIndices = new Dictionary<int, int>();
         private GameObject __map;
         private RoleCameraController __camera;
+        private TinyMapUI __tinyMapUI;
+        private HeroNodeManager __heroNodeManager;
+        private DamageShowManager __damageShowManager = new DamageShowManager();
 
         /// <summary>
         /// 本地玩家的帧输入（连上战斗服后可用）
@@ -159,7 +162,28 @@ namespace War.ClientMode
                 __loadingUI = null;
             }
             __camera.SetLookTarget(clientPlayer.roleActor.GetRoleTransform(), clientPlayer.roleHeight * 0.5f);
+            if (warSystem != null && warSystem.clientMode == this) __ShowHUD(mainLogic);
             isUIEnable = true;
+        }
+
+        /// <summary>
+        /// 两种玩法共有的战斗界面（只给当前战斗的客户端）：小地图、英雄头顶头像、受击数字、天赋（有天赋点时）
+        /// </summary>
+        private void __ShowHUD(WarLogic mainLogic)
+        {
+            __tinyMapUI = TinyMapUI.Create();
+            __tinyMapUI.Init(mainLogic, __playerIndex);
+            __heroNodeManager = new HeroNodeManager(mainLogic);
+            for (int i = 0; i < mainLogic.warPlayerIndices.Length; ++i)
+            {
+                WarPlayer player = mainLogic.GetWarPlayerByIndex(i);
+                __heroNodeManager.PushHeroNode(i);
+                player.roleHPChangedHandler += (sourceHP, hp, sourceRoleIndex) => __damageShowManager.Show(player.roleActor, hp - sourceHP, false);
+            }
+            if (clientPlayer.currentTalentCount <= 0) return;
+            TalentSelectUI3 talentUI = PFUI.UINodeSystem.instance.CreateUINode<TalentSelectUI3>(TalentSelectUI3.RES_NAME);
+            talentUI.transform.SetParent(GameRoot.instance.uiRoot.GetChild(0), false);
+            talentUI.ShowUI(true);
         }
 
         /// <summary>
@@ -235,6 +259,11 @@ namespace War.ClientMode
             gameEndDestroyObjects.Clear();
             if (__map != null) Object.Destroy(__map);
             if (__camera != null) Object.Destroy(__camera.gameObject);
+            if (__tinyMapUI != null) __tinyMapUI.Destroy();
+            if (__heroNodeManager != null) __heroNodeManager.Clear();
+            __damageShowManager.Clear();
+            TalentSelectUI3 talentUI = PFUI.UINodeSystem.instance.GetUINode<TalentSelectUI3>();
+            if (talentUI != null) talentUI.Destroy();
             isUIEnable = false;
         }
     }

@@ -153,6 +153,7 @@ namespace War.ClientMode
         {
             __playerDeadUI.gameObject.SetActive(false);
             __deadDragPannelUI.gameObject.SetActive(false);
+            ShowHeroSelectUI(false, 0f);
             var cameraController = Camera.main.GetComponent<Common.RoleCameraController>();
             cameraController.SetLookTarget(clientPlayer.roleActor.GetRoleTransform(), clientPlayer.roleHeight * 0.5f);
         }
@@ -167,6 +168,7 @@ namespace War.ClientMode
         {
             __playerDeadUI.gameObject.SetActive(true);
             __playerDeadUI.OnRoleReliveTimeChanged(((BossGameMode)gameMode).bossConfig.playerReliveTime);
+            ShowHeroSelectUI(true, ((BossGameMode)gameMode).bossConfig.playerReliveTime);
             var cameraController = Camera.main.GetComponent<RoleCameraController>();
             cameraController.SetLookTarget(null, 0F);
             __deadDragPannelUI.gameObject.SetActive(true);
