@@ -20,8 +20,8 @@ namespace Game.Tests
             server.Start(0);
             PlayerPrefs.SetString("account_k", account);
             GameRoot root = SceneTests.Scene("\"connectIP\": \"127.0.0.1\", \"connectPort\": " + server.port);
-            PlayerPrefs.DeleteKey("account_k");
             Run(3, () => root.currentState == GameState.GAME_HOME);
+            PlayerPrefs.DeleteKey("account_k");
             return root;
         }
 
