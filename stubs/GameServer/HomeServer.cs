@@ -35,6 +35,11 @@ namespace GameServer
             RegisterMail();
             RegisterUnion();
             RegisterHead();
+            RegisterGuide();
+            RegisterSettings();
+            RegisterHero();
+            RegisterRank();
+            RegisterActivity();
         }
 
         public void Start(int port)

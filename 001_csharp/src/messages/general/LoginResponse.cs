@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using com.storm.message.player;
 using ProtoBuf;
 
 namespace com.storm.message.general
@@ -25,5 +26,10 @@ namespace com.storm.message.general
         /// Unread mails.
         /// </summary>
         [ProtoMember(16)] public int mailNum;
+        [ProtoMember(17)] public int guideId;
+        [ProtoMember(20)] public List<HeroMsgData> heroes = new List<HeroMsgData>();
+        [ProtoMember(21)] public string inviteCode;
+        [ProtoMember(22)] public bool intimacyInvite;
+        [ProtoMember(23)] public List<MyWayMsgInfo> myWayList = new List<MyWayMsgInfo>();
     }
 }
