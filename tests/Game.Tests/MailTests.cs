@@ -52,6 +52,14 @@ namespace Game.Tests
             return Text(path);
         }
 
+        /// <summary>Opens the mail panel from the home slide-out menu.</summary>
+        internal static void OpenMail()
+        {
+            EngineHost.Click("GameRoot/UIRoot/Layer4/PlayerHeadUI/PanelButton/Btn_Menu");
+            Run(0.1f);
+            EngineHost.Click("GameRoot/UIRoot/Layer4/HomeSettingUIWidget(Clone)/Btn_Mail");
+        }
+
         static HomeServer Server() => new HomeServer(Path.Combine(AppContext.BaseDirectory, "players.json"));
 
         [Fact]
@@ -61,7 +69,7 @@ namespace Game.Tests
             try
             {
                 Home(server, "guest");
-                EngineHost.Click("GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/Btn_Mail");
+                OpenMail();
                 Assert.Equal("Welcome to the garden!", Until(MAIL + "txt_Desc", "Welcome to the garden!"));
                 EngineHost.Click(MAIL + "Img_RightBtn");
                 Assert.Equal("Claim", Until(MAIL + "Img_RightBtn/Txt_RightBtn", "Claim"));
@@ -91,7 +99,7 @@ namespace Game.Tests
                 var claimed = new List<string>();
                 (root.currentGameState as HomeSystem).netMsgMap.RegisterEvent((int)MessageType.SC_EXTRACT_MAIL,
                     (ms, len) => claimed.AddRange(Message.ProtoMsgHeader.GetMsg<ExtractMailResponse>(ms, len).mailIds));
-                EngineHost.Click("GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/Btn_Mail");
+                OpenMail();
                 Run(3, () => EngineHost.Find(MAIL + "tran_LeftParent").transform.childCount == 3
                     && !EngineHost.Find(MAIL + "tran_LeftParent/MailUIItem(Clone)/obj_UnRead").activeSelf);
                 EngineHost.Click(MAIL + "Btn_AllRemove");

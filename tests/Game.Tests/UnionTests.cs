@@ -46,7 +46,7 @@ namespace Game.Tests
                 EngineHost.Type("GameRoot/UIRoot/Layer2/TeamMailUIWindow(Clone)/inp_Desc", "Meet at noon");
                 EngineHost.Click("GameRoot/UIRoot/Layer2/TeamMailUIWindow(Clone)/Btn_Send");
                 Assert.Equal("Union mail sent", MailTests.Until("GameRoot/UIRoot/Layer5/MsgBox(Clone)/Text_Msg", "Union mail sent"));
-                EngineHost.Click("GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/Btn_Mail");
+                MailTests.OpenMail();
                 Transform mails = null;
                 MailTests.Run(3, () => (mails = EngineHost.Find("GameRoot/UIRoot/Layer3/MailUIPanel(Clone)/tran_LeftParent").transform).childCount == 4);
                 Assert.Equal("Meet at noon", mails.GetChild(3).GetComponent<MailUIItem>().mailInfo.content);

@@ -96,8 +96,6 @@ namespace Home
         public void OnClickFriend() { __ShowNotOpen(); }
         /// <summary>头像选择(HeadIconPanel)</summary>
         public void OnClickHeadIcon() { OpenScreen("UI/HomeUI/HeadIconPanel", CommStaticVariable.PopUp_FirstHierarchy); }
-        /// <summary>邮件(MailUIPanel)</summary>
-        public void OnClickMail() { OpenScreen("UI/Mail/MailUIPanel", CommStaticVariable.PopUp_ThirdHierarchy); }
         /// <summary>玩家信息(CharacterPannel, 存于Panel_CharacterInformation)</summary>
         public void OnClickCharacter() { __ShowNotOpen(); }
         /// <summary>设置(旧版HomeSettingsUI)</summary>
