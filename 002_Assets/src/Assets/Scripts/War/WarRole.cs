@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Utils;
 using War.Actor;
@@ -13,6 +14,8 @@ namespace War
     {
         public const int IDLE_ACTION_INDEX = 0;
         public const int MOVE_ACTION_INDEX = 1;
+        public const int ATTACK_ACTION_INDEX = 2;
+        public const int SKILL_ACTION_INDEX = 3;
 
         /// <summary>
         /// 角色事件（死亡、复活）
@@ -34,11 +37,72 @@ namespace War
         /// </summary>
         public delegate void OnSkillTerrainItemAdd(int terrainItemConfigId);
 
+        /// <summary>
+        /// 技能命中的目标个数
+        /// </summary>
+        public delegate void OnSkillHitTargetCount(int targetCount);
+
+        /// <summary>
+        /// 飞镖命中
+        /// </summary>
+        public delegate void OnRoleDartOK(List<LogicActionManager.RoleNode> targetNodes);
+
+        /// <summary>
+        /// 释放技能（技能格下标）
+        /// </summary>
+        public delegate void OnFireSkill(int skillNodeIndex);
+
+        /// <summary>
+        /// 修正移动的目标位置
+        /// </summary>
+        public delegate void OnCorrectPosition(ref Vector3 targetPosition);
+
+        /// <summary>
+        /// 护盾被消耗（剩余护盾）
+        /// </summary>
+        public delegate void OnShieldUsed(int currentShieldValue);
+
+        /// <summary>
+        /// 修改将要受到的伤害
+        /// </summary>
+        public delegate void OnRoleChangedLoseHP(int sourceRoleIndex, ref int hp);
+
+        /// <summary>
+        /// 受到攻击（原伤害、实际伤害、是否暴击）
+        /// </summary>
+        public delegate void OnRoleHitDamage(int sourceRoleIndex, int sourceDamage, int destDamage, bool isCrit);
+
+        /// <summary>
+        /// 攻击命中目标（目标、实际伤害、是否暴击、来源）
+        /// </summary>
+        public delegate void OnRoleSkillHitTargetRole(int targetRoleIndex, int destDamage, bool isCrit, int sourceRoleIndex);
+
+        /// <summary>
+        /// 角色标记
+        /// </summary>
+        public enum RoleFlagIndex
+        {
+            CLOSE_ATTACK_SHIFT = 0      //关闭走转
+        }
+
         public OnRoleEvent roleDeadHandler;
         public OnRoleEvent roleReliveHandler;
         public OnRoleDarttedRepel roleDarttedRepelHandler;
         public OnRoleHPChanged roleHPChangedHandler;
         public OnSkillTerrainItemAdd skillTerrainItemAdd;
+        public OnCorrectPosition correctPositionHandler;
+        public OnShieldUsed shiledUsedHandler;
+        public OnRoleChangedLoseHP roleChangedResboundLoseHandler;
+        public OnRoleChangedLoseHP roleChangedHitDamageHandler;
+        public OnRoleChangedLoseHP roleChangedLoseHPHandler;
+        public OnRoleHitDamage roleHitDamageHandler;
+        public OnRoleSkillHitTargetRole roleSkillHitTargetRoleHandler;
+        public OnRoleEvent roleEndDartRepelHandler;
+        public OnRoleEvent roleEndDartRepelErrorHandler;
+        public OnSkillHitTargetCount skillHitTargetCountHandler;
+        public OnRoleDartOK roleDartOKHandler;
+        public OnRoleEvent roleDartFailHandler;
+        public OnFireSkill fireSkillHandler;
 
         protected WarLogic __mainLogic;
 
@@ -56,6 +120,24 @@ namespace War
         public FFloat additionDefencePercent;
         public FFloat damageSubPercent;
         public int shieldValue;
+        public int additionDartAttack;          //只加飞镖（普攻）的攻击力
+
+        private int __sneakCount;
+        private int __sneakShowCount;
+        private bool[] __flags = new bool[1];
+
+        /// <summary>
+        /// 是否潜行（在草丛里且没有被显形）：敌方看不到
+        /// </summary>
+        public bool isSneak
+        {
+            get { return __sneakCount > 0 && __sneakShowCount == 0; }
+        }
+
+        /// <summary>
+        /// 是否可以穿越障碍
+        /// </summary>
+        public bool isAcrossHazard { get; private set; }
 
         /// <summary>
         /// 碰撞半径
@@ -80,6 +162,7 @@ namespace War
         public NavAgent navAgent { get; private set; }
         public RoleStateManager roleStateManager { get; private set; }
         public IRoleActor roleActor;
+        public SkillBag skillBag;
 
         /// <summary>
         /// 是否死亡
@@ -181,6 +264,55 @@ namespace War
         }
 
         /// <summary>
+        /// 进入（true）或离开（false）一层潜行
+        /// </summary>
+        public void Sneak(bool isSneak)
+        {
+            __sneakCount += isSneak ? 1 : -1;
+            __OnSneakChanged();
+        }
+
+        /// <summary>
+        /// 加上（true）或去掉（false）一层显形：显形时潜行无效
+        /// </summary>
+        public void SneakShow(bool isShow)
+        {
+            __sneakShowCount += isShow ? 1 : -1;
+            __OnSneakChanged();
+        }
+
+        private void __OnSneakChanged()
+        {
+            if (roleActor != null && camp != GameRoot.instance.gamePlayer.warCamp) roleActor.Show(!isSneak);
+        }
+
+        public void SetAcrossHazardEnable(bool enable)
+        {
+            isAcrossHazard = enable;
+        }
+
+        public void SetFlag(RoleFlagIndex flag, bool value)
+        {
+            __flags[(int)flag] = value;
+        }
+
+        /// <summary>
+        /// 被飞镖击退结束
+        /// </summary>
+        public void OnDartReplEnd()
+        {
+            if (roleEndDartRepelHandler != null) roleEndDartRepelHandler(this);
+        }
+
+        /// <summary>
+        /// 被飞镖击中但没能击退
+        /// </summary>
+        public void OnDartReplEndError()
+        {
+            if (roleEndDartRepelErrorHandler != null) roleEndDartRepelErrorHandler(this);
+        }
+
+        /// <summary>
         /// 死亡
         /// </summary>
         public void OnDead()
@@ -216,10 +348,20 @@ namespace War
         public virtual void Run(FFloat elapse)
         {
             navAgent.Run(elapse);
+            skillBag.Run(elapse);
+        }
+
+        /// <summary>
+        /// 技能命中了 count 个目标
+        /// </summary>
+        public void OnSkillHitTargetRoleCount(int count)
+        {
+            if (skillHitTargetCountHandler != null) skillHitTargetCountHandler(count);
         }
 
         public void Destroy()
         {
+            skillBag.Destroy();
             if (roleActor != null) roleActor.Destroy();
             UnityEngine.Object.Destroy(roleTransform.gameObject);
         }
