@@ -40,6 +40,7 @@ namespace GameServer
             RegisterHero();
             RegisterRank();
             RegisterActivity();
+            RegisterQuest();
         }
 
         public void Start(int port)

@@ -36,5 +36,7 @@ namespace GameServer
         public List<string> myWayReceived = new List<string>();
         /// <summary>Month cards bought: card id -> day of the last claim ("" = never).</summary>
         public Dictionary<string, string> monthCards = new Dictionary<string, string>();
+        /// <summary>War quest progress received after matches: condition id -> value.</summary>
+        public Dictionary<int, int> conditions = new Dictionary<int, int>();
     }
 }

@@ -10,6 +10,11 @@ namespace War
         /// </summary>
         public WarLogic mainLogic;
 
+        /// <summary>
+        /// 本局本地玩家的任务统计
+        /// </summary>
+        public Quest.WarQuestManager questManager = new Quest.WarQuestManager();
+
         public static GameWarSystem GetWarSystem()
         {
             return GameRoot.instance.currentGameState as GameWarSystem;
@@ -21,12 +26,30 @@ namespace War
             return warSystem == null ? null : warSystem.mainLogic;
         }
 
+        /// <summary>
+        /// 比赛开始（mainLogic 已放入玩家）：开始统计本地玩家的任务
+        /// </summary>
+        public void OnStartGame(int clientPlayerIndex)
+        {
+            questManager.Init(mainLogic, clientPlayerIndex);
+        }
+
+        /// <summary>
+        /// 比赛结束：上报任务进度
+        /// </summary>
+        public void OnGameEnd()
+        {
+            questManager.PostToServer();
+            questManager.Clear();
+        }
+
         public void OnEnter(object parameters)
         {
         }
 
         public void OnExit()
         {
+            questManager.Clear();
             if (mainLogic != null)
             {
                 mainLogic.Destroy();

@@ -35,6 +35,7 @@ namespace War
         }
 
         private WarLogic __mainLogic;
+        private WarRole.SkillType __hitSkillType = WarRole.SkillType.OTHER;     //正在结算的伤害的技能类型
 
         public LogicActionManager(WarLogic mainLogic)
         {
@@ -150,18 +151,20 @@ namespace War
                 damage <<= 1;
                 if (source.roleActor != null) source.roleActor.PlayCritEffect();
             }
-            __OnHit(source, targetRoleIndex, damage, isCrit);
+            __OnHit(source, targetRoleIndex, damage, isCrit, WarRole.SkillType.COMMON_ATTACK);
         }
 
         /// <summary>
         /// 攻击命中：受击方修改伤害，扣血后通知双方
         /// </summary>
-        private void __OnHit(WarRole source, int targetRoleIndex, int damage, bool isCrit)
+        private void __OnHit(WarRole source, int targetRoleIndex, int damage, bool isCrit, WarRole.SkillType skillType)
         {
             WarRole target = __mainLogic.warRoles[targetRoleIndex];
             int sourceDamage = damage;
             if (target.roleChangedHitDamageHandler != null) target.roleChangedHitDamageHandler(source.index, ref damage);
+            __hitSkillType = skillType;
             int destDamage = __SubHP(target, source.index, damage);
+            __hitSkillType = WarRole.SkillType.OTHER;
             if (target.roleHitDamageHandler != null) target.roleHitDamageHandler(source.index, sourceDamage, destDamage, isCrit);
             if (source.roleSkillHitTargetRoleHandler != null) source.roleSkillHitTargetRoleHandler(targetRoleIndex, destDamage, isCrit, source.index);
         }
@@ -177,7 +180,7 @@ namespace War
         public void OnSkillAttack(int sourceRoleIndex, int targetRoleIndex, FFloat skillMulti)
         {
             WarRole source = __mainLogic.warRoles[sourceRoleIndex];
-            __OnHit(source, targetRoleIndex, ((source.initAttack + source.additionAttack) * skillMulti).toInt(), false);
+            __OnHit(source, targetRoleIndex, ((source.initAttack + source.additionAttack) * skillMulti).toInt(), false, WarRole.SkillType.HERO_SKILL);
         }
 
         /// <summary>
@@ -221,7 +224,10 @@ namespace War
             WarPlayer targetPlayer = target as WarPlayer;
             if (targetPlayer != null) targetPlayer.currentBearDamage += damage;
             __SetHP(target, target.hp - damage, sourceRoleIndex);
-            if (target.hp <= 0) __mainLogic.KillRole(sourceRoleIndex, targetRoleIndex);
+            if (target.hp > 0) return damage;
+            __mainLogic.KillRole(sourceRoleIndex, targetRoleIndex);
+            WarRole killer = sourceRoleIndex >= 0 ? __mainLogic.warRoles[sourceRoleIndex] : null;
+            if (killer != null && killer.killWarRoleHandler != null) killer.killWarRoleHandler(targetRoleIndex, __hitSkillType);
             return damage;
         }
 

@@ -3,6 +3,7 @@ using UnityEngine;
 using Utils;
 using War.Actor;
 using War.GameMode;
+using War.Robort;
 
 namespace War
 {
@@ -78,6 +79,11 @@ namespace War
         public SkillAttackorManager skillManager { get; private set; }
 
         /// <summary>
+        /// 机器人（UserInfo.robort 的玩家）
+        /// </summary>
+        public RobortManager robortManager { get; private set; }
+
+        /// <summary>
         /// 已运行的逻辑帧数
         /// </summary>
         public int frameCount { get; private set; }
@@ -102,14 +108,20 @@ namespace War
             logicActionManager = new LogicActionManager(this);
             bufferManager = new BufferManager(this);
             skillManager = new SkillAttackorManager(this);
+            robortManager = new RobortManager(this);
         }
 
         /// <summary>
-        /// 开始比赛：玩法放入玩家并开始
+        /// 开始比赛：玩法放入玩家并开始，机器人玩家交给机器人控制
         /// </summary>
         public void StartGame()
         {
             warGameMode.OnStartGame();
+            WarGameMode.UserInfo[] users = warGameMode.modeData.totalUserInfo;
+            for (int i = 0; i < users.Length; ++i)
+            {
+                if (users[i].robort) robortManager.AddRobort(RobortManager.RobertType.SIMPLE, i, null);
+            }
         }
 
         /// <summary>
@@ -168,11 +180,12 @@ namespace War
         }
 
         /// <summary>
-        /// 运行一个逻辑帧
+        /// 运行一个逻辑帧（机器人先像玩家的帧输入一样操作）
         /// </summary>
         public void Run()
         {
             FFloat elapse = logicElapase;
+            robortManager.Run(elapse);
             warGameMode.OnBeginRoleRun(elapse);
             for (int i = 0; i < __warRoles.Count; ++i) __warRoles[i].Run(elapse);
             bufferManager.Run(elapse);
@@ -211,6 +224,7 @@ namespace War
         /// </summary>
         public void Destroy()
         {
+            robortManager.Destroy();
             for (int i = 0; i < __warRoles.Count; ++i) __warRoles[i].Destroy();
             __warRoles.Clear();
         }

@@ -78,6 +78,21 @@ namespace War
         public delegate void OnRoleSkillHitTargetRole(int targetRoleIndex, int destDamage, bool isCrit, int sourceRoleIndex);
 
         /// <summary>
+        /// 击杀了角色（死亡角色、致命一击的技能类型）
+        /// </summary>
+        public delegate void OnKillWarRole(int targetRoleIndex, SkillType skillType);
+
+        /// <summary>
+        /// 造成伤害的技能类型
+        /// </summary>
+        public enum SkillType
+        {
+            COMMON_ATTACK = 0,      //普攻（飞镖）
+            HERO_SKILL = 1,         //技能攻击
+            OTHER = 2               //陷阱、buff等直接扣血
+        }
+
+        /// <summary>
         /// 角色标记
         /// </summary>
         public enum RoleFlagIndex
@@ -103,6 +118,7 @@ namespace War
         public OnRoleDartOK roleDartOKHandler;
         public OnRoleEvent roleDartFailHandler;
         public OnFireSkill fireSkillHandler;
+        public OnKillWarRole killWarRoleHandler;
 
         protected WarLogic __mainLogic;
 

@@ -114,6 +114,10 @@ namespace War.GameMode
         public OnFlowerOcc flowerOccHandler;        //开始被占领
 
         public Flower[] currentFlowers;
+        public bool isShow
+        {
+            get { return __isShow; }
+        }
         private WarLogic __mainLogic;
         private int __nonAlignedCamp;
         private FFloat __radius;

@@ -517,6 +517,14 @@ namespace War.GameMode.Logic
         /// </summary>
         private Flag[] __flags;
 
+        /// <summary>
+        /// 旗子（下标 = 所属阵营）
+        /// </summary>
+        public Flag[] flags
+        {
+            get { return __flags; }
+        }
+
         private bool __isDispatchEvent;
         #endregion
 

@@ -15,7 +15,7 @@ namespace War.GameMode
     {
         public TakeFlagConfig config { get; private set; }
 
-        FlagLogic flagLogic;
+        public FlagLogic flagLogic;
 
         public const int NON_ALIGNED_CAMP_INDEX = 2;
 
