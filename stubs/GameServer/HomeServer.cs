@@ -41,6 +41,7 @@ namespace GameServer
             RegisterRank();
             RegisterActivity();
             RegisterQuest();
+            RegisterMatch();
         }
 
         public void Start(int port)
@@ -49,11 +50,13 @@ namespace GameServer
             __listener.Start();
             this.port = ((IPEndPoint)__listener.LocalEndpoint).Port;
             new Thread(AcceptLoop) { IsBackground = true }.Start();
+            warServer.Start(0);
         }
 
         public void Stop()
         {
             __listener.Stop();
+            warServer.Stop();
             lock (__sessions) __sessions.ForEach(s => s.tcpClient.Close());
         }
 

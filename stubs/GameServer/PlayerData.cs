@@ -38,5 +38,11 @@ namespace GameServer
         public Dictionary<string, string> monthCards = new Dictionary<string, string>();
         /// <summary>War quest progress received after matches: condition id -> value.</summary>
         public Dictionary<int, int> conditions = new Dictionary<int, int>();
+        /// <summary>
+        /// Matches played and won, and the last war result reported.
+        /// </summary>
+        public int warCount;
+        public int winCount;
+        public com.storm.message.pvp.WCBattleFinishRequest lastWarResult;
     }
 }

@@ -5,6 +5,7 @@ namespace com.storm.message.pvp
     [ProtoContract]
     public class BattleMatchRequest : Extensible
     {
-        [ProtoMember(1)] public ProtobufMessageCommand cmd = (ProtobufMessageCommand)31001;
+        [ProtoMember(1)] public ProtobufMessageCommand cmd = (ProtobufMessageCommand)36001;
+        [ProtoMember(2)] public string warModeId;
     }
 }
