@@ -32,6 +32,9 @@ namespace GameServer
         {
             __players = JsonConvert.DeserializeObject<List<PlayerData>>(File.ReadAllText(playersPath)).ToDictionary(p => p.account);
             RegisterLogin();
+            RegisterFriend();
+            RegisterChat(Path.GetDirectoryName(playersPath));
+            RegisterRoom();
         }
 
         public void Start(int port)
@@ -97,6 +100,7 @@ namespace GameServer
             catch (IOException) { }
             catch (ObjectDisposedException) { }
             lock (__sessions) __sessions.Remove(session);
+            if (session.player != null) session.player.offlineTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             session.tcpClient.Close();
         }
     }

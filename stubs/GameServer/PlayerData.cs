@@ -1,4 +1,6 @@
 // Stand-in of the game's server (not part of the game).
+using System.Collections.Generic;
+
 namespace GameServer
 {
     /// <summary>
@@ -15,5 +17,12 @@ namespace GameServer
         public string heroId;
         public int cup;
         public string head;
+        public List<string> friends = new List<string>();
+        public bool isDoNotDisturb;
+        /// <summary>Last time online (server time, ms).</summary>
+        public long offlineTime;
+        public string unionId;
+        /// <summary>Title in the union: 1 member, 2 manager, 3 leader.</summary>
+        public int untionTitle;
     }
 }

@@ -2,7 +2,6 @@ using ProtoBuf;
 
 namespace com.storm.message.chat
 {
-    [ProtoContract] public class BroadcastChatResponse : Extensible { }
     [ProtoContract] public class BroadcastMarqueeResponse : Extensible { }
     [ProtoContract] public class NotifySecretChatResponse : Extensible { }
     [ProtoContract] public class SecretChatRequest : Extensible { }

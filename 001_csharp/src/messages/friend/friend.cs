@@ -4,30 +4,16 @@ namespace com.storm.message.friend
 {
     [ProtoContract] public class AddFriendListRequest : Extensible { }
     [ProtoContract] public class AddFriendListResponse : Extensible { }
-    [ProtoContract] public class AddFriendMsgInfo : Extensible { }
-    [ProtoContract] public class AddFriendRequest : Extensible { }
-    [ProtoContract] public class AddFriendResponse : Extensible { }
     [ProtoContract] public class AddUnionRequest : Extensible { }
     [ProtoContract] public class AddUnionResponse : Extensible { }
-    [ProtoContract] public class DeleteFriendRequest : Extensible { }
-    [ProtoContract] public class DeleteFriendResponse : Extensible { }
     [ProtoContract] public class FeedbackAddFriendRequest : Extensible { }
     [ProtoContract] public class FeedbackAddFriendResponse : Extensible { }
-    [ProtoContract] public class FindFriendRequest : Extensible { }
-    [ProtoContract] public class FindFriendResponse : Extensible { }
     [ProtoContract] public class FindUnionRequest : Extensible { }
     [ProtoContract] public class FindUnionResponse : Extensible { }
     [ProtoContract] public class GiveFriendGoldRequest : Extensible { }
     [ProtoContract] public class GiveFriendGoldResponse : Extensible { }
     [ProtoContract] public class ModifyUnionTitleRequest : Extensible { }
     [ProtoContract] public class ModifyUnionTitleResponse : Extensible { }
-    [ProtoContract] public class PlayerDetailsMsgInfo : Extensible { }
-    [ProtoContract] public class PlayerDetailsRequest : Extensible { }
-    [ProtoContract] public class PlayerDetailsResponse : Extensible { }
-    [ProtoContract] public class PlayerFriendListRequest : Extensible { }
-    [ProtoContract] public class PlayerFriendListResponse : Extensible { }
-    [ProtoContract] public class PlayerFriendMsgInfo : Extensible { }
-    [ProtoContract] public class PlayerStateMsgInfo : Extensible { }
     [ProtoContract] public class RecommendUnionListRequest : Extensible { }
     [ProtoContract] public class RecommendUnionListResponse : Extensible { }
     [ProtoContract] public class RemoveFeedbackFriendRequest : Extensible { }
@@ -41,7 +27,5 @@ namespace com.storm.message.friend
     [ProtoContract] public class UnionKickRequest : Extensible { }
     [ProtoContract] public class UnionKickResponse : Extensible { }
     [ProtoContract] public class UnionMemberMsgInfo : Extensible { }
-    public enum UnionSysMsgType { }
-    [ProtoContract] public class UpdatePlayerStateRequest : Extensible { }
-    [ProtoContract] public class UpdatePlayerStateResponse : Extensible { }
+    public enum UnionSysMsgType { SYSTEM = 0, ADD = 1, EXIT = 2, CHAT = 3 }
 }

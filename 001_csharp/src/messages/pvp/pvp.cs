@@ -38,8 +38,6 @@ namespace com.storm.message.pvp
     [ProtoContract] public class FightRecordListRequest : Extensible { }
     [ProtoContract] public class FightRecordListResponse : Extensible { }
     [ProtoContract] public class FightRecordMsgInfo : Extensible { }
-    [ProtoContract] public class LeaderKickPlayerRequest : Extensible { }
-    [ProtoContract] public class LeaderKickPlayerResponse : Extensible { }
     [ProtoContract] public class NotifyBattleAgainResponse : Extensible { }
     [ProtoContract] public class NotifyBattleExitFinishResponse : Extensible { }
     [ProtoContract] public class NotifyBattleSelectHeroResponse : Extensible { }

@@ -1,0 +1,38 @@
+// Stand-in of the game's server (not part of the game).
+using System.Collections.Generic;
+using System.Linq;
+using com.storm.message;
+using com.storm.message.pvp;
+
+namespace GameServer
+{
+    public partial class HomeServer
+    {
+        /// <summary>
+        /// The room parties by room id.
+        /// </summary>
+        private readonly Dictionary<string, RoomMsgInfo> __rooms = new Dictionary<string, RoomMsgInfo>();
+
+        private void RegisterRoom()
+        {
+            On<LeaderKickPlayerRequest>(OnLeaderKickPlayer);
+        }
+
+        private RoomMsgInfo RoomOf(string playerId)
+        {
+            return __rooms.Values.FirstOrDefault(r => r.playerInfos.Any(m => m.playerId == playerId));
+        }
+
+        /// <summary>
+        /// Only the room's leader removes a member.
+        /// </summary>
+        private void OnLeaderKickPlayer(Session session, LeaderKickPlayerRequest request)
+        {
+            var response = new LeaderKickPlayerResponse();
+            if (!__rooms.TryGetValue(request.roomId ?? "", out RoomMsgInfo room) || room.leaderId != session.player.playerId)
+                response.state = ErrorCode.ROOM_NOT_LEADER;
+            else room.playerInfos.RemoveAll(m => m.playerId == request.playerId);
+            session.Send((int)G2C_PROTO.LEADER_KICK_PLAYER_RESPONSE, response);
+        }
+    }
+}
