@@ -17,6 +17,8 @@ namespace GameServer
         public string heroId;
         public int cup;
         public string head;
+        public int gold;
+        public int diamond;
         public List<string> friends = new List<string>();
         public bool isDoNotDisturb;
         /// <summary>Last time online (server time, ms).</summary>
