@@ -14,13 +14,18 @@ namespace GameServer
     public partial class HomeServer
     {
         /// <summary>
-        /// Each union's notices ({ id, type, sysMsg } as the client reads them), seeded from unionMessages.json.
+        /// Each union's notices ({ id, type, sysMsg } as the client reads them).
         /// </summary>
         private Dictionary<string, List<JObject>> __unionSysMsgs;
 
+        /// <summary>
+        /// Union notices and room parties seeded from social.json.
+        /// </summary>
         private void RegisterChat(string dataDir)
         {
-            __unionSysMsgs = JsonConvert.DeserializeObject<Dictionary<string, List<JObject>>>(File.ReadAllText(Path.Combine(dataDir, "unionMessages.json")));
+            JObject social = JObject.Parse(File.ReadAllText(Path.Combine(dataDir, "social.json")));
+            __unionSysMsgs = social["unionMessages"].ToObject<Dictionary<string, List<JObject>>>();
+            foreach (RoomMsgInfo room in social["rooms"].ToObject<List<RoomMsgInfo>>()) __rooms[room.roomId] = room;
             On<ChatRequest>(OnChat);
             On<UnionFeedbackAddRequest>(OnUnionFeedbackAdd);
         }

@@ -24,7 +24,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Online if a connection is logged in as the player, in a room if a room holds it; time = last time online.
+        /// Online if a connection is logged in as the player, in a room if its room has others; time = last time online.
         /// </summary>
         private PlayerStateMsgInfo StateOf(PlayerData player)
         {
@@ -34,7 +34,7 @@ namespace GameServer
             return new PlayerStateMsgInfo
             {
                 playerId = player.playerId, time = player.offlineTime, isDoNotDisturb = player.isDoNotDisturb,
-                state = !online ? FriendState.Offline : room != null ? FriendState.InRoom : FriendState.Online,
+                state = !online ? FriendState.Offline : room != null && room.playerInfos.Count > 1 ? FriendState.InRoom : FriendState.Online,
                 roomId = room?.roomId, roomNum = room == null ? 0 : room.playerInfos.Count,
             };
         }

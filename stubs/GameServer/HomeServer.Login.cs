@@ -37,6 +37,7 @@ namespace GameServer
                 level = player.level, exp = player.exp, heroId = player.heroId, cup = player.cup, head = player.head,
                 gold = player.gold, diamond = player.diamond,
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                unionId = player.unionId, untionTitle = player.untionTitle, isDoNotDisturb = player.isDoNotDisturb, roomInfo = RoomFor(player),
             });
         }
     }

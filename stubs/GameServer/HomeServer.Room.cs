@@ -24,6 +24,18 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The player's room; a player in none gets a room of its own (leader of it).
+        /// </summary>
+        private RoomMsgInfo RoomFor(PlayerData player)
+        {
+            RoomMsgInfo room = RoomOf(player.playerId);
+            if (room != null) return room;
+            room = new RoomMsgInfo { roomId = "r" + player.playerId, leaderId = player.playerId, warModeId = "1" };
+            room.playerInfos.Add(new MemberMsgInfo { playerId = player.playerId, name = player.roleName, head = player.head, level = player.level });
+            return __rooms[room.roomId] = room;
+        }
+
+        /// <summary>
         /// Only the room's leader removes a member.
         /// </summary>
         private void OnLeaderKickPlayer(Session session, LeaderKickPlayerRequest request)

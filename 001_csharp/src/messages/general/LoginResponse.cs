@@ -17,5 +17,9 @@ namespace com.storm.message.general
         [ProtoMember(10)] public long serverTime;
         [ProtoMember(11)] public int gold;
         [ProtoMember(12)] public int diamond;
+        [ProtoMember(20)] public string unionId;
+        [ProtoMember(21)] public int untionTitle;
+        [ProtoMember(22)] public bool isDoNotDisturb;
+        [ProtoMember(23)] public RoomMsgInfo roomInfo;
     }
 }

@@ -57,5 +57,7 @@ namespace Logic
         /// 战斗中本地玩家的阵营
         /// </summary>
         public int warCamp;
+        public HeroManager heroManager = new HeroManager();
+        public FriendsManager friendsManager = new FriendsManager();
     }
 }

@@ -42,6 +42,7 @@ public class LoginSystem : IGameStateSystem
         {
             playerId = response.playerId, userId = response.userId, roleName = response.roleName, level = response.level, exp = response.exp,
             heroId = response.heroId, curCup = response.cup, HeadImg = response.head, gold = response.gold, diamond = response.diamond,
+            unionId = response.unionId, untionTitle = response.untionTitle, isDoNotDisturb = response.isDoNotDisturb, roomMsgInfo = response.roomInfo,
         };
         GameDefine define = root.constantDefine;
         define.serverTime = response.serverTime;

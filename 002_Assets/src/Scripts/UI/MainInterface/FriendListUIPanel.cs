@@ -1,3 +1,4 @@
+using com.storm.message;
 using GameUtils;
 using Home;
 using Logic;

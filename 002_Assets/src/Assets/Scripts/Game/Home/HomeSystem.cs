@@ -19,6 +19,10 @@ namespace Home
         public void OnEnter(object parameters)
         {
             mainPannel = MainPannel.Create();
+            ChatManager.Single.AddNetEvent(netMsgMap);
+            RoomManager.Single.AddNetEvent(netMsgMap);
+            GameRoot.instance.gamePlayer.friendsManager.AddNetEvent(netMsgMap);
+            GameRoot.instance.gamePlayer.friendsManager.Request_FriendList();
         }
 
         /// <summary>
@@ -29,6 +33,9 @@ namespace Home
             for (int i = CommStaticVariable.Main_Hierarchy; i <= CommStaticVariable.PopUp_FourthHierarchy; ++i)
                 HomeCommMethod.DestroyInObj(GameRoot.instance.uiRoot.GetChild(i).gameObject);
             mainPannel = null;
+            ChatManager.Single.RemoveNetEvent(netMsgMap);
+            RoomManager.Single.RemoveNetEvent(netMsgMap);
+            GameRoot.instance.gamePlayer.friendsManager.RemoveNetEvent(netMsgMap);
         }
 
         public void OnPushMsgNode(Net.NetClient.MsgNode msgNode)

@@ -81,11 +81,11 @@ namespace Home
         }
 
         /// <summary>聊天(ChatUIPanel)</summary>
-        public void OnClickChat() { __ShowNotOpen(); }
+        public void OnClickChat() { OpenScreen("UI/Chat/ChatUIPanel", CommStaticVariable.PopUp_FirstHierarchy); }
         /// <summary>侧边菜单(HomeSettingUIWidget, 存于SettingUIWidget)</summary>
         public void OnClickMenu() { __ShowNotOpen(); }
         /// <summary>好友(FriendUIPanel)</summary>
-        public void OnClickFriend() { __ShowNotOpen(); }
+        public void OnClickFriend() { OpenScreen("UI/Friend/FriendUIPanel", CommStaticVariable.PopUp_FirstHierarchy); }
         /// <summary>头像选择(HeadIconPanel)</summary>
         public void OnClickHeadIcon() { __ShowNotOpen(); }
         /// <summary>玩家信息(CharacterPannel, 存于Panel_CharacterInformation)</summary>
@@ -172,7 +172,19 @@ namespace Home
                 GameObject row = new GameObject(player.playerId);
                 row.transform.SetParent(obj_Team, false);
                 row.AddComponent<Text>().text = player.name;
+                string playerId = player.playerId;
+                if (playerId != GameRoot.instance.gamePlayer.playerId)
+                    row.AddComponent<Button>().onClick.AddListener(() => __OnClickTeammate(playerId, row));
             }
+        }
+
+        /// <summary>
+        /// 点击队友: 弹出队友窗口(踢出, 信息, 加好友)
+        /// </summary>
+        void __OnClickTeammate(string playerId, GameObject row)
+        {
+            GameObject window = OpenScreen("UI/Friend/TeammateClickUIWindow", CommStaticVariable.PopUp_SecondHierarchy);
+            window.GetComponent<TeammateClickUIWindow>().Init(playerId, row.transform.localPosition);
         }
 
         /// <summary>
