@@ -19,11 +19,12 @@ namespace GameServer
         private Dictionary<string, List<JObject>> __unionSysMsgs;
 
         /// <summary>
-        /// Union notices and room parties seeded from social.json.
+        /// Unions, their notices and room parties seeded from social.json (beside the program).
         /// </summary>
-        private void RegisterChat(string dataDir)
+        private void RegisterChat()
         {
-            JObject social = JObject.Parse(File.ReadAllText(Path.Combine(dataDir, "social.json")));
+            JObject social = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "social.json")));
+            foreach (var union in social["unions"].ToObject<Dictionary<string, UnionDetailMsgInfo>>()) __unions[union.Key] = union.Value;
             __unionSysMsgs = social["unionMessages"].ToObject<Dictionary<string, List<JObject>>>();
             foreach (RoomMsgInfo room in social["rooms"].ToObject<List<RoomMsgInfo>>()) __rooms[room.roomId] = room;
             On<ChatRequest>(OnChat);

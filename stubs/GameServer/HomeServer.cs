@@ -32,8 +32,12 @@ namespace GameServer
         {
             __players = JsonConvert.DeserializeObject<List<PlayerData>>(File.ReadAllText(playersPath)).ToDictionary(p => p.account);
             RegisterLogin();
+            RegisterMail();
+            RegisterUnion();
+            RegisterHead();
+            RegisterGuide();
             RegisterFriend();
-            RegisterChat(Path.GetDirectoryName(playersPath));
+            RegisterChat();
             RegisterRoom();
         }
 

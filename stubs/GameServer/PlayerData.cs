@@ -19,12 +19,19 @@ namespace GameServer
         public string head;
         public int gold;
         public int diamond;
+        public List<string> headList = new List<string>();
+        /// <summary>
+        /// Claimed attachments other than gold and diamond: "kind#id" -> count.
+        /// </summary>
+        public Dictionary<string, int> bag = new Dictionary<string, int>();
+        public string unionId;
+        /// <summary>Title in the union: 1 member, 2 manager, 3 leader.</summary>
+        public int untionTitle;
+        /// <summary>Beginner guide progress (the last nextGuideId; 1 = START_WAR for a new player, 8 = complete).</summary>
+        public int guideId;
         public List<string> friends = new List<string>();
         public bool isDoNotDisturb;
         /// <summary>Last time online (server time, ms).</summary>
         public long offlineTime;
-        public string unionId;
-        /// <summary>Title in the union: 1 member, 2 manager, 3 leader.</summary>
-        public int untionTitle;
     }
 }

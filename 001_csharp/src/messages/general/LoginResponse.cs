@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace com.storm.message.general
@@ -17,8 +18,14 @@ namespace com.storm.message.general
         [ProtoMember(10)] public long serverTime;
         [ProtoMember(11)] public int gold;
         [ProtoMember(12)] public int diamond;
-        [ProtoMember(20)] public string unionId;
-        [ProtoMember(21)] public int untionTitle;
+        [ProtoMember(13)] public List<string> headList = new List<string>();
+        [ProtoMember(14)] public string unionId;
+        [ProtoMember(15)] public int unionTitle;
+        /// <summary>
+        /// Unread mails.
+        /// </summary>
+        [ProtoMember(16)] public int mailNum;
+        [ProtoMember(17)] public int guideId;
         [ProtoMember(22)] public bool isDoNotDisturb;
         [ProtoMember(23)] public RoomMsgInfo roomInfo;
     }

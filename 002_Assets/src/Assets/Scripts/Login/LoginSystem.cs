@@ -42,8 +42,10 @@ public class LoginSystem : IGameStateSystem
         {
             playerId = response.playerId, userId = response.userId, roleName = response.roleName, level = response.level, exp = response.exp,
             heroId = response.heroId, curCup = response.cup, HeadImg = response.head, gold = response.gold, diamond = response.diamond,
-            unionId = response.unionId, untionTitle = response.untionTitle, isDoNotDisturb = response.isDoNotDisturb, roomMsgInfo = response.roomInfo,
+            headList = response.headList, unionId = response.unionId, untionTitle = response.unionTitle,
+            guideStep = response.guideId, isDoNotDisturb = response.isDoNotDisturb, roomMsgInfo = response.roomInfo,
         };
+        RedDotModel.Single.Mail_RedDot = response.mailNum;
         GameDefine define = root.constantDefine;
         define.serverTime = response.serverTime;
         define.initServerTime = System.DateTimeOffset.FromUnixTimeMilliseconds(response.serverTime).LocalDateTime;
