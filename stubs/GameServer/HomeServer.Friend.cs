@@ -9,7 +9,6 @@ namespace GameServer
     {
         private void RegisterFriend()
         {
-            On<PlayerFriendListRequest>(OnFriendList);
             On<UpdatePlayerStateRequest>(OnUpdatePlayerState);
             On<AddFriendRequest>(OnAddFriend);
             On<FindFriendRequest>(OnFindFriend);
@@ -42,17 +41,6 @@ namespace GameServer
         private PlayerFriendMsgInfo FriendMsgOf(PlayerData player)
         {
             return new PlayerFriendMsgInfo { playerId = player.playerId, name = player.roleName, head = player.head, cup = player.cup, stateInfo = StateOf(player) };
-        }
-
-        /// <summary>
-        /// The player's friends with their states, then the notices of the player's union.
-        /// </summary>
-        private void OnFriendList(Session session, PlayerFriendListRequest request)
-        {
-            var response = new PlayerFriendListResponse();
-            response.friendInfos.AddRange(session.player.friends.Select(FindPlayer).Where(p => p != null).Select(FriendMsgOf));
-            session.Send((int)FriendProtocol.PLAYER_FRIEND_LIST_RESPONSE, response);
-            SendUnionSysMsgs(session);
         }
 
         private void OnUpdatePlayerState(Session session, UpdatePlayerStateRequest request)

@@ -44,7 +44,9 @@ namespace GameServer
                 gold = player.gold, diamond = player.diamond, guideId = player.guideId,
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
                 isDoNotDisturb = player.isDoNotDisturb, roomInfo = RoomFor(player),
+                friendInfos = player.friends.Select(FindPlayer).Where(p => p != null).Select(FriendMsgOf).ToList(),
             });
+            SendUnionSysMsgs(session);
         }
     }
 }

@@ -14,6 +14,8 @@ namespace com.storm.message.friend
     [ProtoContract] public class GiveFriendGoldResponse : Extensible { }
     [ProtoContract] public class ModifyUnionTitleRequest : Extensible { }
     [ProtoContract] public class ModifyUnionTitleResponse : Extensible { }
+    [ProtoContract] public class PlayerFriendListRequest : Extensible { }
+    [ProtoContract] public class PlayerFriendListResponse : Extensible { }
     [ProtoContract] public class RecommendUnionListRequest : Extensible { }
     [ProtoContract] public class RecommendUnionListResponse : Extensible { }
     [ProtoContract] public class RemoveFeedbackFriendRequest : Extensible { }

@@ -28,5 +28,6 @@ namespace com.storm.message.general
         [ProtoMember(17)] public int guideId;
         [ProtoMember(22)] public bool isDoNotDisturb;
         [ProtoMember(23)] public RoomMsgInfo roomInfo;
+        [ProtoMember(24)] public List<com.storm.message.friend.PlayerFriendMsgInfo> friendInfos = new List<com.storm.message.friend.PlayerFriendMsgInfo>();
     }
 }

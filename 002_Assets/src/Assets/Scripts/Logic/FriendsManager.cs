@@ -27,7 +27,6 @@ namespace Logic
 
         public void AddNetEvent(NetMsgMap netMsgMap)
         {
-            netMsgMap.RegisterEvent((int)FriendProtocol.PLAYER_FRIEND_LIST_RESPONSE, OnFriendListResponse);
             netMsgMap.RegisterEvent((int)FriendProtocol.UPDATE_PLAYER_STATE_RESPONSE, OnUpdatePlayerStateResponse);
             netMsgMap.RegisterEvent((int)FriendProtocol.ADD_FRIEND_RESPONSE, OnAddFriendResponse);
             netMsgMap.RegisterEvent((int)FriendProtocol.DELETE_FRIEND_RESPONSE, OnDeleteFriendResponse);
@@ -36,17 +35,10 @@ namespace Logic
 
         public void RemoveNetEvent(NetMsgMap netMsgMap)
         {
-            netMsgMap.UnRegisterMessage((int)FriendProtocol.PLAYER_FRIEND_LIST_RESPONSE, OnFriendListResponse);
             netMsgMap.UnRegisterMessage((int)FriendProtocol.UPDATE_PLAYER_STATE_RESPONSE, OnUpdatePlayerStateResponse);
             netMsgMap.UnRegisterMessage((int)FriendProtocol.ADD_FRIEND_RESPONSE, OnAddFriendResponse);
             netMsgMap.UnRegisterMessage((int)FriendProtocol.DELETE_FRIEND_RESPONSE, OnDeleteFriendResponse);
             netMsgMap.UnRegisterMessage((int)FriendProtocol.FIND_FRIEND_RESPONSE, OnFindFriendResponse);
-        }
-
-        public void Request_FriendList()
-        {
-            var request = new PlayerFriendListRequest();
-            GameRoot.instance.SendData(request.cmd, request);
         }
 
         public void Request_UpdatePlayerState(List<string> playerIds)
@@ -77,7 +69,10 @@ namespace Logic
             GameRoot.instance.SendData(request.cmd, request, true);
         }
 
-        void __AddFriend(PlayerFriendMsgInfo info)
+        /// <summary>
+        /// 加入一个好友 (登录回复中的好友列表, 添加好友成功)
+        /// </summary>
+        public void AddFriend(PlayerFriendMsgInfo info)
         {
             FriendInfoMap[info.playerId] = new FriendInfo { PlayerID = info.playerId, Name = info.name, Head = info.head, CurCup = info.cup };
             __SetState(info.stateInfo);
@@ -97,14 +92,6 @@ namespace Logic
             return new Friend_StateInfo { PlayerID = info.playerId, State = info.state, Time = info.time, IsDoNotDisturb = info.isDoNotDisturb, RoomId = info.roomId, RoomNum = info.roomNum };
         }
 
-        void OnFriendListResponse(MemoryStream memStream, int length)
-        {
-            var response = ProtoMsgHeader.GetMsg<PlayerFriendListResponse>(memStream, length);
-            FriendInfoMap.Clear();
-            foreach (PlayerFriendMsgInfo info in response.friendInfos)
-                __AddFriend(info);
-        }
-
         void OnUpdatePlayerStateResponse(MemoryStream memStream, int length)
         {
             var response = ProtoMsgHeader.GetMsg<UpdatePlayerStateResponse>(memStream, length);
@@ -118,7 +105,7 @@ namespace Logic
             GameRoot.instance.DestroyLoading(false);
             var response = ProtoMsgHeader.GetMsg<AddFriendResponse>(memStream, length);
             if (response.state == ErrorCode.OK)
-                __AddFriend(response.friendInfo);
+                AddFriend(response.friendInfo);
             if (AddFriend_Event != null)
                 AddFriend_Event((int)response.state);
         }

@@ -46,6 +46,7 @@ public class LoginSystem : IGameStateSystem
             guideStep = response.guideId, isDoNotDisturb = response.isDoNotDisturb, roomMsgInfo = response.roomInfo,
         };
         RedDotModel.Single.Mail_RedDot = response.mailNum;
+        response.friendInfos.ForEach(root.gamePlayer.friendsManager.AddFriend);
         GameDefine define = root.constantDefine;
         define.serverTime = response.serverTime;
         define.initServerTime = System.DateTimeOffset.FromUnixTimeMilliseconds(response.serverTime).LocalDateTime;

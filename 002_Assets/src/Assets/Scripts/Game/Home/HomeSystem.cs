@@ -27,7 +27,6 @@ namespace Home
             ChatManager.Single.AddNetEvent(netMsgMap);
             RoomManager.Single.AddNetEvent(netMsgMap);
             GameRoot.instance.gamePlayer.friendsManager.AddNetEvent(netMsgMap);
-            GameRoot.instance.gamePlayer.friendsManager.Request_FriendList();
         }
 
         /// <summary>
