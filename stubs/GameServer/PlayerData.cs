@@ -1,5 +1,6 @@
 // Stand-in of the game's server (not part of the game).
 using System.Collections.Generic;
+using com.storm.message.player;
 
 namespace GameServer
 {
@@ -29,6 +30,13 @@ namespace GameServer
         public int untionTitle;
         /// <summary>Beginner guide progress (the last nextGuideId; 1 = START_WAR for a new player, 8 = complete).</summary>
         public int guideId;
+        public List<HeroMsgData> heroes = new List<HeroMsgData>();
+        public string inviteCode;
+        public bool intimacyInvite;
+        /// <summary>Honor-road (RankTable) rewards claimed, by id.</summary>
+        public List<string> myWayReceived = new List<string>();
+        /// <summary>Month cards bought: card id -> day of the last claim ("" = never).</summary>
+        public Dictionary<string, string> monthCards = new Dictionary<string, string>();
         public List<string> friends = new List<string>();
         public bool isDoNotDisturb;
         /// <summary>Last time online (server time, ms).</summary>

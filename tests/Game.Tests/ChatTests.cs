@@ -148,11 +148,10 @@ namespace Game.Tests
             HomeServer server = StartHome(out GameRoot root);
             try
             {
-                root.gamePlayer.heroManager.HeroMap[root.gamePlayer.heroId] = new HeroInfo { cup = 120 };
                 OpenChat();
                 EngineHost.Click(CHAT + "Chat/InviteWorld");
                 Run(() => Items(CHAT + "Chat/List") == 1);
-                Assert.Equal("120 cups, 2 players: Boss battle", Text(CHAT + "Chat/List/FormTeamMyUIItem(Clone)/txt_Desc"));
+                Assert.Equal("25 cups, 2 players: Boss battle", Text(CHAT + "Chat/List/FormTeamMyUIItem(Clone)/txt_Desc"));
 
                 root.gamePlayer.roomMsgInfo.leaderId = "10002";
                 EngineHost.Click(CHAT + "Chat/InviteTeam");

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using com.storm.message.player;
 using ProtoBuf;
 
 namespace com.storm.message.general
@@ -26,8 +27,12 @@ namespace com.storm.message.general
         /// </summary>
         [ProtoMember(16)] public int mailNum;
         [ProtoMember(17)] public int guideId;
-        [ProtoMember(22)] public bool isDoNotDisturb;
-        [ProtoMember(23)] public RoomMsgInfo roomInfo;
-        [ProtoMember(24)] public List<com.storm.message.friend.PlayerFriendMsgInfo> friendInfos = new List<com.storm.message.friend.PlayerFriendMsgInfo>();
+        [ProtoMember(20)] public List<HeroMsgData> heroes = new List<HeroMsgData>();
+        [ProtoMember(21)] public string inviteCode;
+        [ProtoMember(22)] public bool intimacyInvite;
+        [ProtoMember(23)] public List<MyWayMsgInfo> myWayList = new List<MyWayMsgInfo>();
+        [ProtoMember(30)] public bool isDoNotDisturb;
+        [ProtoMember(31)] public RoomMsgInfo roomInfo;
+        [ProtoMember(32)] public List<com.storm.message.friend.PlayerFriendMsgInfo> friendInfos = new List<com.storm.message.friend.PlayerFriendMsgInfo>();
     }
 }

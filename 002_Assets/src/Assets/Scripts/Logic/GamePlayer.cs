@@ -60,5 +60,10 @@ namespace Logic
         public int warCamp;
         public HeroManager heroManager = new HeroManager();
         public FriendsManager friendsManager = new FriendsManager();
+        public ItemManager itemManager = new ItemManager();
+        /// <summary>
+        /// 荣誉之路各段位奖励的领取状态
+        /// </summary>
+        public List<com.storm.message.player.MyWayMsgInfo> myWayList = new List<com.storm.message.player.MyWayMsgInfo>();
     }
 }

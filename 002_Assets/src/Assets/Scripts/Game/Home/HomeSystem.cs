@@ -27,6 +27,7 @@ namespace Home
             ChatManager.Single.AddNetEvent(netMsgMap);
             RoomManager.Single.AddNetEvent(netMsgMap);
             GameRoot.instance.gamePlayer.friendsManager.AddNetEvent(netMsgMap);
+            netMsgMap.RegisterEvent(30002, __OnBack2LoginResponse);
         }
 
         /// <summary>
@@ -40,6 +41,15 @@ namespace Home
             ChatManager.Single.RemoveNetEvent(netMsgMap);
             RoomManager.Single.RemoveNetEvent(netMsgMap);
             GameRoot.instance.gamePlayer.friendsManager.RemoveNetEvent(netMsgMap);
+            netMsgMap.UnRegisterMessage(30002, __OnBack2LoginResponse);
+        }
+
+        /// <summary>
+        /// 退出账号(Back2LoginRequest)的回复: 回到登录状态
+        /// </summary>
+        private void __OnBack2LoginResponse(System.IO.MemoryStream memStream, int length)
+        {
+            GameRoot.instance.SetGameState(GameState.GAME_LOGIN);
         }
 
         public void OnPushMsgNode(Net.NetClient.MsgNode msgNode)
