@@ -40,6 +40,7 @@ namespace GameServer
             RegisterHero();
             RegisterRank();
             RegisterActivity();
+            RegisterMatch();
             RegisterFriend();
             RegisterChat();
             RegisterRoom();
@@ -51,11 +52,13 @@ namespace GameServer
             __listener.Start();
             this.port = ((IPEndPoint)__listener.LocalEndpoint).Port;
             new Thread(AcceptLoop) { IsBackground = true }.Start();
+            warServer.Start(0);
         }
 
         public void Stop()
         {
             __listener.Stop();
+            warServer.Stop();
             lock (__sessions) __sessions.ForEach(s => s.tcpClient.Close());
         }
 

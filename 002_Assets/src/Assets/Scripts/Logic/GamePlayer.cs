@@ -65,5 +65,10 @@ namespace Logic
         /// 荣誉之路各段位奖励的领取状态
         /// </summary>
         public List<com.storm.message.player.MyWayMsgInfo> myWayList = new List<com.storm.message.player.MyWayMsgInfo>();
+        /// <summary>
+        /// 战斗中本地玩家的sid（战斗服消息头）和玩家下标
+        /// </summary>
+        public int warRoleSid;
+        public int warRoleIndex;
     }
 }
