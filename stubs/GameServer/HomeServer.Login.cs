@@ -31,6 +31,9 @@ namespace GameServer
                 player.inviteCode = "IV" + player.playerId;
                 player.myWayReceived.Clear();
                 player.monthCards.Clear();
+                player.friends.Clear();
+                player.unionId = null;
+                player.untionTitle = 0;
                 __players[account] = player;
             }
             session.player = player;
@@ -44,7 +47,10 @@ namespace GameServer
                 gold = player.gold, diamond = player.diamond, guideId = player.guideId,
                 heroes = player.heroes, inviteCode = player.inviteCode, intimacyInvite = player.intimacyInvite, myWayList = MyWayList(player),
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                isDoNotDisturb = player.isDoNotDisturb, roomInfo = RoomFor(player),
+                friendInfos = player.friends.Select(FindPlayer).Where(p => p != null).Select(FriendMsgOf).ToList(),
             });
+            SendUnionSysMsgs(session);
         }
     }
 }

@@ -42,6 +42,9 @@ namespace GameServer
             RegisterActivity();
             RegisterQuest();
             RegisterMatch();
+            RegisterFriend();
+            RegisterChat();
+            RegisterRoom();
         }
 
         public void Start(int port)
@@ -109,6 +112,7 @@ namespace GameServer
             catch (IOException) { }
             catch (ObjectDisposedException) { }
             lock (__sessions) __sessions.Remove(session);
+            if (session.player != null) session.player.offlineTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             session.tcpClient.Close();
         }
     }

@@ -59,6 +59,7 @@ namespace Logic
         /// </summary>
         public int warCamp;
         public HeroManager heroManager = new HeroManager();
+        public FriendsManager friendsManager = new FriendsManager();
         public ItemManager itemManager = new ItemManager();
         /// <summary>
         /// 荣誉之路各段位奖励的领取状态
