@@ -2,6 +2,8 @@ namespace com.storm.message.friend
 {
     public enum FriendProtocol
     {
+        ADD_FRIEND_RESPONSE = 31004, FIND_FRIEND_RESPONSE = 31006,
+        DELETE_FRIEND_RESPONSE = 31008, PLAYER_DETAILS_RESPONSE = 31012, UPDATE_PLAYER_STATE_RESPONSE = 31022,
         SETTING_DO_NOT_DISTURB_RESPONSE = 31030
     }
 }

@@ -43,7 +43,7 @@ public class LoginSystem : IGameStateSystem
             playerId = response.playerId, userId = response.userId, roleName = response.roleName, level = response.level, exp = response.exp,
             heroId = response.heroId, curCup = response.cup, HeadImg = response.head, gold = response.gold, diamond = response.diamond,
             headList = response.headList, unionId = response.unionId, untionTitle = response.unionTitle,
-            guideStep = response.guideId,
+            guideStep = response.guideId, isDoNotDisturb = response.isDoNotDisturb, roomMsgInfo = response.roomInfo,
             inviteCode = response.inviteCode, intimacyInviteEnable = response.intimacyInvite, myWayList = response.myWayList,
         };
         foreach (var hero in response.heroes)
@@ -56,6 +56,7 @@ public class LoginSystem : IGameStateSystem
             }
         }
         RedDotModel.Single.Mail_RedDot = response.mailNum;
+        response.friendInfos.ForEach(root.gamePlayer.friendsManager.AddFriend);
         GameDefine define = root.constantDefine;
         define.serverTime = response.serverTime;
         define.initServerTime = System.DateTimeOffset.FromUnixTimeMilliseconds(response.serverTime).LocalDateTime;

@@ -21,6 +21,11 @@ namespace War
         public WarLogic mainLogic;
 
         /// <summary>
+        /// 本局本地玩家的任务统计
+        /// </summary>
+        public Quest.WarQuestManager questManager = new Quest.WarQuestManager();
+
+        /// <summary>
         /// 当前玩法的客户端
         /// </summary>
         public WarNetMode clientMode;
@@ -38,6 +43,23 @@ namespace War
             return warSystem == null ? null : warSystem.mainLogic;
         }
 
+        /// <summary>
+        /// 比赛开始（mainLogic 已放入玩家）：开始统计本地玩家的任务
+        /// </summary>
+        public void OnStartGame(int clientPlayerIndex)
+        {
+            questManager.Init(mainLogic, clientPlayerIndex);
+        }
+
+        /// <summary>
+        /// 比赛结束：上报任务进度
+        /// </summary>
+        public void OnGameEnd()
+        {
+            questManager.PostToServer();
+            questManager.Clear();
+        }
+
         public void OnEnter(object parameters)
         {
             NotifyWarInfoResponse msg = (NotifyWarInfoResponse)parameters;
@@ -51,6 +73,7 @@ namespace War
 
         public void OnExit()
         {
+            questManager.Clear();
             if (clientMode != null)
             {
                 clientMode.Destroy();
@@ -68,13 +91,14 @@ namespace War
         }
 
         /// <summary>
-        /// 运行客户端；比赛结束（界面不再响应）BACK_HOME_TIME 秒后回主城
+        /// 运行客户端；比赛结束（界面不再响应）时上报任务进度，BACK_HOME_TIME 秒后回主城
         /// </summary>
         public void Run(float elpase)
         {
             if (clientMode == null) return;
             clientMode.Run();
             if (mainLogic == null || clientMode.isUIEnable) return;
+            if (__endTime == 0) OnGameEnd();
             __endTime += elpase;
             if (__endTime >= BACK_HOME_TIME) GameRoot.instance.SetGameState(GameState.GAME_HOME);
         }

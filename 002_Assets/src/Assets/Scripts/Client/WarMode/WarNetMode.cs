@@ -153,6 +153,7 @@ namespace War.ClientMode
             if (warSystem != null && warSystem.clientMode == this) warSystem.mainLogic = mainLogic;
             mainLogic.StartGame();
             clientPlayer = mainLogic.GetWarPlayerByIndex(__playerIndex);
+            if (warSystem != null && warSystem.clientMode == this) warSystem.OnStartGame(__playerIndex);
             if (__loadingUI != null)
             {
                 Object.Destroy(__loadingUI.gameObject);
