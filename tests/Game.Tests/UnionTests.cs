@@ -8,7 +8,7 @@ namespace Game.Tests
     public class UnionTests
     {
         const string WINDOW = "GameRoot/UIRoot/Layer2/CreateTeamUIWindow(Clone)/";
-        const string TEAM = "GameRoot/UIRoot/Layer1/TeamUIWidget(Clone)/";
+        const string TEAM = "GameRoot/UIRoot/Layer1/FriendUIPanel(Clone)/TeamUIWidget(Clone)/";
 
         static HomeServer Server()
         {
@@ -24,7 +24,9 @@ namespace Game.Tests
             try
             {
                 GameRoot root = MailTests.Home(server, "bee");
-                Object.Instantiate(Resources.Load("UI/Team/TeamUIWidget"), root.uiRoot.GetChild(1), false);
+                EngineHost.Click("GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/Btn_Friend");
+                MailTests.Run(0.1f);
+                EngineHost.Click("GameRoot/UIRoot/Layer1/FriendUIPanel(Clone)/Team");
                 MailTests.Run(0.1f);
                 EngineHost.Click(TEAM + "obj_NoTeam/Btn_Create");
                 MailTests.Run(0.1f);
@@ -46,6 +48,7 @@ namespace Game.Tests
                 EngineHost.Type("GameRoot/UIRoot/Layer2/TeamMailUIWindow(Clone)/inp_Desc", "Meet at noon");
                 EngineHost.Click("GameRoot/UIRoot/Layer2/TeamMailUIWindow(Clone)/Btn_Send");
                 Assert.Equal("Union mail sent", MailTests.Until("GameRoot/UIRoot/Layer5/MsgBox(Clone)/Text_Msg", "Union mail sent"));
+                EngineHost.Click("GameRoot/UIRoot/Layer1/FriendUIPanel(Clone)/Back");
                 MailTests.OpenMail();
                 Transform mails = null;
                 MailTests.Run(3, () => (mails = EngineHost.Find("GameRoot/UIRoot/Layer3/MailUIPanel(Clone)/tran_LeftParent").transform).childCount == 4);
