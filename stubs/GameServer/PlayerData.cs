@@ -26,6 +26,7 @@ namespace GameServer
         /// </summary>
         public Dictionary<string, int> bag = new Dictionary<string, int>();
         public string unionId;
+        /// <summary>Title in the union: 1 member, 2 manager, 3 leader.</summary>
         public int untionTitle;
         /// <summary>Beginner guide progress (the last nextGuideId; 1 = START_WAR for a new player, 8 = complete).</summary>
         public int guideId;
@@ -36,11 +37,17 @@ namespace GameServer
         public List<string> myWayReceived = new List<string>();
         /// <summary>Month cards bought: card id -> day of the last claim ("" = never).</summary>
         public Dictionary<string, string> monthCards = new Dictionary<string, string>();
+        /// <summary>War quest progress received after matches: condition id -> value.</summary>
+        public Dictionary<int, int> conditions = new Dictionary<int, int>();
         /// <summary>
         /// Matches played and won, and the last war result reported.
         /// </summary>
         public int warCount;
         public int winCount;
         public com.storm.message.pvp.WCBattleFinishRequest lastWarResult;
+        public List<string> friends = new List<string>();
+        public bool isDoNotDisturb;
+        /// <summary>Last time online (server time, ms).</summary>
+        public long offlineTime;
     }
 }

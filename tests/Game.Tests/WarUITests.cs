@@ -20,6 +20,7 @@ namespace Game.Tests
         public void KillInARunningMatchShowsInTheScorePanelAndTheKillBanner()
         {
             GameRoot root = WarTests.Home(out HomeServer server);
+            server.warServer.frameSeconds = 0.066;                         // real time: the robots have not met yet
             try
             {
                 EngineHost.Click("GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/Btn_Match");

@@ -78,6 +78,21 @@ namespace War
         public delegate void OnRoleSkillHitTargetRole(int targetRoleIndex, int destDamage, bool isCrit, int sourceRoleIndex);
 
         /// <summary>
+        /// 击杀了角色（死亡角色、致命一击的技能类型）
+        /// </summary>
+        public delegate void OnKillWarRole(int targetRoleIndex, SkillType skillType);
+
+        /// <summary>
+        /// 造成伤害的技能类型
+        /// </summary>
+        public enum SkillType
+        {
+            COMMON_ATTACK = 0,      //普攻（飞镖）
+            HERO_SKILL = 1,         //技能攻击
+            OTHER = 2               //陷阱、buff等直接扣血
+        }
+
+        /// <summary>
         /// 普攻结束（攻击方收到）；道具、反弹伤害命中目标（来源方收到）
         /// </summary>
         public delegate void OnEndAttack(WarRole targetRole, int sourceRoleIndex);
@@ -112,6 +127,7 @@ namespace War
         public OnEndAttack endAttackHandler;
         public OnRoleItemHitTargetRole roleItemHitTargetRoleHandler;
         public OnRoleItemHitTargetRole roleResboundHitTargetRoleHandler;
+        public OnKillWarRole killWarRoleHandler;
 
         protected WarLogic __mainLogic;
 

@@ -24,6 +24,9 @@ namespace Home
             int guideStep = GameRoot.instance.gamePlayer.guideStep;
             if (GuideSystem.instance == null && guideStep > (int)GuideSystem.Step.UN_ENTER && guideStep != (int)GuideSystem.Step.STEP_COUNT && guideStep <= (int)GuideSystem.Step.ITEM_LEVEL_UP)
                 GuideSystem.Create().Reset((GuideSystem.Step)guideStep);
+            ChatManager.Single.AddNetEvent(netMsgMap);
+            RoomManager.Single.AddNetEvent(netMsgMap);
+            GameRoot.instance.gamePlayer.friendsManager.AddNetEvent(netMsgMap);
             netMsgMap.RegisterEvent(30002, __OnBack2LoginResponse);
         }
 
@@ -35,6 +38,9 @@ namespace Home
             for (int i = CommStaticVariable.Main_Hierarchy; i <= CommStaticVariable.PopUp_FourthHierarchy; ++i)
                 HomeCommMethod.DestroyInObj(GameRoot.instance.uiRoot.GetChild(i).gameObject);
             mainPannel = null;
+            ChatManager.Single.RemoveNetEvent(netMsgMap);
+            RoomManager.Single.RemoveNetEvent(netMsgMap);
+            GameRoot.instance.gamePlayer.friendsManager.RemoveNetEvent(netMsgMap);
             netMsgMap.UnRegisterMessage(30002, __OnBack2LoginResponse);
         }
 
