@@ -47,6 +47,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HomeMatchChoiceShowsTheHerosSkillsAndItsModeCellStartsThatMatch()
+        {
+            GameRoot root = WarTests.Home(out HomeServer server);
+            try
+            {
+                const string CHOICE = "GameRoot/UIRoot/Layer0/MainPannel(Clone)/MatchChoice/";
+                Transform heroSkill = EngineHost.Find(CHOICE + "Skills").transform.GetChild(1);
+                Assert.Equal("Icon/Skill/11", heroSkill.Find("Icon").GetComponent<Image>().sprite.name);
+                Assert.False(heroSkill.GetComponent<Toggle>().interactable);
+                EngineHost.Click(CHOICE + "Modes/Mode2");
+                Assert.True(WarTests.Frames(() => GameWarSystem.GetWarSystem()?.clientMode is War.ClientMode.TakeFlagClientMode));
+            }
+            finally
+            {
+                EngineHost.Reset();
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void KillBannersPlayOneAfterAnotherInKillOrder()
         {
             WarLogic logic = BattleTests.Match(1, d => new BossGameMode(d), null, new[] { 1001, 1002, 1003, 1004 });

@@ -23,6 +23,13 @@ namespace Home
         /// 房间队友列表, 每个队友一行(节点名为playerId)
         /// </summary>
         public Transform obj_Team;
+        /// <summary>
+        /// 匹配选择：玩法格子（选中即匹配该玩法）的模板与开关组，当前英雄技能格子的模板与父节点
+        /// </summary>
+        public WarSelectRole.WarMatchOrDanSelectItem matchItemSource;
+        public ToggleGroup matchGroup;
+        public WarSelectRole.WarMatchOrDanSelectSkillItem matchSkillItemSource;
+        public Transform matchSkills;
 
         /// <summary>
         /// 即将开始对战
@@ -58,6 +65,30 @@ namespace Home
             playerHeadUI.SetMailNum();
             playerHeadUI.SetChatNum();
             ShowTeam();
+            ShowMatchChoice();
+        }
+
+        /// <summary>
+        /// 匹配选择：每个玩法一格，当前英雄带进战斗的普攻和英雄技
+        /// </summary>
+        private void ShowMatchChoice()
+        {
+            WarModeTable modes = GameTableManager.instance.GetTable<WarModeTable>();
+            for (int i = 0; i < modes.configs.Count; ++i)
+            {
+                var cell = WarSelectRole.WarMatchOrDanSelectItem.Create(GameUtils.GameTools.GetResource<Sprite>(modes.configs[i].battleBanner), i, matchItemSource, matchGroup);
+                cell.name = "Mode" + modes.configs[i].id;
+                cell.transform.SetParent(matchGroup.transform, false);
+                cell.clickHandler = index => OnClickMatch(modes.configs[index].id);
+            }
+            RoleTable.Config hero = GameRoot.instance.gamePlayer.heroManager.GetHeroTableData(int.Parse(GameRoot.instance.gamePlayer.heroId));
+            SkillTable skills = GameTableManager.instance.GetTable<SkillTable>();
+            int[] skillIds = { hero.attackSkillId, hero.heroSkillId };
+            for (int i = 0; i < skillIds.Length; ++i)
+            {
+                SkillTable.Config skill = skills.configs[skills.indexMap[skillIds[i]]];
+                WarSelectRole.WarMatchOrDanSelectSkillItem.Create(matchSkillItemSource, i, skill.groupId, skill.level).transform.SetParent(matchSkills, false);
+            }
         }
 
         private void Update()
