@@ -78,10 +78,11 @@ namespace Game.Tests
             for (int i = 0; i < 80; i++)
             {
                 EngineHost.Frame(0.05f);
-                string icon = EngineHost.Find(UI + "Layer3/KillAnimation(Clone)/uiDeadHeroIcon").GetComponent<Image>().sprite.name;
+                GameObject banner = EngineHost.Find(UI + "Layer3/KillAnimation(Clone)");
+                string icon = banner.activeSelf ? banner.transform.Find("uiDeadHeroIcon").GetComponent<Image>().sprite.name : "-";
                 if (shown.Count == 0 || shown[shown.Count - 1] != icon) shown.Add(icon);
             }
-            Assert.Equal(new[] { "Icon/Hero/1003", "Icon/Hero/1002" }, shown);
+            Assert.Equal(new[] { "Icon/Hero/1003", "Icon/Hero/1002", "-" }, shown);
         }
 
         [Fact]

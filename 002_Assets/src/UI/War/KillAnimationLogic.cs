@@ -6,7 +6,7 @@ using War.GameMode;
 namespace War.UI
 {
     /// <summary>
-    /// 击杀提示：按击杀顺序排队，一条播完（KillAnimationUI 回调 PlayComplete）再播下一条
+    /// 击杀提示：按击杀顺序排队，一条播完（KillAnimationUI 回调 PlayComplete）再播下一条，播完隐藏
     /// </summary>
     public class KillAnimationLogic
     {
@@ -54,6 +54,7 @@ namespace War.UI
         public void PlayComplete()
         {
             __isPlaying = false;
+            if (__nodes.Count == 0) __ui.gameObject.SetActive(false);
             __PlayNext();
         }
 
@@ -67,6 +68,7 @@ namespace War.UI
             }
             KillNode node = __nodes.Dequeue();
             __isPlaying = true;
+            __ui.gameObject.SetActive(true);
             __ui.PlayKillAnimation(node.killCampType, node.killHeroIcon, node.deadHeroIcon, node.xNum);
         }
 
