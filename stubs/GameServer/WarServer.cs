@@ -157,7 +157,10 @@ namespace GameServer
                 case MessageId.MSG_C2S_ENTER_ROOM:
                     member.stream = stream;
                     Log(room.roomId + ": " + member.info.name + " entered");
-                    if (room.humans.All(m => m.stream != null)) Broadcast(room, Bytes(new SSidMsg { id = MessageId.MSG_S2C_START_LOADING }));
+                    if (!room.humans.All(m => m.stream != null)) break;
+                    Broadcast(room, Bytes(new SSidMsg { id = MessageId.MSG_S2C_START_LOADING }));
+                    foreach (Member robot in __members.Values.Where(m => m.room == room && m.info.robot))   // robots have nothing to load
+                        Broadcast(room, Bytes(new SC2SLoadingProgress { id = MessageId.MSG_C2S_LOADING_PROGRESS, playerSid = (ushort)robot.info.uid, loadingProgress = 100 }));
                     break;
                 case MessageId.MSG_C2S_LOADING_PROGRESS:
                     Broadcast(room, packet);
