@@ -135,7 +135,10 @@ namespace UnityEngine
                     case Text t: sb.Append(" \"").Append(t.text.Replace("\n", "\\n")).Append('"'); break;
                     case TMPro.TMP_Text t: sb.Append(" \"").Append(t.text.Replace("\n", "\\n")).Append('"'); break;
                     case InputField i: sb.Append(" [input \"").Append(i.text).Append("\"]"); break;
-                    case Image i when i.sprite != null: sb.Append(" [sprite ").Append(i.sprite.name).Append(']'); break;
+                    case Image i:
+                        if (i.sprite != null) sb.Append(" [sprite ").Append(i.sprite.name).Append(']');
+                        if (i.fillAmount < 1) sb.Append(" [fill ").Append(F(i.fillAmount)).Append(']');
+                        break;
                     case Toggle t: sb.Append(t.isOn ? " [on]" : " [off]"); break;
                     case Slider s: sb.Append(" [value ").Append(F(s.value)).Append(']'); break;
                     case Spine.Unity.SkeletonAnimation s when s.AnimationName != null: sb.Append(" [anim ").Append(s.AnimationName).Append(']'); break;

@@ -16,6 +16,7 @@ namespace Table
             public string modelRes;
             public string stringValue;
             public string icon;
+            public string bindBone;                 //表现特效绑定的骨骼
         }
     }
 }

@@ -14,6 +14,14 @@ namespace Table
             public int lType;                       //技能节点类型
             public int scriptType;                  //技能脚本类型
             public ScriptValue[] scriptValues;
+            public string skillEffectUrl;           //释放特效（-1 无）
+            public float effectKeepTime;
+            public string effectBindBone;
+            public int delayComputePrevType;        //1 前摇时头顶显示技能图标和倒计时
+            public int hitEffectType;               //击中特效：0 单个，1 多个（hitEffectModelRes 用|分隔）
+            public string hitEffectModelRes;
+            public FFloat hitEffectKeepTime;
+            public string hitEffectBindBone;
             public int raity;                       //品质(从1开始)
             public string icon;
             public int levelUpExp;                  //升级所需经验(小于0为满级)

@@ -18,6 +18,11 @@ namespace Table
             public bool teamDamage;
             public int attackType;
             public string modelRes;
+            public string removeEffectUrl;          //消失特效（-1 无）
+            public FFloat removeEffectKeepTime;
+            public string triggerModelRes;          //触发时目标身上的特效（-1 无）
+            public FFloat triggerModelKeepTime;
+            public string triggerBindBone;
         }
     }
 }

@@ -3,3 +3,7 @@ namespace Component { }
 namespace Utils { }
 namespace ExcelConfig { }
 namespace Framework.ResourceSystem { }
+namespace page.client { }
+namespace Generic { }
+namespace War.AttackorScript.Base { }
+namespace War.Skill { }

@@ -23,5 +23,39 @@ namespace Utils
             }
             return null;
         }
+
+        /// <summary>
+        /// 设置物体及其所有子孙节点的图层
+        /// </summary>
+        public static void SetGameObjectLayer(GameObject root, int layer)
+        {
+            root.layer = layer;
+            Transform transform = root.transform;
+            for (int i = 0, count = transform.childCount; i < count; ++i)
+                SetGameObjectLayer(transform.GetChild(i).gameObject, layer);
+        }
+
+        /// <summary>
+        /// 设置父节点, isResetLocal为true时归零本地位置和旋转
+        /// </summary>
+        public static void SetParent(Transform child, Transform parent, bool worldPositionStays, bool isResetLocal)
+        {
+            child.SetParent(parent, worldPositionStays);
+            if (!isResetLocal)
+                return;
+            child.localPosition = Vector3.zero;
+            child.localEulerAngles = Vector3.zero;
+        }
+
+        /// <summary>
+        /// 世界坐标转为UI相机下的坐标, worldCamera为null时用主相机
+        /// </summary>
+        public static Vector3 GetUIPositionFromWorldPosition(Vector3 worldPosition, Camera uiCamera, Camera worldCamera)
+        {
+            if (worldCamera == null)
+                worldCamera = Camera.main;
+            Vector3 screenPosition = worldCamera == null ? worldPosition : worldCamera.WorldToScreenPoint(worldPosition);
+            return uiCamera == null ? screenPosition : uiCamera.ScreenToWorldPoint(screenPosition);
+        }
     }
 }

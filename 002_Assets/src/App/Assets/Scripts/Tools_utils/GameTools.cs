@@ -23,5 +23,21 @@ namespace GameUtils
         {
             return DateTimeOffset.FromUnixTimeMilliseconds(time).LocalDateTime;
         }
+
+        /// <summary>
+        /// 资源包里的材质需要重新指定着色器; 资源来自Resources时无需替换
+        /// </summary>
+        public static void ReplaceShaderForAssetBundles(GameObject gameObject)
+        {
+        }
+
+        /// <summary>
+        /// 检查客户端加载的物体, 缺失时记录错误
+        /// </summary>
+        public static void ClientGameObjectCheck(GameObject gameObject)
+        {
+            if (gameObject == null)
+                Debug.LogError("ClientGameObjectCheck: missing game object");
+        }
     }
 }

@@ -99,9 +99,9 @@ namespace War
                 if (!buff.isStart)
                 {
                     buff.isStart = true;
+                    buff.buffActor = __mainLogic.actorFactory.CreateBuffActor(__mainLogic, buff, buff.config.modelType);
                     buff.scriptLogic.OnBind(i);
                     buff.scriptLogic.OnStart(buff.configIndex);
-                    buff.buffActor = __mainLogic.actorFactory.CreateBuffActor(__mainLogic, buff, buff.config.modelType);
                     if (buff.buffActor != null) buff.buffActor.OnAddBuff();
                 }
                 buff.scriptLogic.Tick(elapse);

@@ -33,13 +33,13 @@ namespace War
                 float __moveSpeed;
                 Vector3 __poistion;
                 Sprite[] __sprites;
-                SpineRole __redFlowerRole;
-                SpineRole __blueflowerRole;
+                protected SpineRole __redFlowerRole;
+                protected SpineRole __blueflowerRole;
                 int __ownerIndex;
                 int __ownerCamp;
                 int __currentPercent;
                 Runner __runner;
-                SpineRole __currentSpineRole;
+                protected SpineRole __currentSpineRole;
                 WarFlowerUI __flowerUI;
                 GameObject __flowerRange;
                 ShadowPlane __shadowPlane;
