@@ -412,6 +412,8 @@ namespace War.Actor.Impl
         /// <param name="isLastLoop">最后一个动作是否循环</param>
         public void PlayActionQueue(List<int> actionKeys, bool isLastLoop)
         {
+            if (__currentLayersAction == null || __spineController == null)
+                return;
             RoleTable.RoleAction action = null;
             List<string> actionNames = new List<string>();
             int count, i = 0;
@@ -419,7 +421,7 @@ namespace War.Actor.Impl
             for (; i < count; i++)
             {
                 action = __currentLayersAction[__currentLayerIndex].roleActions[actionKeys[i]];
-                actionNames.Add(action.animations[__spineController.currentRotateIndex > 1 ? 0 : 1]);
+                actionNames.Add(action.animations[action.animations.Length == 1 || __spineController.currentRotateIndex > 1 ? 0 : 1]);
             }
 
             __spineController.PlayQueue(actionNames, isLastLoop);
@@ -612,6 +614,8 @@ namespace War.Actor.Impl
         {
             //执行销毁方法
             base.Destroy();
+            if (__moveController != null)
+                __bindRole.navAgent.roleMoveHandler -= __moveController.Move;
             //销毁根节点
             if (__roleTransform != null)
             {

@@ -23,6 +23,8 @@ namespace War.Actor.Impl
             base.OnStart(resUrl);
 
             SkillBulletAttackor attackor = __mainLogic.skillManager.skillAttackorPool[__bulletIndex] as SkillBulletAttackor;
+            if (attackor == null)
+                return;
             attackor.hitTargetRoleHandler += OnHitTargetRole;
 
             //如果资源URl为-1，则不加载资源
