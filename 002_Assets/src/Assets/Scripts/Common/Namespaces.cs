@@ -7,3 +7,4 @@ namespace page.client { }
 namespace Generic { }
 namespace War.AttackorScript.Base { }
 namespace War.Skill { }
+namespace com.storm.common.model.player { }

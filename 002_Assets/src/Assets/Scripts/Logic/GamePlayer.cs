@@ -27,6 +27,7 @@ namespace Logic
         public string HeadImg;
         public int gold;
         public int diamond;
+        public HeadManager headManager = new HeadManager();
         /// <summary>
         /// 拥有的头像id
         /// </summary>
@@ -57,5 +58,11 @@ namespace Logic
         /// 战斗中本地玩家的阵营
         /// </summary>
         public int warCamp;
+        public HeroManager heroManager = new HeroManager();
+        public ItemManager itemManager = new ItemManager();
+        /// <summary>
+        /// 荣誉之路各段位奖励的领取状态
+        /// </summary>
+        public List<com.storm.message.player.MyWayMsgInfo> myWayList = new List<com.storm.message.player.MyWayMsgInfo>();
     }
 }
