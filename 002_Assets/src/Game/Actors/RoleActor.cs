@@ -325,6 +325,20 @@ namespace War.Actor.Impl
                 __hpController.SetScore(score);
         }
 
+        /// <summary>
+        /// 本地玩家确定后：重设血条样式和自己角色的指向标
+        /// </summary>
+        public override void SetClientPlayer(int playerRoleIndex)
+        {
+            if (__roleTransform == null)
+                return;
+            ChangeCamp(__bindRole.camp);
+            if (playerRoleIndex == __bindRole.index && GameTableManager.instance.GetTable<RoleTable>().configs[__bindRole.configIndex].type == 0)
+                ChangeRoleZhizhen(0);
+            else if (__zhizhen != null)
+                __zhizhen.gameObject.SetActive(false);
+        }
+
         public void ChangeCamp(int camp)
         {
             WarRole clientPlayer = __mainLogic.warRoles[__actorManager.GetClientPlayerRoleIndex()];
