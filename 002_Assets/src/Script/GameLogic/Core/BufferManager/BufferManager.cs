@@ -51,7 +51,7 @@ namespace War
             logic.roleIndex = targetRoleIndex;
             logic.sourceRoleIndex = sourceRoleIndex;
             logic.currentKeepTime = logic.config.keepTime;
-            logic.scriptLogic = new BuffScriptLogic();
+            logic.scriptLogic = BuffScriptLogicFactory.Create(logic.config.scriptType);
             __bufferPool.Add(logic);
             return logic.index;
         }
@@ -99,8 +99,8 @@ namespace War
                 if (!buff.isStart)
                 {
                     buff.isStart = true;
-                    buff.buffActor = __mainLogic.actorFactory.CreateBuffActor(__mainLogic, buff, buff.config.modelType);
                     buff.scriptLogic.OnBind(i);
+                    buff.buffActor = __mainLogic.actorFactory.CreateBuffActor(__mainLogic, buff, buff.config.modelType);
                     buff.scriptLogic.OnStart(buff.configIndex);
                     if (buff.buffActor != null) buff.buffActor.OnAddBuff();
                 }
