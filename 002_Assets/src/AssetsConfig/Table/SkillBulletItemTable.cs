@@ -25,6 +25,10 @@ namespace Table
             public FFloat keepTime;
             public FFloat radius;
             public string modelRes;
+            public string hitEffect;                //击中特效（-1 无）
+            public float hitEffectKeepTime;
+            public string timeEndEffect;            //到时间消失的特效（-1 无）
+            public float timeEndKeepTime;
         }
     }
 }
