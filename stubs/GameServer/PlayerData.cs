@@ -36,5 +36,11 @@ namespace GameServer
         public List<string> myWayReceived = new List<string>();
         /// <summary>Month cards bought: card id -> day of the last claim ("" = never).</summary>
         public Dictionary<string, string> monthCards = new Dictionary<string, string>();
+        /// <summary>
+        /// Matches played and won, and the last war result reported.
+        /// </summary>
+        public int warCount;
+        public int winCount;
+        public com.storm.message.pvp.WCBattleFinishRequest lastWarResult;
     }
 }

@@ -7,4 +7,7 @@ namespace page.client { }
 namespace Generic { }
 namespace War.AttackorScript.Base { }
 namespace War.Skill { }
+namespace War.Ball { }
+namespace Stage { }
+namespace Skill { }
 namespace com.storm.common.model.player { }

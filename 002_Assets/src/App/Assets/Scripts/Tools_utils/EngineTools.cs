@@ -36,7 +36,7 @@ namespace Utils
         }
 
         /// <summary>
-        /// 设置父节点, isResetLocal为true时归零本地位置和旋转
+        /// 设置父节点; isResetLocal: 放到父节点原点, 不旋转(保留缩放)
         /// </summary>
         public static void SetParent(Transform child, Transform parent, bool worldPositionStays, bool isResetLocal)
         {
