@@ -11,6 +11,7 @@ using War.AttackorScript.Base;
 using War.AttackorScript.TerrainItem;
 using War.GameMode;
 using War.Skill;
+using Utils;
 
 namespace War.Actor.Impl
 {

@@ -148,11 +148,13 @@ namespace War.ClientMode
         /// </summary>
         public virtual void OnClientStartGame(uint randomSeed)
         {
-            WarLogic mainLogic = new WarLogic(gameMode, randomSeed, NullActorFactory.Create(), new WarScene(__map));
+            War.Actor.Impl.ActorFactory actorFactory = new War.Actor.Impl.ActorFactory();
+            WarLogic mainLogic = new WarLogic(gameMode, randomSeed, actorFactory, new WarScene(__map));
             GameWarSystem warSystem = GameWarSystem.GetWarSystem();
             if (warSystem != null && warSystem.clientMode == this) warSystem.mainLogic = mainLogic;
             mainLogic.StartGame();
             clientPlayer = mainLogic.GetWarPlayerByIndex(__playerIndex);
+            actorFactory.SetClientPlayerChanged(clientPlayer.index);
             if (__loadingUI != null)
             {
                 Object.Destroy(__loadingUI.gameObject);
