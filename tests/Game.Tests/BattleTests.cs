@@ -25,9 +25,10 @@ namespace Game.Tests
         }
 
         /// <summary>A match of two teams of two (players 0,1 camp 0; 2,3 camp 1) in the mode with this WarModeTable id (heroes by player, default 1001/1002).</summary>
-        internal static WarLogic Match(int modeId, Func<WarGameMode.ModeData, WarGameMode> create, Func<GameObject> map = null, int[] heroes = null)
+        internal static WarLogic Match(int modeId, Func<WarGameMode.ModeData, WarGameMode> create, Func<GameObject> map = null, int[] heroes = null, War.Actor.Impl.ActorFactory view = null)
         {
             SceneTests.Scene("\"logicElapse\": 0.1");
+            if (view != null) EngineHost.Frame(0);                  // GameRoot starts (login state) before the war state is set
             var war = new GameWarSystem();
             GameRoot.instance.currentGameState = war;
             var roles = GameTableManager.instance.GetTable<RoleTable>();
@@ -43,8 +44,10 @@ namespace Game.Tests
                 for (int i = 0; i < 2; i++)
                     data.totalUserInfo[2 * c + i] = new WarGameMode.UserInfo { camp = c, level = 1, configIndex = roles.indexMap[heroes == null ? 1001 + i : heroes[2 * c + i]], skillGroup0 = 101, skillGroup1 = 102, skillGroupLevelMap = new Dictionary<int, int>() };
             }
-            war.mainLogic = new WarLogic(create(data), 7, (IActorFactory)DispatchProxy.Create(typeof(IActorFactory), typeof(NullView)), new WarScene(map == null ? null : map()));
+            if (view != null) war.clientMode = new War.ClientMode.FlagWarMode(data.configIndex, 0);
+            war.mainLogic = new WarLogic(create(data), 7, view ?? (IActorFactory)DispatchProxy.Create(typeof(IActorFactory), typeof(NullView)), new WarScene(map == null ? null : map()));
             war.mainLogic.StartGame();
+            if (view != null) view.SetClientPlayerChanged((war.clientMode.clientPlayer = war.mainLogic.GetWarPlayerByIndex(0)).index);
             return war.mainLogic;
         }
 

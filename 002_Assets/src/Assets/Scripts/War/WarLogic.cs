@@ -139,6 +139,7 @@ namespace War
             __warRoles.Add(role);
             role.roleActor = actorFactory.CreateRoleActor(this, role);
             role.roleActor.Reset(configIndex);
+            role.PlayDefault();
             role.skillBag = new SkillBag(this, role);
             role.skillBag.AddRoleSkills();
             return role.index;
