@@ -44,7 +44,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A room member with the hero (and skin) heroId and skill groups 101 and 102.
+        /// A room member with the hero (and skin) heroId and skill groups 101 and 102 (a robot: 103 and 105, bombs and traps).
         /// </summary>
         public static MemberMsgInfo Member(string playerId, string name, string head, int level, string heroId, int cup, bool robot)
         {
@@ -53,8 +53,8 @@ namespace GameServer
                 playerId = playerId, name = name, head = head, photoFrame = "", level = level, robot = robot,
                 heroInfo = new MemberHeroMsgInfo { heroId = heroId, skin = heroId, level = 1, cup = cup },
             };
-            member.skillInfos.Add(new MemberSkillMsgInfo { groupId = "101", level = 1 });
-            member.skillInfos.Add(new MemberSkillMsgInfo { groupId = "102", level = 1 });
+            member.skillInfos.Add(new MemberSkillMsgInfo { groupId = robot ? "103" : "101", level = 1 });
+            member.skillInfos.Add(new MemberSkillMsgInfo { groupId = robot ? "105" : "102", level = 1 });
             return member;
         }
 

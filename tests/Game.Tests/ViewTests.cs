@@ -97,5 +97,21 @@ namespace Game.Tests
             Assert.Null(EngineHost.Find("roles.unity3d#hero1001(Clone)/B_body/effects.unity3d#translate(Clone)"));
             Assert.False(EngineHost.Find("GameRoot/UIRoot/Layer1/TranslateFiller(Clone)").activeSelf);
         }
+
+        [Fact]
+        public void TimerBombShowsItsTrapThatAnEnemyTriggersAndThenItsExplosion()
+        {
+            WarLogic logic = Match(0, -4, 0.5f, 30);
+            Assert.True(FireItem(logic, 1031));
+            Run(logic, 2);
+            GameObject bomb = EngineHost.Find("items.unity3d#item3013(Clone)");
+            Assert.Equal("03", bomb.GetComponentInChildren<Spine.Unity.SkeletonAnimation>().AnimationName);
+            Run(logic, 12);
+            Assert.Null(EngineHost.Find("items.unity3d#item3013(Clone)"));
+            Assert.Null(EngineHost.Find("effects.unity3d#explode(Clone)"));
+            Run(logic, 10);
+            Assert.NotNull(EngineHost.Find("effects.unity3d#explode(Clone)"));
+            Assert.Equal(70, P(logic, 2).hp);
+        }
     }
 }

@@ -119,6 +119,14 @@ namespace War
         }
 
         /// <summary>
+        /// 战斗结束：移除还在运行的物件（连同表现）
+        /// </summary>
+        public void Destroy()
+        {
+            while (__runNodes.Count > 0) RemoveSkillNode(__runNodes.First.Value);
+        }
+
+        /// <summary>
         /// 找范围内指定阵营的未触发陷阱
         /// </summary>
         public void GetTraps(Vector3 center, FFloat radius, byte campMask, List<LogicActionManager.RoleNode> result)

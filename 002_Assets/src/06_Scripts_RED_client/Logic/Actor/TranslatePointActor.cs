@@ -14,6 +14,7 @@ namespace War.Actor.Impl
             __gameSource = Object.Instantiate(GameUtils.GameTools.GetResource<GameObject>(resUrl));
             __gameSource.transform.position = position;
             __gameSource.transform.localScale = new Vector3(radius * 0.2f, 1, radius * 0.2f);
+            GameWarSystem.GetWarSystem().clientMode.gameEndDestroyObjects.Add(__gameSource);
         }
 
         public override void Destroy()

@@ -212,6 +212,7 @@ namespace War
         /// </summary>
         public void Destroy()
         {
+            skillManager.Destroy();
             for (int i = 0; i < __warRoles.Count; ++i) __warRoles[i].Destroy();
             __warRoles.Clear();
         }

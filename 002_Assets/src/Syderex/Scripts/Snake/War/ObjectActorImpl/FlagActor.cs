@@ -107,6 +107,7 @@ namespace War
                     __flowerUI.gameObject.SetActive(false);
 
                     GameWarSystem.GetWarSystem().clientMode.gameEndDestroyObjects.Add(__flowerUI.gameObject);
+                    GameWarSystem.GetWarSystem().clientMode.gameEndDestroyObjects.Add(flowerActor);
                 }
 
              
@@ -144,6 +145,7 @@ namespace War
                     {
                         __shadowPlane = ShadowPlane.Create("Others/Shadow", null);
                         __shadowPlane.transform.position = __poistion;
+                        GameWarSystem.GetWarSystem().clientMode.gameEndDestroyObjects.Add(__shadowPlane.gameObject);
                     }
                     __shadowPlane.gameObject.SetActive(isShow);
                     if (isShow)
