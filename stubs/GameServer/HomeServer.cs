@@ -36,6 +36,9 @@ namespace GameServer
             RegisterHero();
             RegisterRank();
             RegisterActivity();
+            RegisterMail();
+            RegisterUnion();
+            RegisterHead();
         }
 
         public void Start(int port)

@@ -27,5 +27,12 @@ namespace GameServer
         public List<string> myWayReceived = new List<string>();
         /// <summary>Month cards bought: card id -> day of the last claim ("" = never).</summary>
         public Dictionary<string, string> monthCards = new Dictionary<string, string>();
+        public List<string> headList = new List<string>();
+        /// <summary>
+        /// Claimed attachments other than gold and diamond: "kind#id" -> count.
+        /// </summary>
+        public Dictionary<string, int> bag = new Dictionary<string, int>();
+        public string unionId;
+        public int untionTitle;
     }
 }

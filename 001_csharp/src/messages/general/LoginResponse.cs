@@ -23,5 +23,12 @@ namespace com.storm.message.general
         [ProtoMember(21)] public string inviteCode;
         [ProtoMember(22)] public bool intimacyInvite;
         [ProtoMember(23)] public List<MyWayMsgInfo> myWayList = new List<MyWayMsgInfo>();
+        [ProtoMember(13)] public List<string> headList = new List<string>();
+        [ProtoMember(14)] public string unionId;
+        [ProtoMember(15)] public int unionTitle;
+        /// <summary>
+        /// Unread mails.
+        /// </summary>
+        [ProtoMember(16)] public int mailNum;
     }
 }

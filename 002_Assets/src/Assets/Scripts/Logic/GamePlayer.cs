@@ -27,6 +27,7 @@ namespace Logic
         public string HeadImg;
         public int gold;
         public int diamond;
+        public HeadManager headManager = new HeadManager();
         /// <summary>
         /// 拥有的头像id
         /// </summary>

@@ -43,7 +43,9 @@ public class LoginSystem : IGameStateSystem
             playerId = response.playerId, userId = response.userId, roleName = response.roleName, level = response.level, exp = response.exp,
             heroId = response.heroId, curCup = response.cup, HeadImg = response.head, gold = response.gold, diamond = response.diamond,
             inviteCode = response.inviteCode, intimacyInviteEnable = response.intimacyInvite, myWayList = response.myWayList,
+            headList = response.headList, unionId = response.unionId, untionTitle = response.unionTitle,
         };
+        RedDotModel.Single.Mail_RedDot = response.mailNum;
         foreach (var hero in response.heroes)
         {
             root.gamePlayer.heroManager.HeroMap[hero.heroId] = new HeroInfo { heroId = hero.heroId, level = hero.level, exp = hero.exp, cup = hero.cup, talentList = hero.talentList };

@@ -20,6 +20,7 @@ namespace Home
         {
             mainPannel = MainPannel.Create();
             netMsgMap.RegisterEvent(30002, __OnBack2LoginResponse);
+            netMsgMap.RegisterEvent((int)com.storm.message.G2C_PROTO.CHANGE_BALANCE_RESPONSE, UpdatePlayerDataModel.Single.OnChangeBalanceResponse);
         }
 
         /// <summary>
