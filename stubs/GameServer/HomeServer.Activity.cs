@@ -2,6 +2,7 @@
 using System;
 using com.storm.message;
 using com.storm.message.activity;
+using com.storm.message.player;
 
 namespace GameServer
 {
@@ -28,24 +29,27 @@ namespace GameServer
             var response = new ReceiveRechargeResponse { dataId = request.dataId };
             if (!player.monthCards.TryGetValue(request.dataId ?? "", out string lastDay)) response.state = ErrorCode.MONTH_CARD_NOT_BOUGHT;
             else if (lastDay == today) response.state = ErrorCode.MONTH_CARD_RECEIVED_TODAY;
-            else
-            {
-                player.monthCards[request.dataId] = today;
-                GiveReward(player, MONTH_CARD_DAILY_REWARD);
-            }
             Log(player.roleName + " month card " + request.dataId + ": " + response.state);
             session.Send(30087, response);
+            if (response.state == ErrorCode.OK)
+            {
+                player.monthCards[request.dataId] = today;
+                GiveReward(session, MONTH_CARD_DAILY_REWARD);
+            }
         }
 
         /// <summary>
-        /// Adds a reward "kind#id#count" to the player (gold and diamond are currencies).
+        /// Adds a reward "kind#id#count" to the player (the gold and diamond currencies) and pushes the new
+        /// balance with the reward.
         /// </summary>
-        private static void GiveReward(PlayerData player, string reward)
+        private static void GiveReward(Session session, string reward)
         {
+            PlayerData player = session.player;
             string[] parts = reward.Split('#');
             int count = int.Parse(parts[2]);
             if (parts[1] == "gold") player.gold += count;
             else if (parts[1] == "diamond") player.diamond += count;
+            session.Send((int)G2C_PROTO.CHANGE_BALANCE_RESPONSE, new ChangeBalanceResponse { gold = player.gold, diamond = player.diamond, rewards = { reward } });
         }
     }
 }

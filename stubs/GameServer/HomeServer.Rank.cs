@@ -54,13 +54,13 @@ namespace GameServer
             var response = new ReceiveMyWayResponse();
             if (player.cup < config.cupCount) response.state = ErrorCode.CUP_NOT_ENOUGH;
             else if (player.myWayReceived.Contains(request.dataId)) response.state = ErrorCode.REWARD_RECEIVED;
-            else
-            {
-                player.myWayReceived.Add(request.dataId);
-                GiveReward(player, config.smallDanReward);
-            }
             Log(player.roleName + " (" + player.cup + " cups) honor road " + request.dataId + ": " + response.state);
             session.Send(30085, response);
+            if (response.state == ErrorCode.OK)
+            {
+                player.myWayReceived.Add(request.dataId);
+                GiveReward(session, config.smallDanReward);
+            }
         }
     }
 }

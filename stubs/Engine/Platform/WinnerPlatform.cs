@@ -27,7 +27,7 @@ namespace Platform
                     break;
                 case "Recharge":
                     JObject order = JObject.Parse((string)args[0]);
-                    bool paid = __signedIn && Billing.Pay((string)order["orderId"], (int)order["money"]);
+                    bool paid = Billing.Pay((string)order["orderId"], (int)order["money"]);
                     SendMessage("RechargeResult", new JObject { ["code"] = paid ? 0 : 1, ["msg"] = paid ? "" : "unpaid", ["money"] = paid ? order["money"] : 0 });
                     break;
                 case "Logout":

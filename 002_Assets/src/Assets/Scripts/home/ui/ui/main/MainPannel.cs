@@ -51,6 +51,16 @@ namespace Home
             playerHeadUI.SetMailNum();
             playerHeadUI.SetChatNum();
             ShowTeam();
+            LogicSystem.Single.UpdateGamePlayer_Event += __OnUpdateGamePlayer;
+        }
+
+        /// <summary>
+        /// 玩家数据更新(如领取奖励)后刷新金币钻石
+        /// </summary>
+        private void __OnUpdateGamePlayer()
+        {
+            UpdateGold();
+            UpdateDiamond();
         }
 
         private void Update()
@@ -65,6 +75,7 @@ namespace Home
 
         private void OnDestroy()
         {
+            LogicSystem.Single.UpdateGamePlayer_Event -= __OnUpdateGamePlayer;
             if (playerHeadUI != null)
                 Destroy(playerHeadUI.gameObject);
         }
@@ -119,7 +130,7 @@ namespace Home
             TalentInfoUIPanel.Create().Init(player.heroId, false, player.heroManager.HeroMap[player.heroId].talentList);
         }
         /// <summary>月卡(ActivityMonth)</summary>
-        public void OnClickMonthCard() { __ShowNotOpen(); }
+        public void OnClickMonthCard() { OpenScreen("UI/Activity/ActivityMonth", CommStaticVariable.PopUp_SecondHierarchy); }
         /// <summary>荣誉之路奖励(HonorRoadReward3CellItem)</summary>
         public void OnClickHonorRoad()
         {
