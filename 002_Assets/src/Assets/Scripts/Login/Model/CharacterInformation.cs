@@ -124,6 +124,12 @@ namespace Home
                 }
             }
 
+            void OnDestroy()
+            {
+                if (system != null)
+                    system.netMsgMap.UnRegisterMessage(30006, OnModifyHeadResponse);
+            }
+
 			/// <summary>
 			/// 点击头像
 			/// </summary>

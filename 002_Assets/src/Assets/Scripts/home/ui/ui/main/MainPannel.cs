@@ -110,7 +110,11 @@ namespace Home
         /// <summary>邮件(MailUIPanel)</summary>
         public void OnClickMail() { OpenScreen("UI/Mail/MailUIPanel", CommStaticVariable.PopUp_ThirdHierarchy); }
         /// <summary>玩家信息(CharacterPannel, 存于Panel_CharacterInformation)</summary>
-        public void OnClickCharacter() { __ShowNotOpen(); }
+        public void OnClickCharacter()
+        {
+            OpenScreen("UI/RolePicture/Panel_RoleBg", CommStaticVariable.PopUp_FirstHierarchy);
+            Panel_CharacterInformation = OpenScreen("UI/RolePicture/Panel_CharacterInformation", CommStaticVariable.PopUp_SecondHierarchy);
+        }
         /// <summary>设置(旧版HomeSettingsUI)</summary>
         public void OnClickSetting()
         {
