@@ -32,13 +32,14 @@ namespace GameServer
         {
             __players = JsonConvert.DeserializeObject<List<PlayerData>>(File.ReadAllText(playersPath)).ToDictionary(p => p.account);
             RegisterLogin();
+            RegisterMail();
+            RegisterUnion();
+            RegisterHead();
+            RegisterGuide();
             RegisterSettings();
             RegisterHero();
             RegisterRank();
             RegisterActivity();
-            RegisterMail();
-            RegisterUnion();
-            RegisterHead();
         }
 
         public void Start(int port)

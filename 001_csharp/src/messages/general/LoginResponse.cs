@@ -19,10 +19,6 @@ namespace com.storm.message.general
         [ProtoMember(10)] public long serverTime;
         [ProtoMember(11)] public int gold;
         [ProtoMember(12)] public int diamond;
-        [ProtoMember(20)] public List<HeroMsgData> heroes = new List<HeroMsgData>();
-        [ProtoMember(21)] public string inviteCode;
-        [ProtoMember(22)] public bool intimacyInvite;
-        [ProtoMember(23)] public List<MyWayMsgInfo> myWayList = new List<MyWayMsgInfo>();
         [ProtoMember(13)] public List<string> headList = new List<string>();
         [ProtoMember(14)] public string unionId;
         [ProtoMember(15)] public int unionTitle;
@@ -30,5 +26,10 @@ namespace com.storm.message.general
         /// Unread mails.
         /// </summary>
         [ProtoMember(16)] public int mailNum;
+        [ProtoMember(17)] public int guideId;
+        [ProtoMember(20)] public List<HeroMsgData> heroes = new List<HeroMsgData>();
+        [ProtoMember(21)] public string inviteCode;
+        [ProtoMember(22)] public bool intimacyInvite;
+        [ProtoMember(23)] public List<MyWayMsgInfo> myWayList = new List<MyWayMsgInfo>();
     }
 }

@@ -42,10 +42,10 @@ public class LoginSystem : IGameStateSystem
         {
             playerId = response.playerId, userId = response.userId, roleName = response.roleName, level = response.level, exp = response.exp,
             heroId = response.heroId, curCup = response.cup, HeadImg = response.head, gold = response.gold, diamond = response.diamond,
-            inviteCode = response.inviteCode, intimacyInviteEnable = response.intimacyInvite, myWayList = response.myWayList,
             headList = response.headList, unionId = response.unionId, untionTitle = response.unionTitle,
+            guideStep = response.guideId,
+            inviteCode = response.inviteCode, intimacyInviteEnable = response.intimacyInvite, myWayList = response.myWayList,
         };
-        RedDotModel.Single.Mail_RedDot = response.mailNum;
         foreach (var hero in response.heroes)
         {
             root.gamePlayer.heroManager.HeroMap[hero.heroId] = new HeroInfo { heroId = hero.heroId, level = hero.level, exp = hero.exp, cup = hero.cup, talentList = hero.talentList };
@@ -55,6 +55,7 @@ public class LoginSystem : IGameStateSystem
                 root.gamePlayer.heroExp = hero.exp;
             }
         }
+        RedDotModel.Single.Mail_RedDot = response.mailNum;
         GameDefine define = root.constantDefine;
         define.serverTime = response.serverTime;
         define.initServerTime = System.DateTimeOffset.FromUnixTimeMilliseconds(response.serverTime).LocalDateTime;
