@@ -5,8 +5,6 @@ namespace com.storm.message.pvp
     [ProtoContract] public class BattleAgainRequest : Extensible { }
     [ProtoContract] public class BattleAgainResponse : Extensible { }
     [ProtoContract] public class BattleBalanceMsgInfo : Extensible { }
-    [ProtoContract] public class BattleChangeModeRequest : Extensible { }
-    [ProtoContract] public class BattleChangeModeResponse : Extensible { }
     [ProtoContract] public class BattleExitFinishRequest : Extensible { }
     [ProtoContract] public class BattleExitFinishResponse : Extensible { }
     [ProtoContract] public class BattleFinishResponse : Extensible { }

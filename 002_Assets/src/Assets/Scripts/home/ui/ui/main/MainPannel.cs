@@ -152,6 +152,14 @@ namespace Home
             playerHeadUI.panelButton.SetActive(false);
             playerHeadUI.panelBackMain.SetActive(true);
         }
+        /// <summary>玩法选择(TaskUIPanel)</summary>
+        public void OnClickMode()
+        {
+            if (GameRoot.instance.gamePlayer.roomMsgInfo == null)
+                MessageBox.Instance().ShowMsgBox(CommMethod.GetStrLanguage(131126));
+            else
+                OpenScreen("UI/Playing/TaskUIPanel", CommStaticVariable.PopUp_SecondHierarchy);
+        }
         /// <summary>背包(BackPackUIMode)</summary>
         public void OnClickBackPack()
         {
