@@ -42,7 +42,7 @@ namespace GameServer
                 headList = player.headList, unionId = player.unionId, unionTitle = player.untionTitle,
                 mailNum = Mailbox(player).Count(m => !m.isRead),
                 gold = player.gold, diamond = player.diamond, guideId = player.guideId,
-                heroes = player.heroes, inviteCode = player.inviteCode, intimacyInvite = player.intimacyInvite, myWayList = MyWayList(player),
+                heroes = player.heroes, inviteCode = player.inviteCode, intimacyInvite = player.intimacyInvite, myWayList = MyWayList(player), unionMaxNum = UNION_MAX_NUM,
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             });
         }

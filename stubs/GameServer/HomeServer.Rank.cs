@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using com.storm.message;
+using com.storm.message.friend;
 using com.storm.message.player;
 using Table;
 
@@ -9,6 +10,11 @@ namespace GameServer
 {
     public partial class HomeServer
     {
+        /// <summary>
+        /// How many members a union can have.
+        /// </summary>
+        private const int UNION_MAX_NUM = 30;
+
         private void RegisterRank()
         {
             On<RankListRequest>(OnRankList);
@@ -29,7 +35,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The leaderboards: the cup one lists every player by cups (most first) with the asker's place (0 when not listed).
+        /// The leaderboards with the asker's place (0 when not listed): players by cups, unions by their members' cups.
         /// </summary>
         private void OnRankList(Session session, RankListRequest request)
         {
@@ -40,7 +46,30 @@ namespace GameServer
                 response.info.rankInfoList = players.Select(p => new PlayerRankMsgInfo { playerId = p.playerId, name = p.roleName, head = p.head, cup = p.cup }).ToList();
                 response.info.rank = players.IndexOf(session.player) + 1;
             }
+            else
+            {
+                List<UnionRankMsgInfo> unions = __unions.Select(u => UnionRank(u.Key, u.Value)).OrderByDescending(u => u.totalCup).ToList();
+                response.info.unionInfoList = unions;
+                response.info.myUnionInfo = unions.Find(u => u.unionId == session.player.unionId);
+                response.info.rank = unions.IndexOf(response.info.myUnionInfo) + 1;
+            }
             session.Send(30064, response);
+        }
+
+        /// <summary>
+        /// A union's line on the leaderboard: its members' cups and how many of them are online.
+        /// </summary>
+        private UnionRankMsgInfo UnionRank(string unionId, UnionDetailMsgInfo union)
+        {
+            List<PlayerData> members = __players.Values.Where(p => p.unionId == unionId).ToList();
+            List<PlayerData> online;
+            lock (__sessions) online = __sessions.Select(x => x.player).ToList();
+            return new UnionRankMsgInfo
+            {
+                unionId = unionId, name = union.name, desc = union.desc, headId = union.headId, memberNum = members.Count,
+                leaderId = members.Where(p => p.untionTitle == 3).Select(p => p.playerId).FirstOrDefault(), totalCup = members.Sum(p => p.cup),
+                onlineNum = members.Count(online.Contains),
+            };
         }
 
         /// <summary>

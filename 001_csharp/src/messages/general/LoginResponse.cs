@@ -31,5 +31,6 @@ namespace com.storm.message.general
         [ProtoMember(21)] public string inviteCode;
         [ProtoMember(22)] public bool intimacyInvite;
         [ProtoMember(23)] public List<MyWayMsgInfo> myWayList = new List<MyWayMsgInfo>();
+        [ProtoMember(24)] public int unionMaxNum;
     }
 }

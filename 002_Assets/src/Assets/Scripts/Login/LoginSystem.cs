@@ -44,7 +44,7 @@ public class LoginSystem : IGameStateSystem
             heroId = response.heroId, curCup = response.cup, HeadImg = response.head, gold = response.gold, diamond = response.diamond,
             headList = response.headList, unionId = response.unionId, untionTitle = response.unionTitle,
             guideStep = response.guideId,
-            inviteCode = response.inviteCode, intimacyInviteEnable = response.intimacyInvite, myWayList = response.myWayList,
+            inviteCode = response.inviteCode, intimacyInviteEnable = response.intimacyInvite, myWayList = response.myWayList, unionMaxNum = response.unionMaxNum,
         };
         foreach (var hero in response.heroes)
         {
