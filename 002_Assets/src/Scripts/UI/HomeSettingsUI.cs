@@ -61,11 +61,11 @@ public class HomeSettingsUI : TUINode<HomeSettingsUI>
 
     public void OnIntimacyInviteClick()
     {
+        bool stat = System.Array.IndexOf(buttonSprites, uiIntimacyInviteBtnImage.sprite) != 0;
+        GameRoot.instance.gamePlayer.intimacyInviteEnable = stat;
         var msg = new ModifyIntimacyInviteRequest();
         msg.inviteFlag = GameRoot.instance.gamePlayer.intimacyInviteEnable;
         GameRoot.instance.SendData((int)msg.cmd, msg, false);
-        bool stat = System.Array.IndexOf(buttonSprites, uiIntimacyInviteBtnImage.sprite) != 0;
-        GameRoot.instance.gamePlayer.intimacyInviteEnable = stat;
         uiIntimacyInviteBtnImage.sprite = stat ? buttonSprites[0] : buttonSprites[1];
         uiIntimacyInviteBtnText.text = stat ? CommMethod.GetStrLanguage(330046) : CommMethod.GetStrLanguage(330045);
     }
