@@ -40,6 +40,7 @@ namespace GameServer
             RegisterHero();
             RegisterRank();
             RegisterActivity();
+            RegisterMatch();
         }
 
         public void Start(int port)
@@ -48,11 +49,13 @@ namespace GameServer
             __listener.Start();
             this.port = ((IPEndPoint)__listener.LocalEndpoint).Port;
             new Thread(AcceptLoop) { IsBackground = true }.Start();
+            warServer.Start(0);
         }
 
         public void Stop()
         {
             __listener.Stop();
+            warServer.Stop();
             lock (__sessions) __sessions.ForEach(s => s.tcpClient.Close());
         }
 

@@ -3,4 +3,7 @@ namespace Component { }
 namespace Utils { }
 namespace ExcelConfig { }
 namespace Framework.ResourceSystem { }
+namespace War.Ball { }
+namespace Stage { }
+namespace Skill { }
 namespace com.storm.common.model.player { }
