@@ -40,7 +40,11 @@ namespace GameServer
             RegisterHero();
             RegisterRank();
             RegisterActivity();
+            RegisterQuest();
             RegisterMatch();
+            RegisterFriend();
+            RegisterChat();
+            RegisterRoom();
         }
 
         public void Start(int port)
@@ -108,6 +112,7 @@ namespace GameServer
             catch (IOException) { }
             catch (ObjectDisposedException) { }
             lock (__sessions) __sessions.Remove(session);
+            if (session.player != null) session.player.offlineTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             session.tcpClient.Close();
         }
     }

@@ -20,12 +20,12 @@ namespace Game.Tests
         static bool Active(string path) { GameObject go = EngineHost.Find(path); return go != null && go.activeInHierarchy; }
 
         [Fact]
-        public void LeaderboardByCupsHonorRoadClaimedOnceAndMonthCardStaysUnpaid()
+        public void LeaderboardHonorRoadMonthCardTalentAndModeThroughTheServer()
         {
             var server = new HomeServer(Path.Combine(AppContext.BaseDirectory, "players.json"));
             try
             {
-                MailTests.Home(server, "guest");
+                GameRoot root = MailTests.Home(server, "guest");
                 EngineHost.Click(UI + "Layer4/PlayerHeadUI/PanelButton/Btn_Menu");
                 MailTests.Run(0.5f);
                 EngineHost.Click(UI + "Layer4/HomeSettingUIWidget(Clone)/Btn_Top");
@@ -33,7 +33,7 @@ namespace Game.Tests
                 Assert.Equal("2", MailTests.Until(top + "Obj_Cup/Txt_Top", "2"));
                 MailTests.Run(0.2f);
                 Transform rows = EngineHost.Find(top + "Scroll/Content").transform;
-                Assert.Equal(new[] { "Friend 80", "Guest 35" }, Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i))
+                Assert.Equal(new[] { "Friend 80", "Guest 35", "Rookie 10" }, Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i))
                     .Select(r => r.Find("Txt_Name").GetComponent<Text>().text + " " + r.Find("Txt_Cup").GetComponent<TMPro.TMP_Text>().text));
 
                 EngineHost.Click(FOOTER + "Btn_HonorRoad");
@@ -55,6 +55,19 @@ namespace Game.Tests
                 EngineHost.Click(UI + "Layer2/ActivityMonth(Clone)/Btn_Receive");
                 MailTests.Run(1.6f);
                 Assert.Equal("Buy the month card first", MailTests.Until(TOAST, "Buy the month card first"));
+
+                EngineHost.Click(FOOTER + "Btn_Talent");
+                MailTests.Run(0.1f);
+                EngineHost.Find(UI + "Layer4/TalentInfoUIPanel(Clone)").GetComponentsInChildren<TalentInfoUIItem>()[1].OnClick();
+                EngineHost.Click(UI + "Layer4/TalentInfoUIPanel(Clone)/Btn_Save");
+                MailTests.Run(3, () => EngineHost.Find(UI + "Layer4/TalentInfoUIPanel(Clone)") == null);
+                Assert.Equal(new[] { "1", "0", "0" }, root.gamePlayer.heroManager.HeroMap["1001"].talentList);
+
+                EngineHost.Click(FOOTER + "Btn_Mode");
+                MailTests.Run(0.1f);
+                EngineHost.Click(UI + "Layer2/TaskUIPanel(Clone)/Content/Mode1");
+                MailTests.Run(3, () => root.gamePlayer.roomMsgInfo.warModeId == "2");
+                Assert.Null(EngineHost.Find(UI + "Layer2/TaskUIPanel(Clone)"));
             }
             finally
             {

@@ -55,7 +55,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BossMatchFromHomeRunsToItsTimeEndAndTheServerRecordsTheResult()
+        public void BossMatchFromHomeWithRobotsRunsToItsEndAndTheServerRecordsTheResult()
         {
             GameRoot root = Home(out HomeServer server);
             try
@@ -64,9 +64,9 @@ namespace Game.Tests
                 PlayerData player = server.GetPlayer("guest");
                 Assert.Equal(1, player.warCount);
                 Assert.Equal(1, player.lastWarResult.type);
-                Assert.Equal(300, player.lastWarResult.time);
                 Assert.Equal(3, player.lastWarResult.groupInfo1.playerInfos.Count);
-                Assert.Equal((int)PBMessage.BATTLE_RES.FLAT, player.lastWarResult.groupInfo1.winState);
+                WCBattleFinishRequest result = player.lastWarResult;    // the robots score to the max before the time end
+                Assert.True(result.time < 300 && Math.Max(result.groupInfo1.teamScore, result.groupInfo2.teamScore) >= 40);
             }
             finally
             {
