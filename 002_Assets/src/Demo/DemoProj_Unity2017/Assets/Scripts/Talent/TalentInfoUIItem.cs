@@ -29,6 +29,7 @@ public class TalentInfoUIItem : MonoBehaviour
         __talentLv = talentLv;
         __infoIndex = infoIndex;
         __onClick = onClick;
+        name = "Talent" + (talentLv + 1) + "_" + infoIndex;
         BuffTable.Config buff = GameTableManager.instance.GetTable<BuffTable>().configs[buffConfigIndex];
         img_Icon.sprite = Resources.Load<Sprite>(buff.icon);
         txt_Name.text = CommMethod.GetStrLanguage(buff.nameIndex);
