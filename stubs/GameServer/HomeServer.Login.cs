@@ -31,6 +31,9 @@ namespace GameServer
                 player.inviteCode = "IV" + player.playerId;
                 player.myWayReceived.Clear();
                 player.monthCards.Clear();
+                player.friends.Clear();
+                player.unionId = null;
+                player.untionTitle = 0;
                 __players[account] = player;
             }
             session.player = player;
@@ -42,9 +45,12 @@ namespace GameServer
                 headList = player.headList, unionId = player.unionId, unionTitle = player.untionTitle,
                 mailNum = Mailbox(player).Count(m => !m.isRead),
                 gold = player.gold, diamond = player.diamond, guideId = player.guideId,
-                heroes = player.heroes, inviteCode = player.inviteCode, intimacyInvite = player.intimacyInvite, myWayList = MyWayList(player),
+                heroes = player.heroes, inviteCode = player.inviteCode, intimacyInvite = player.intimacyInvite, myWayList = MyWayList(player), unionMaxNum = UNION_MAX_NUM,
                 serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                isDoNotDisturb = player.isDoNotDisturb, roomInfo = RoomFor(player),
+                friendInfos = player.friends.Select(FindPlayer).Where(p => p != null).Select(FriendMsgOf).ToList(),
             });
+            SendUnionSysMsgs(session);
         }
     }
 }

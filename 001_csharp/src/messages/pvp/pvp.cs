@@ -5,8 +5,6 @@ namespace com.storm.message.pvp
     [ProtoContract] public class BattleAgainRequest : Extensible { }
     [ProtoContract] public class BattleAgainResponse : Extensible { }
     [ProtoContract] public class BattleBalanceMsgInfo : Extensible { }
-    [ProtoContract] public class BattleChangeModeRequest : Extensible { }
-    [ProtoContract] public class BattleChangeModeResponse : Extensible { }
     [ProtoContract] public class BattleExitFinishRequest : Extensible { }
     [ProtoContract] public class BattleExitFinishResponse : Extensible { }
     [ProtoContract] public class BattleFinishResponse : Extensible { }
@@ -37,8 +35,6 @@ namespace com.storm.message.pvp
     [ProtoContract] public class FightRecordListRequest : Extensible { }
     [ProtoContract] public class FightRecordListResponse : Extensible { }
     [ProtoContract] public class FightRecordMsgInfo : Extensible { }
-    [ProtoContract] public class LeaderKickPlayerRequest : Extensible { }
-    [ProtoContract] public class LeaderKickPlayerResponse : Extensible { }
     [ProtoContract] public class NotifyBattleAgainResponse : Extensible { }
     [ProtoContract] public class NotifyBattleExitFinishResponse : Extensible { }
     [ProtoContract] public class NotifyBattleSelectHeroResponse : Extensible { }

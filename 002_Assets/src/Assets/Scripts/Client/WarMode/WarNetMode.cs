@@ -155,6 +155,7 @@ namespace War.ClientMode
             mainLogic.StartGame();
             clientPlayer = mainLogic.GetWarPlayerByIndex(__playerIndex);
             actorFactory.SetClientPlayerChanged(clientPlayer.index);
+            if (warSystem != null && warSystem.clientMode == this) warSystem.OnStartGame(__playerIndex);
             if (__loadingUI != null)
             {
                 Object.Destroy(__loadingUI.gameObject);

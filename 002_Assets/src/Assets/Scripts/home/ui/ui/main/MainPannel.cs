@@ -58,6 +58,16 @@ namespace Home
             playerHeadUI.SetMailNum();
             playerHeadUI.SetChatNum();
             ShowTeam();
+            LogicSystem.Single.UpdateGamePlayer_Event += __OnUpdateGamePlayer;
+        }
+
+        /// <summary>
+        /// 玩家数据更新(如领取奖励)后刷新金币钻石
+        /// </summary>
+        private void __OnUpdateGamePlayer()
+        {
+            UpdateGold();
+            UpdateDiamond();
         }
 
         private void Update()
@@ -72,6 +82,7 @@ namespace Home
 
         private void OnDestroy()
         {
+            LogicSystem.Single.UpdateGamePlayer_Event -= __OnUpdateGamePlayer;
             if (__homeSystem != null)
                 __homeSystem.netMsgMap.UnRegisterMessage((int)G2C_PROTO.NOTIFY_WAR_INFO_RESPONSE, OnNotifyWarInfoResponse);
             if (playerHeadUI != null)
@@ -92,7 +103,7 @@ namespace Home
         }
 
         /// <summary>聊天(ChatUIPanel)</summary>
-        public void OnClickChat() { __ShowNotOpen(); }
+        public void OnClickChat() { OpenScreen("UI/Chat/ChatUIPanel", CommStaticVariable.PopUp_FirstHierarchy); }
         /// <summary>侧边菜单(HomeSettingUIWidget, 存于SettingUIWidget)</summary>
         public void OnClickMenu()
         {
@@ -102,13 +113,15 @@ namespace Home
                 SettingUIWidget.GetComponent<HomeSettingUIWidget>().OnClickClose();
         }
         /// <summary>好友(FriendUIPanel)</summary>
-        public void OnClickFriend() { __ShowNotOpen(); }
+        public void OnClickFriend() { OpenScreen("UI/Friend/FriendUIPanel", CommStaticVariable.PopUp_FirstHierarchy); }
         /// <summary>头像选择(HeadIconPanel)</summary>
         public void OnClickHeadIcon() { OpenScreen("UI/HomeUI/HeadIconPanel", CommStaticVariable.PopUp_FirstHierarchy); }
-        /// <summary>邮件(MailUIPanel)</summary>
-        public void OnClickMail() { OpenScreen("UI/Mail/MailUIPanel", CommStaticVariable.PopUp_ThirdHierarchy); }
         /// <summary>玩家信息(CharacterPannel, 存于Panel_CharacterInformation)</summary>
-        public void OnClickCharacter() { __ShowNotOpen(); }
+        public void OnClickCharacter()
+        {
+            OpenScreen("UI/RolePicture/Panel_RoleBg", CommStaticVariable.PopUp_FirstHierarchy);
+            Panel_CharacterInformation = OpenScreen("UI/RolePicture/Panel_CharacterInformation", CommStaticVariable.PopUp_SecondHierarchy);
+        }
         /// <summary>设置(旧版HomeSettingsUI)</summary>
         public void OnClickSetting()
         {
@@ -128,7 +141,7 @@ namespace Home
             TalentInfoUIPanel.Create().Init(player.heroId, false, player.heroManager.HeroMap[player.heroId].talentList);
         }
         /// <summary>月卡(ActivityMonth)</summary>
-        public void OnClickMonthCard() { __ShowNotOpen(); }
+        public void OnClickMonthCard() { OpenScreen("UI/Activity/ActivityMonth", CommStaticVariable.PopUp_SecondHierarchy); }
         /// <summary>荣誉之路奖励(HonorRoadReward3CellItem)</summary>
         public void OnClickHonorRoad()
         {
@@ -145,6 +158,14 @@ namespace Home
             }
             playerHeadUI.panelButton.SetActive(false);
             playerHeadUI.panelBackMain.SetActive(true);
+        }
+        /// <summary>玩法选择(TaskUIPanel)</summary>
+        public void OnClickMode()
+        {
+            if (GameRoot.instance.gamePlayer.roomMsgInfo == null)
+                MessageBox.Instance().ShowMsgBox(CommMethod.GetStrLanguage(131126));
+            else
+                OpenScreen("UI/Playing/TaskUIPanel", CommStaticVariable.PopUp_SecondHierarchy);
         }
         /// <summary>背包(BackPackUIMode)</summary>
         public void OnClickBackPack()
@@ -245,7 +266,19 @@ namespace Home
                 GameObject row = new GameObject(player.playerId);
                 row.transform.SetParent(obj_Team, false);
                 row.AddComponent<Text>().text = player.name;
+                string playerId = player.playerId;
+                if (playerId != GameRoot.instance.gamePlayer.playerId)
+                    row.AddComponent<Button>().onClick.AddListener(() => __OnClickTeammate(playerId, row));
             }
+        }
+
+        /// <summary>
+        /// 点击队友: 弹出队友窗口(踢出, 信息, 加好友)
+        /// </summary>
+        void __OnClickTeammate(string playerId, GameObject row)
+        {
+            GameObject window = OpenScreen("UI/Friend/TeammateClickUIWindow", CommStaticVariable.PopUp_SecondHierarchy);
+            window.GetComponent<TeammateClickUIWindow>().Init(playerId, row.transform.localPosition);
         }
 
         /// <summary>
