@@ -113,5 +113,22 @@ namespace Game.Tests
             Assert.NotNull(EngineHost.Find("effects.unity3d#explode(Clone)"));
             Assert.Equal(70, P(logic, 2).hp);
         }
+
+        static bool HitEffectOn(WarLogic logic, int player)
+        {
+            return P(logic, player).roleActor.GetRoleTransform().GetComponentsInChildren<Transform>().Any(t => t.name == "effects.unity3d#skillhit(Clone)");
+        }
+
+        [Fact]
+        public void DartShowsTheSkillHitEffectOnTheEnemyItHitsForItsKeepTime()
+        {
+            WarLogic logic = Match(0, -4, 2.5f, 4);
+            Assert.True(P(logic, 0).skillBag.FireSkill(0));
+            Run(logic, 3);
+            Assert.True(HitEffectOn(logic, 2));
+            Assert.False(HitEffectOn(logic, 3));
+            Run(logic, 6);
+            Assert.False(HitEffectOn(logic, 2));
+        }
     }
 }

@@ -15,6 +15,7 @@ namespace War.SkillScript
         public override void OnBind(WarLogic mainLogic, int roleIndex, int bagIndex)
         {
             base.OnBind(mainLogic, roleIndex, bagIndex);
+            __isHitOnResult = false;
             __bulletConfigIndex = GameTableManager.instance.GetTable<SkillBulletItemTable>().indexMap[__skillConfig.value0];
         }
 
@@ -55,6 +56,9 @@ namespace War.SkillScript
 
         private void __OnBulletHit(int bulletIndex, int targetRoleIndex)
         {
+            __hitNodes.Clear();
+            __hitNodes.Add(new LogicActionManager.RoleNode { index = targetRoleIndex });
+            __OnSkillHit(__hitNodes);
             __OnHitRole(targetRoleIndex);
         }
 
@@ -66,6 +70,7 @@ namespace War.SkillScript
             __hitNodes.Clear();
             __mainLogic.logicActionManager.GetTargetFlagRoles(bullet.position, __bindRole.camp, bullet.config.radius, __hitNodes,
                 (int)LogicActionManager.RoleNode.Type.TROOP, __skillConfig.targetFlag, __skillConfig.attackType, __roleIndex);
+            __OnSkillHit(__hitNodes);
             for (int i = 0; i < __hitNodes.Count; i++) __OnHitRole(__hitNodes[i].index);
         }
     }

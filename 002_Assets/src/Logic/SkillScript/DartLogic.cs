@@ -22,6 +22,7 @@ namespace War.SkillScript
         public override void OnBind(WarLogic mainLogic, int roleIndex, int bagIndex)
         {
             base.OnBind(mainLogic, roleIndex, bagIndex);
+            __isHitOnResult = false;
             currentDartRdius = __skillConfig.radius;
             __dartBuffConfigIndex = GameTableManager.instance.GetTable<BuffTable>().indexMap[__scriptValues[DART_BUFF_ID_INDEX].nValue];
         }
@@ -53,6 +54,7 @@ namespace War.SkillScript
 
         private void __OnDartOK(List<LogicActionManager.RoleNode> targetNodes)
         {
+            __OnSkillHit(targetNodes);
             for (int i = 0; i < targetNodes.Count; ++i)
             {
                 WarRole target = __mainLogic.warRoles[targetNodes[i].index];

@@ -21,6 +21,10 @@ namespace War.SkillScript
         protected ScriptValue[] __scriptValues;
         protected List<LogicActionManager.RoleNode> __skillTargets = new List<LogicActionManager.RoleNode>();
         protected ISkillActor __skillActor;
+        /// <summary>
+        /// 技能结果直接命中选中的目标（选自己的技能、飞镖和子弹不算）
+        /// </summary>
+        protected bool __isHitOnResult;
         private SkillBag.SkillNode __node;
 
         public virtual void OnBind(WarLogic mainLogic, int roleIndex, int bagIndex)
@@ -33,6 +37,7 @@ namespace War.SkillScript
             __skillConfig = GameTableManager.instance.GetTable<SkillTable>().configs[__node.skillConfigIndex];
             __scriptValues = __skillConfig.scriptValues;
             __skillActor = mainLogic.actorFactory.CreateSkillAcor(__node.skillConfigIndex, roleIndex);
+            __isHitOnResult = __skillConfig.targetFlag != SELF_TARGET_FLAG;
         }
 
         /// <summary>
@@ -43,6 +48,7 @@ namespace War.SkillScript
         {
             if (__node.state == State.MULTIPLY)
             {
+                if (__isHitOnResult) __OnSkillHit(__skillTargets);
                 OnSkillResult();
                 return true;
             }
@@ -131,6 +137,17 @@ namespace War.SkillScript
             if (__node.state == State.MULTIPLY) __node.state = State.RUNNING;
         }
 
+        /// <summary>
+        /// 命中目标：目标身上的命中特效，再次释放时用第二个特效
+        /// </summary>
+        protected void __OnSkillHit(List<LogicActionManager.RoleNode> targetNodes)
+        {
+            if (__skillActor == null) return;
+            ISkillMulityHitActor hitActor = __skillActor.GetSkillHitActor() as ISkillMulityHitActor;
+            if (hitActor != null) hitActor.SetUsedIndex(__node.state == State.MULTIPLY ? 1 : 0);
+            __skillActor.OnSkillHit(targetNodes);
+        }
+
         public virtual void Destroy()
         {
             if (__skillActor != null) __skillActor.Destroy();
@@ -151,6 +168,7 @@ namespace War.SkillScript
         {
             __node.state = State.RUNNING;
             if (__skillActor != null) __skillActor.OnSkillResult();
+            if (__isHitOnResult) __OnSkillHit(__skillTargets);
             OnSkillResult();
         }
     }
