@@ -16,6 +16,20 @@ namespace GameServer
         private void RegisterRoom()
         {
             On<LeaderKickPlayerRequest>(OnLeaderKickPlayer);
+            On<BattleChangeModeRequest>(OnBattleChangeMode);
+        }
+
+        /// <summary>
+        /// Only the room's leader changes the room's game mode.
+        /// </summary>
+        private void OnBattleChangeMode(Session session, BattleChangeModeRequest request)
+        {
+            var response = new BattleChangeModeResponse { warModeId = request.warModeId };
+            if (!__rooms.TryGetValue(request.roomId ?? "", out RoomMsgInfo room) || room.leaderId != session.player.playerId)
+                response.state = ErrorCode.ROOM_NOT_LEADER;
+            else room.warModeId = request.warModeId;
+            Log(session.player.roleName + " room " + request.roomId + " mode " + request.warModeId + ": " + response.state);
+            session.Send(36004, response);
         }
 
         private RoomMsgInfo RoomOf(string playerId)

@@ -31,6 +31,7 @@ namespace com.storm.message.general
         [ProtoMember(21)] public string inviteCode;
         [ProtoMember(22)] public bool intimacyInvite;
         [ProtoMember(23)] public List<MyWayMsgInfo> myWayList = new List<MyWayMsgInfo>();
+        [ProtoMember(24)] public int unionMaxNum;
         [ProtoMember(30)] public bool isDoNotDisturb;
         [ProtoMember(31)] public RoomMsgInfo roomInfo;
         [ProtoMember(32)] public List<com.storm.message.friend.PlayerFriendMsgInfo> friendInfos = new List<com.storm.message.friend.PlayerFriendMsgInfo>();

@@ -17,6 +17,7 @@ namespace Table
             public string modelRes;
             public string stringValue;
             public string icon;
+            public string bindBone;                 //表现特效绑定的骨骼
             public int nameIndex;                   //名字(语言id), 天赋用
         }
     }

@@ -325,6 +325,20 @@ namespace War.Actor.Impl
                 __hpController.SetScore(score);
         }
 
+        /// <summary>
+        /// 本地玩家确定后：重设血条样式和自己角色的指向标
+        /// </summary>
+        public override void SetClientPlayer(int playerRoleIndex)
+        {
+            if (__roleTransform == null)
+                return;
+            ChangeCamp(__bindRole.camp);
+            if (playerRoleIndex == __bindRole.index && GameTableManager.instance.GetTable<RoleTable>().configs[__bindRole.configIndex].type == 0)
+                ChangeRoleZhizhen(0);
+            else if (__zhizhen != null)
+                __zhizhen.gameObject.SetActive(false);
+        }
+
         public void ChangeCamp(int camp)
         {
             WarRole clientPlayer = __mainLogic.warRoles[__actorManager.GetClientPlayerRoleIndex()];
@@ -412,6 +426,8 @@ namespace War.Actor.Impl
         /// <param name="isLastLoop">最后一个动作是否循环</param>
         public void PlayActionQueue(List<int> actionKeys, bool isLastLoop)
         {
+            if (__currentLayersAction == null || __spineController == null)
+                return;
             RoleTable.RoleAction action = null;
             List<string> actionNames = new List<string>();
             int count, i = 0;
@@ -419,7 +435,7 @@ namespace War.Actor.Impl
             for (; i < count; i++)
             {
                 action = __currentLayersAction[__currentLayerIndex].roleActions[actionKeys[i]];
-                actionNames.Add(action.animations[__spineController.currentRotateIndex > 1 ? 0 : 1]);
+                actionNames.Add(action.animations[action.animations.Length == 1 || __spineController.currentRotateIndex > 1 ? 0 : 1]);
             }
 
             __spineController.PlayQueue(actionNames, isLastLoop);
@@ -612,6 +628,8 @@ namespace War.Actor.Impl
         {
             //执行销毁方法
             base.Destroy();
+            if (__moveController != null)
+                __bindRole.navAgent.roleMoveHandler -= __moveController.Move;
             //销毁根节点
             if (__roleTransform != null)
             {

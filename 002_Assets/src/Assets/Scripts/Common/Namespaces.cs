@@ -3,6 +3,10 @@ namespace Component { }
 namespace Utils { }
 namespace ExcelConfig { }
 namespace Framework.ResourceSystem { }
+namespace page.client { }
+namespace Generic { }
+namespace War.AttackorScript.Base { }
+namespace War.Skill { }
 namespace War.Ball { }
 namespace Stage { }
 namespace Skill { }

@@ -151,6 +151,7 @@ namespace War
             __warRoles.Add(role);
             role.roleActor = actorFactory.CreateRoleActor(this, role);
             role.roleActor.Reset(configIndex);
+            role.PlayDefault();
             role.skillBag = new SkillBag(this, role);
             role.skillBag.AddRoleSkills();
             return role.index;
@@ -224,6 +225,7 @@ namespace War
         /// </summary>
         public void Destroy()
         {
+            skillManager.Destroy();
             robortManager.Destroy();
             for (int i = 0; i < __warRoles.Count; ++i) __warRoles[i].Destroy();
             __warRoles.Clear();

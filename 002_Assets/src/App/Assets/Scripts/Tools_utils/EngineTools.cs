@@ -25,6 +25,17 @@ namespace Utils
         }
 
         /// <summary>
+        /// 设置物体及其所有子孙节点的图层
+        /// </summary>
+        public static void SetGameObjectLayer(GameObject root, int layer)
+        {
+            root.layer = layer;
+            Transform transform = root.transform;
+            for (int i = 0, count = transform.childCount; i < count; ++i)
+                SetGameObjectLayer(transform.GetChild(i).gameObject, layer);
+        }
+
+        /// <summary>
         /// 设置父节点; isResetLocal: 放到父节点原点, 不旋转(保留缩放)
         /// </summary>
         public static void SetParent(Transform child, Transform parent, bool worldPositionStays, bool isResetLocal)
@@ -37,12 +48,14 @@ namespace Utils
         }
 
         /// <summary>
-        /// 世界坐标转为界面坐标：worldCamera（null 为主相机）投影到屏幕，再由界面相机转回
+        /// 世界坐标转为UI相机下的坐标, worldCamera为null时用主相机
         /// </summary>
-        public static Vector3 GetUIPositionFromWorldPosition(Vector3 worldPos, Camera uiCamera, Camera worldCamera)
+        public static Vector3 GetUIPositionFromWorldPosition(Vector3 worldPosition, Camera uiCamera, Camera worldCamera)
         {
-            Camera camera = worldCamera != null ? worldCamera : Camera.main;
-            return uiCamera.ScreenToWorldPoint(camera.WorldToScreenPoint(worldPos));
+            if (worldCamera == null)
+                worldCamera = Camera.main;
+            Vector3 screenPosition = worldCamera == null ? worldPosition : worldCamera.WorldToScreenPoint(worldPosition);
+            return uiCamera == null ? screenPosition : uiCamera.ScreenToWorldPoint(screenPosition);
         }
     }
 }

@@ -50,5 +50,12 @@ namespace GameUtils
             int time = Mathf.Max(0, (int)seconds);
             return string.Format("{0:D2}:{1:D2}", time / 60, time % 60);
         }
+
+        /// <summary>
+        /// 资源包里的材质需要重新指定着色器; 资源来自Resources时无需替换
+        /// </summary>
+        public static void ReplaceShaderForAssetBundles(GameObject gameObject)
+        {
+        }
     }
 }

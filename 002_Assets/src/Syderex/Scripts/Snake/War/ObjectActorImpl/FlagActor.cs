@@ -33,13 +33,13 @@ namespace War
                 float __moveSpeed;
                 Vector3 __poistion;
                 Sprite[] __sprites;
-                SpineRole __redFlowerRole;
-                SpineRole __blueflowerRole;
+                protected SpineRole __redFlowerRole;
+                protected SpineRole __blueflowerRole;
                 int __ownerIndex;
                 int __ownerCamp;
                 int __currentPercent;
                 Runner __runner;
-                SpineRole __currentSpineRole;
+                protected SpineRole __currentSpineRole;
                 WarFlowerUI __flowerUI;
                 GameObject __flowerRange;
                 ShadowPlane __shadowPlane;
@@ -107,6 +107,7 @@ namespace War
                     __flowerUI.gameObject.SetActive(false);
 
                     GameWarSystem.GetWarSystem().clientMode.gameEndDestroyObjects.Add(__flowerUI.gameObject);
+                    GameWarSystem.GetWarSystem().clientMode.gameEndDestroyObjects.Add(flowerActor);
                 }
 
              
@@ -144,6 +145,7 @@ namespace War
                     {
                         __shadowPlane = ShadowPlane.Create("Others/Shadow", null);
                         __shadowPlane.transform.position = __poistion;
+                        GameWarSystem.GetWarSystem().clientMode.gameEndDestroyObjects.Add(__shadowPlane.gameObject);
                     }
                     __shadowPlane.gameObject.SetActive(isShow);
                     if (isShow)

@@ -66,6 +66,7 @@ namespace Home
             playerHeadUI.SetChatNum();
             ShowTeam();
             ShowMatchChoice();
+            LogicSystem.Single.UpdateGamePlayer_Event += __OnUpdateGamePlayer;
         }
 
         /// <summary>
@@ -91,6 +92,15 @@ namespace Home
             }
         }
 
+        /// <summary>
+        /// 玩家数据更新(如领取奖励)后刷新金币钻石
+        /// </summary>
+        private void __OnUpdateGamePlayer()
+        {
+            UpdateGold();
+            UpdateDiamond();
+        }
+
         private void Update()
         {
             if (RedDotModel.Single.IsRefRedDot)
@@ -103,6 +113,7 @@ namespace Home
 
         private void OnDestroy()
         {
+            LogicSystem.Single.UpdateGamePlayer_Event -= __OnUpdateGamePlayer;
             if (__homeSystem != null)
                 __homeSystem.netMsgMap.UnRegisterMessage((int)G2C_PROTO.NOTIFY_WAR_INFO_RESPONSE, OnNotifyWarInfoResponse);
             if (playerHeadUI != null)
@@ -137,7 +148,11 @@ namespace Home
         /// <summary>头像选择(HeadIconPanel)</summary>
         public void OnClickHeadIcon() { OpenScreen("UI/HomeUI/HeadIconPanel", CommStaticVariable.PopUp_FirstHierarchy); }
         /// <summary>玩家信息(CharacterPannel, 存于Panel_CharacterInformation)</summary>
-        public void OnClickCharacter() { __ShowNotOpen(); }
+        public void OnClickCharacter()
+        {
+            OpenScreen("UI/RolePicture/Panel_RoleBg", CommStaticVariable.PopUp_FirstHierarchy);
+            Panel_CharacterInformation = OpenScreen("UI/RolePicture/Panel_CharacterInformation", CommStaticVariable.PopUp_SecondHierarchy);
+        }
         /// <summary>设置(旧版HomeSettingsUI)</summary>
         public void OnClickSetting()
         {
@@ -157,7 +172,7 @@ namespace Home
             TalentInfoUIPanel.Create().Init(player.heroId, false, player.heroManager.HeroMap[player.heroId].talentList);
         }
         /// <summary>月卡(ActivityMonth)</summary>
-        public void OnClickMonthCard() { __ShowNotOpen(); }
+        public void OnClickMonthCard() { OpenScreen("UI/Activity/ActivityMonth", CommStaticVariable.PopUp_SecondHierarchy); }
         /// <summary>荣誉之路奖励(HonorRoadReward3CellItem)</summary>
         public void OnClickHonorRoad()
         {
@@ -174,6 +189,14 @@ namespace Home
             }
             playerHeadUI.panelButton.SetActive(false);
             playerHeadUI.panelBackMain.SetActive(true);
+        }
+        /// <summary>玩法选择(TaskUIPanel)</summary>
+        public void OnClickMode()
+        {
+            if (GameRoot.instance.gamePlayer.roomMsgInfo == null)
+                MessageBox.Instance().ShowMsgBox(CommMethod.GetStrLanguage(131126));
+            else
+                OpenScreen("UI/Playing/TaskUIPanel", CommStaticVariable.PopUp_SecondHierarchy);
         }
         /// <summary>背包(BackPackUIMode)</summary>
         public void OnClickBackPack()
