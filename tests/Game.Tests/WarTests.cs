@@ -113,17 +113,22 @@ namespace Game.Tests
                 root.SetGameState(GameState.GAME_WAR, msg);
                 var war = (GameWarSystem)root.currentGameState;
                 WarNetMode mode = war.clientMode;
-                // the battle reads its WarLogic from the war state (one match a process): the other client's while it runs
+                // the battle reads its WarLogic from the war state (one match a process): the other client's while it runs,
+                // also from its start inside other.Run() (OnClientStartGame sets it for the war state's client mode)
                 Action runOther = () =>
                 {
                     WarLogic own = war.mainLogic;
-                    war.mainLogic = other.gameMode?.mainLogic ?? own;
+                    war.clientMode = other;
+                    war.mainLogic = other.gameMode?.mainLogic;
                     other.Run();
+                    war.clientMode = mode;
                     war.mainLogic = own;
                 };
                 var frames = new[] { new Dictionary<int, string>(), new Dictionary<int, string>() };
                 var fired = new[] { new List<int>(), new List<int>() };
-                Assert.True(Frames(() => mode.isUIEnable && other.isUIEnable, 300, runOther));
+                const string HUD = "GameRoot/UIRoot/Layer0/WarTinyButtonUI(Clone)/";
+                // the other client loads once this one's HUD is up, so HUD finds this client's (the first of the two)
+                Assert.True(Frames(() => mode.isUIEnable && other.isUIEnable, 300, () => { if (EngineHost.Find(HUD + "Joystick") != null) runOther(); }));
                 WarNetMode[] modes = { mode, other };
                 for (int i = 0; i < 2; i++)
                 {
@@ -133,14 +138,13 @@ namespace Game.Tests
                     logic.endFrameHandler += e => record[logic.frameCount] = logic.GetWarPlayerByIndex(0).GetPosition() + " " + logic.hashValue;
                     logic.GetWarPlayerByIndex(0).fireSkillHandler += n => fire.Add(logic.frameCount * 10 + n);
                 }
-                const string HUD = "GameRoot/UIRoot/Layer0/WarTinyButtonUI(Clone)/";
                 Vector3 start = mode.clientPlayer.GetPosition();
                 WarPlayer enemy = mode.gameMode.mainLogic.GetWarPlayerByIndex(1);
                 EngineHost.Drag(HUD + "Joystick", 80, 0);
                 Assert.True(Frames(() => enemy.GetPosition().x - mode.clientPlayer.GetPosition().x < 5, 1000, runOther));
                 EngineHost.Click(HUD + "Joystick");
                 EngineHost.Click(HUD + "Skill1");
-                Assert.True(Frames(() => frames[0].Count > 60 && frames[1].Count > 60 && fired[1].Count > 0, 1000, runOther));
+                Assert.True(Frames(() => frames[0].Count > 60 && frames[1].Count > 60 && fired[0].Count > 0 && fired[1].Count > 0, 1000, runOther));
                 Vector3 moved = mode.clientPlayer.GetPosition();
                 Assert.True(moved.x - start.x > 15 && Math.Abs(moved.z - start.z) < 0.01f);
                 int common = 0;
