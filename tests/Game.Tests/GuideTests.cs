@@ -79,6 +79,7 @@ namespace Game.Tests
 
             EngineHost.Click("GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/Btn_Match");
             Frames(() => __server.GetPlayer("guest").guideId == (int)GuideSystem.Step.STEP_COUNT);
+            Frames(() => false, 1); // the click sent it at once; the guide's UI goes (Destroy) at the end of a frame
             Assert.True(GuideSystem.instance == null);
             Assert.Null(EngineHost.Find(PANEL));
             Assert.Null(EngineHost.Find(TALK));
