@@ -119,6 +119,7 @@ namespace GameServer
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }      // stopped before the first accept
         }
 
         private void Serve(TcpClient client)

@@ -22,12 +22,12 @@ namespace War.ClientMode
         }
 
         /// <summary>
-        /// 夺旗比分牌（两队得分和剩余时间）
+        /// 夺旗比分牌（两队得分和剩余时间），加载前建好（开始比赛时已 Start）
         /// </summary>
         protected override IEnumerator StartLoad()
         {
-            yield return base.StartLoad();
             __scoreboardUI = FlagScoreboard.Create(GameRoot.instance.gamePlayer.warCamp);
+            yield return base.StartLoad();
         }
 
         public override void OnClientStartGame(uint randomSeed)

@@ -170,7 +170,7 @@ namespace War.ClientMode
         }
 
         /// <summary>
-        /// 两种玩法共有的战斗界面（只给当前战斗的客户端）：小地图、英雄头顶头像、受击数字、天赋（有天赋点时）
+        /// 两种玩法共有的战斗界面（只给当前战斗的客户端）：小地图、英雄头顶头像、受击数字、天赋（本地玩家有天赋点时）
         /// </summary>
         private void __ShowHUD(WarLogic mainLogic)
         {
@@ -183,7 +183,7 @@ namespace War.ClientMode
                 __heroNodeManager.PushHeroNode(i);
                 player.roleHPChangedHandler += (sourceHP, hp, sourceRoleIndex) => __damageShowManager.Show(player.roleActor, hp - sourceHP, false);
             }
-            if (clientPlayer.currentTalentCount <= 0) return;
+            if (clientPlayer.currentTalentCount <= 0 || GameRoot.instance.gamePlayer.warRoleIndex != __playerIndex) return;
             TalentSelectUI3 talentUI = PFUI.UINodeSystem.instance.CreateUINode<TalentSelectUI3>(TalentSelectUI3.RES_NAME);
             talentUI.transform.SetParent(GameRoot.instance.uiRoot.GetChild(0), false);
             talentUI.ShowUI(true);
