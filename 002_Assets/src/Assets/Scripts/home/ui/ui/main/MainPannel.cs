@@ -11,7 +11,7 @@ namespace Home
 {
     /// <summary>
     /// 主城主界面(uiRoot第0层, 顶栏在第4层). 每个按钮在视图(UI/HomeUI/MainPannel)中连到一个OnClickXXX方法,
-    /// 该方法打开其界面; 界面尚未加入时提示"暂未开放".
+    /// 该方法打开其界面.
     /// </summary>
     public class MainPannel : MonoBehaviour
     {
@@ -95,11 +95,6 @@ namespace Home
         public GameObject OpenScreen(string resPath, int layer)
         {
             return Instantiate(Resources.Load<GameObject>(resPath), GameRoot.instance.uiRoot.GetChild(layer), false);
-        }
-
-        private void __ShowNotOpen()
-        {
-            MessageBox.Instance().ShowMsgBox(CommMethod.GetStrLanguage(139049));
         }
 
         /// <summary>聊天(ChatUIPanel)</summary>
