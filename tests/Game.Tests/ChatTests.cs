@@ -34,9 +34,8 @@ namespace Game.Tests
             ChatManager.Single.WorldChatList.Clear();
             ChatManager.Single.TeamChatList.Clear();
             var server = new HomeServer(Path.Combine(AppContext.BaseDirectory, "players.json"));
-            server.Start(0);
-            root = SceneTests.Scene("\"connectIP\": \"127.0.0.1\", \"connectPort\": " + server.port);
-            Run(() => EngineHost.Find(MAIN) != null);
+            root = MailTests.Home(server, "guest");
+            EngineHost.Frame(0.03f);
             return server;
         }
 

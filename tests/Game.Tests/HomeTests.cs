@@ -19,15 +19,9 @@ namespace Game.Tests
         public void LoginShowsHomeScreenWithServersPlayerAndButtonToastCloses()
         {
             var server = new HomeServer(Path.Combine(AppContext.BaseDirectory, "players.json"));
-            server.Start(0);
             try
             {
-                GameRoot root = SceneTests.Scene("\"connectIP\": \"127.0.0.1\", \"connectPort\": " + server.port);
-                for (int i = 0; i < 200 && EngineHost.Find(MAIN + "PlayerTopUI/Txt_PlayName") == null; i++)
-                {
-                    EngineHost.Frame(0.03f);
-                    System.Threading.Thread.Sleep(10);
-                }
+                GameRoot root = MailTests.Home(server, "guest");
                 EngineHost.Frame(0.03f);
                 Assert.IsType<HomeSystem>(root.currentGameState);
                 Assert.Equal("Guest", Text(MAIN + "PlayerTopUI/Txt_PlayName"));

@@ -12,16 +12,9 @@ namespace Game.Tests
         public void LoginAgainstServerReachesHomeWithServersPlayer()
         {
             var server = new HomeServer(Path.Combine(AppContext.BaseDirectory, "players.json"));
-            server.Start(0);
             try
             {
-                PlayerPrefs.SetString("account_k", "friend");
-                GameRoot root = SceneTests.Scene("\"connectIP\": \"127.0.0.1\", \"connectPort\": " + server.port);
-                for (int i = 0; i < 200 && root.currentState != GameState.GAME_HOME; i++)
-                {
-                    EngineHost.Frame(0.03f);
-                    System.Threading.Thread.Sleep(10);
-                }
+                GameRoot root = MailTests.Home(server, "friend");
                 Assert.Equal(GameState.GAME_HOME, root.currentState);
                 Assert.True(root.IsConnected());
                 Assert.Equal("10002", root.gamePlayer.playerId);
@@ -32,7 +25,6 @@ namespace Game.Tests
             }
             finally
             {
-                PlayerPrefs.DeleteKey("account_k");
                 EngineHost.Reset();
                 server.Stop();
             }
