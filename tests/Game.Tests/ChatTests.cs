@@ -17,14 +17,10 @@ namespace Game.Tests
         internal const string MAIN = "GameRoot/UIRoot/Layer0/MainPannel(Clone)/";
         const string CHAT = "GameRoot/UIRoot/Layer1/ChatUIPanel(Clone)/";
 
-        /// <summary>Frames until the condition holds (at most about 4 s).</summary>
+        /// <summary>Frames until the condition holds (MailTests.Run's bound), then one more.</summary>
         internal static void Run(Func<bool> until)
         {
-            for (int i = 0; i < 200 && !until(); i++)
-            {
-                EngineHost.Frame(0.03f);
-                Thread.Sleep(10);
-            }
+            MailTests.Run(0, until);
             EngineHost.Frame(0.03f);
         }
 
