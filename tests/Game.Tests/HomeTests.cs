@@ -4,7 +4,6 @@ using System.IO;
 using GameServer;
 using Home;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -12,8 +11,6 @@ namespace Game.Tests
     public class HomeTests
     {
         const string MAIN = "GameRoot/UIRoot/Layer0/MainPannel(Clone)/";
-
-        static string Text(string path) { return EngineHost.Find(path).GetComponent<Text>().text; }
 
         [Fact]
         public void LoginShowsHomeScreenWithServersPlayerAndButtonToastCloses()
@@ -24,10 +21,10 @@ namespace Game.Tests
                 GameRoot root = MailTests.Home(server, "guest");
                 EngineHost.Frame(0.03f);
                 Assert.IsType<HomeSystem>(root.currentGameState);
-                Assert.Equal("Guest", Text(MAIN + "PlayerTopUI/Txt_PlayName"));
-                Assert.Equal("Lv.3", Text(MAIN + "PlayerTopUI/Txt_Level"));
-                Assert.Equal("1500", Text("GameRoot/UIRoot/Layer4/PlayerHeadUI/PanelGold/Txt_Gold"));
-                Assert.Equal("60", Text("GameRoot/UIRoot/Layer4/PlayerHeadUI/PanelGem/Txt_Gem"));
+                Assert.Equal("Guest", MailTests.Text(MAIN + "PlayerTopUI/Txt_PlayName"));
+                Assert.Equal("Lv.3", MailTests.Text(MAIN + "PlayerTopUI/Txt_Level"));
+                Assert.Equal("1500", MailTests.Text("GameRoot/UIRoot/Layer4/PlayerHeadUI/PanelGold/Txt_Gold"));
+                Assert.Equal("60", MailTests.Text("GameRoot/UIRoot/Layer4/PlayerHeadUI/PanelGem/Txt_Gem"));
 
                 EngineHost.Click(MAIN + "PlayerFooterUI/Btn_Setting");
                 Assert.NotNull(EngineHost.Find("GameRoot/UIRoot/Layer3/HomeSettingsUI(Clone)"));
