@@ -1,5 +1,6 @@
 // Stand-in of the game's server (not part of the game).
 using System;
+using System.Collections.Generic;
 using com.storm.message;
 using com.storm.message.activity;
 using com.storm.message.player;
@@ -39,16 +40,25 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Adds a reward "kind#id#count" to the player (the gold and diamond currencies) and pushes the new
-        /// balance with the reward.
+        /// Adds a reward "kind#id#count" to the player: gold and diamond to the balance, anything else to the bag.
+        /// </summary>
+        private static void AddReward(PlayerData player, string reward)
+        {
+            string[] parts = reward.Split('#');
+            int count = int.Parse(parts[2]);
+            string key = parts[0] + "#" + parts[1];
+            if (key == "currency#gold") player.gold += count;
+            else if (key == "currency#diamond") player.diamond += count;
+            else player.bag[key] = player.bag.GetValueOrDefault(key) + count;
+        }
+
+        /// <summary>
+        /// Adds a reward to the player and pushes the new balance with the reward.
         /// </summary>
         private static void GiveReward(Session session, string reward)
         {
             PlayerData player = session.player;
-            string[] parts = reward.Split('#');
-            int count = int.Parse(parts[2]);
-            if (parts[1] == "gold") player.gold += count;
-            else if (parts[1] == "diamond") player.diamond += count;
+            AddReward(player, reward);
             session.Send((int)G2C_PROTO.CHANGE_BALANCE_RESPONSE, new ChangeBalanceResponse { gold = player.gold, diamond = player.diamond, rewards = { reward } });
         }
     }

@@ -71,11 +71,7 @@ namespace GameServer
                 mail.isExtract = mail.isRead = true;
                 foreach (string attach in mail.attachs)
                 {
-                    string[] parts = attach.Split('#');
-                    int count = int.Parse(parts[2]);
-                    if (attach.StartsWith("currency#gold#")) player.gold += count;
-                    else if (attach.StartsWith("currency#diamond#")) player.diamond += count;
-                    else player.bag[parts[0] + "#" + parts[1]] = player.bag.GetValueOrDefault(parts[0] + "#" + parts[1]) + count;
+                    AddReward(player, attach);
                     balance.rewards.Add(attach);
                 }
             }
