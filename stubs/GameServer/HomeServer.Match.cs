@@ -65,7 +65,7 @@ namespace GameServer
         {
             lock (__handlers)
             {
-                PlayerData player = __players.Values.FirstOrDefault(p => p.playerId == playerId);
+                PlayerData player = FindPlayer(playerId);
                 if (player == null) return;
                 WCBattleFinishGroupInfo group = result.groupInfo1.playerInfos.Any(p => p.playerId == playerId) ? result.groupInfo1 : result.groupInfo2;
                 player.warCount++;
