@@ -25,11 +25,19 @@ namespace GameServer
         private void OnBattleChangeMode(Session session, BattleChangeModeRequest request)
         {
             var response = new BattleChangeModeResponse { warModeId = request.warModeId };
-            if (!__rooms.TryGetValue(request.roomId ?? "", out RoomMsgInfo room) || room.leaderId != session.player.playerId)
-                response.state = ErrorCode.ROOM_NOT_LEADER;
+            RoomMsgInfo room = LedRoom(session, request.roomId);
+            if (room == null) response.state = ErrorCode.ROOM_NOT_LEADER;
             else room.warModeId = request.warModeId;
             Log(session.player.roleName + " room " + request.roomId + " mode " + request.warModeId + ": " + response.state);
             session.Send(36004, response);
+        }
+
+        /// <summary>
+        /// The room roomId when the session's player leads it, else null.
+        /// </summary>
+        private RoomMsgInfo LedRoom(Session session, string roomId)
+        {
+            return __rooms.TryGetValue(roomId ?? "", out RoomMsgInfo room) && room.leaderId == session.player.playerId ? room : null;
         }
 
         private RoomMsgInfo RoomOf(string playerId)
@@ -55,8 +63,8 @@ namespace GameServer
         private void OnLeaderKickPlayer(Session session, LeaderKickPlayerRequest request)
         {
             var response = new LeaderKickPlayerResponse();
-            if (!__rooms.TryGetValue(request.roomId ?? "", out RoomMsgInfo room) || room.leaderId != session.player.playerId)
-                response.state = ErrorCode.ROOM_NOT_LEADER;
+            RoomMsgInfo room = LedRoom(session, request.roomId);
+            if (room == null) response.state = ErrorCode.ROOM_NOT_LEADER;
             else room.playerInfos.RemoveAll(m => m.playerId == request.playerId);
             session.Send((int)G2C_PROTO.LEADER_KICK_PLAYER_RESPONSE, response);
         }
