@@ -23,12 +23,19 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Online if a connection is logged in as the player, in a room if its room has others; time = last time online.
+        /// Whether a connection is logged in as the player.
+        /// </summary>
+        private bool IsOnline(PlayerData player)
+        {
+            lock (__sessions) return __sessions.Any(s => s.player == player);
+        }
+
+        /// <summary>
+        /// In a room if its room has others; time = last time online.
         /// </summary>
         private PlayerStateMsgInfo StateOf(PlayerData player)
         {
-            bool online;
-            lock (__sessions) online = __sessions.Any(s => s.player == player);
+            bool online = IsOnline(player);
             var room = RoomOf(player.playerId);
             return new PlayerStateMsgInfo
             {

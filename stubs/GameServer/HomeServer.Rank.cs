@@ -62,13 +62,11 @@ namespace GameServer
         private UnionRankMsgInfo UnionRank(string unionId, UnionDetailMsgInfo union)
         {
             List<PlayerData> members = __players.Values.Where(p => p.unionId == unionId).ToList();
-            List<PlayerData> online;
-            lock (__sessions) online = __sessions.Select(x => x.player).ToList();
             return new UnionRankMsgInfo
             {
                 unionId = unionId, name = union.name, desc = union.desc, headId = union.headId, memberNum = members.Count,
                 leaderId = members.Where(p => p.untionTitle == 3).Select(p => p.playerId).FirstOrDefault(), totalCup = members.Sum(p => p.cup),
-                onlineNum = members.Count(online.Contains),
+                onlineNum = members.Count(IsOnline),
             };
         }
 
