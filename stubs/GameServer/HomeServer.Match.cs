@@ -1,6 +1,7 @@
 // Stand-in of the game's server (not part of the game).
 using System.Linq;
 using com.storm.message;
+using com.storm.message.player;
 using com.storm.message.pvp;
 
 namespace GameServer
@@ -35,7 +36,10 @@ namespace GameServer
             PlayerData player = session.player;
             string warModeId = string.IsNullOrEmpty(request.warModeId) ? "1" : request.warModeId;
             var msg = new NotifyWarInfoResponse { groupInfos1 = new BattleGroupMessage(), groupInfos2 = new BattleGroupMessage(), warModeId = warModeId };
-            msg.groupInfos1.memberInfos.Add(Member(player.playerId, player.roleName, player.head, player.level, player.heroId, player.cup, false));
+            MemberMsgInfo self = Member(player.playerId, player.roleName, player.head, player.level, player.heroId, player.cup, false);
+            HeroMsgData hero = player.heroes.FirstOrDefault(h => h.heroId == player.heroId);
+            if (hero != null) self.heroInfo.talentList.AddRange(hero.talentList);
+            msg.groupInfos1.memberInfos.Add(self);
             for (int i = 1; i < 6; i++)
                 (i < 3 ? msg.groupInfos1 : msg.groupInfos2).memberInfos.Add(Member("robot" + i, "Robot" + i, "1", player.level, (1001 + i % 4).ToString(), 0, true));
             warServer.CreateRoom(msg);
