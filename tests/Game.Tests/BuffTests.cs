@@ -13,7 +13,9 @@ namespace Game.Tests
     {
         static WarLogic Boss(params string[] talents)
         {
-            return Match(1, d => { d.totalUserInfo[0].talentList = new List<string>(talents); return new BossGameMode(d); });
+            WarLogic logic = Match(1, d => new BossGameMode(d));
+            foreach (string talent in talents) P(logic, 0).AddTalent(int.Parse(talent));    // what the talent UI's input does
+            return logic;
         }
 
         static int Buff(int id) { return GameTableManager.instance.GetTable<BuffTable>().indexMap[id]; }
@@ -113,10 +115,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChosenTalentsAreBuffsFromTheStartAndTheRestArePointsForTheInput()
+        public void TalentPointsFromTheStartBecomeTheChosenBuffsThroughTheInput()
         {
-            WarLogic logic = Boss("2", "0");
+            WarLogic logic = Boss();
             WarPlayer hero = P(logic, 0);
+            Assert.Equal(3, hero.currentTalentCount);
+            hero.AddTalent(2);
+            hero.AddTalent(0);
             Assert.Equal(2, hero.currentUsedTalent);
             Assert.Equal(1, hero.currentTalentCount);
             Walk(logic, 1);

@@ -77,9 +77,9 @@ namespace War
         }
 
         /// <summary>
-        /// 开始比赛：每个天赋等级一个天赋点，玩家选好的天赋（每级选项的下标）直接生效
+        /// 开始比赛：每个天赋等级一个天赋点；玩家选好的天赋（UserInfo.talentList）由天赋界面经帧输入 OnAddTalent 逐级加上
         /// </summary>
-        public void InitTalents(List<string> talentList)
+        public void InitTalents()
         {
             int[][] talentLevelIndices = __mainLogic.warGameMode.modeConfig.talentLevelIndices;
             for (int i = 0; talentLevelIndices != null && i < talentLevelIndices.Length; ++i)
@@ -87,8 +87,6 @@ namespace War
                 ++currentTalentCount;
                 if (playerTalentCountHandler != null) playerTalentCountHandler(this);
             }
-            int index;
-            for (int i = 0; talentList != null && i < talentList.Count && int.TryParse(talentList[i], out index); ++i) AddTalent(index);
         }
 
         /// <summary>
