@@ -17,6 +17,33 @@ namespace Game.Tests
         static string Text(string path) { return EngineHost.Find(path).GetComponent<Text>().text; }
 
         [Fact]
+        public void TalentsChosenForTheHeroArePlayedByTheTalentUIAndInForceFromTheStart()
+        {
+            GameRoot root = WarTests.Home(out HomeServer server);
+            server.GetPlayer("guest").heroes[0].talentList = new List<string> { "1", "0", "2" };
+            try
+            {
+                EngineHost.Click("GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/Btn_FlagMatch");
+                Assert.True(WarTests.Frames(() => GameWarSystem.GetWarSystem()?.clientMode?.clientPlayer?.currentTalentCount == 0));
+                var clientMode = GameWarSystem.GetWarSystem().clientMode;
+                var buffs = Table.GameTableManager.instance.GetTable<Table.BuffTable>();
+                List<int> talents = clientMode.clientPlayer.GetTanlentBuffIndices();
+                int[] chosen = { 1, 0, 2 };
+                for (int level = 0; level < 3; level++)
+                {
+                    int configIndex = clientMode.modeConfig.talentLevelIndices[level][chosen[level]];
+                    Assert.Equal(configIndex, GameWarSystem.GetMainLogic().bufferManager.bufferPool[talents[level]].configIndex);
+                    Assert.Equal(buffs.configs[configIndex].icon, EngineHost.Find(UI + "Layer0/TianfuNew(Clone)/Talent" + level + "/tianfu(Clone)/tianfudi").GetComponent<Image>().sprite.name);
+                }
+            }
+            finally
+            {
+                EngineHost.Reset();
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void KillInARunningMatchShowsInTheScorePanelAndTheKillBanner()
         {
             GameRoot root = WarTests.Home(out HomeServer server);
