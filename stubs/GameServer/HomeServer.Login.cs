@@ -37,7 +37,7 @@ namespace GameServer
                 __players[account] = player;
             }
             session.player = player;
-            Log("login " + account + " -> player " + player.playerId + " " + player.roleName);
+            Log("login uid " + account + " -> player " + player.playerId + " " + player.roleName);
             session.Send((int)G2C_PROTO.LOGIN_RESPONSE, new LoginResponse
             {
                 state = ErrorCode.OK, playerId = player.playerId, userId = player.userId, roleName = player.roleName,

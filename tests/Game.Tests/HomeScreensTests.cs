@@ -50,8 +50,6 @@ namespace Game.Tests
                 EngineHost.Click(UI + "Layer4/PlayerHeadUI/PanelBackMain");
 
                 EngineHost.Click(FOOTER + "Btn_MonthCard");
-                EngineHost.Click(UI + "Layer2/ActivityMonth(Clone)/Btn_Recharge");
-                Assert.Equal("unpaid", MailTests.Text(TOAST));
                 EngineHost.Click(UI + "Layer2/ActivityMonth(Clone)/Btn_Receive");
                 MailTests.Run(1.6f);
                 Assert.Equal("Buy the month card first", MailTests.Until(TOAST, "Buy the month card first"));

@@ -17,6 +17,7 @@ namespace Game.Tests
                 GameRoot root = MailTests.Home(server, "friend");
                 Assert.Equal(GameState.GAME_HOME, root.currentState);
                 Assert.True(root.IsConnected());
+                Assert.Equal("friend", SDK.WinnerSDK.Instance.Uid);
                 Assert.Equal("10002", root.gamePlayer.playerId);
                 Assert.Equal("Friend", root.gamePlayer.roleName);
                 Assert.Equal(80, root.gamePlayer.curCup);

@@ -14,13 +14,13 @@ namespace Game.Tests
         const string MAIL = "GameRoot/UIRoot/Layer3/MailUIPanel(Clone)/";
         const string GOLD = "GameRoot/UIRoot/Layer4/PlayerHeadUI/PanelGold/Txt_Gold";
 
-        /// <summary>Starts server and logs account in on a fresh scene.</summary>
+        /// <summary>Starts server and logs account in on a fresh scene (until the SDK's login toast is gone).</summary>
         internal static GameRoot Home(HomeServer server, string account)
         {
             server.Start(0);
             PlayerPrefs.SetString("account_k", account);
             GameRoot root = SceneTests.Scene("\"connectIP\": \"127.0.0.1\", \"connectPort\": " + server.port);
-            Run(3, () => root.currentState == GameState.GAME_HOME);
+            Run(3, () => root.currentState == GameState.GAME_HOME && EngineHost.Find("GameRoot/UIRoot/Layer5/MsgBox(Clone)") == null);
             PlayerPrefs.DeleteKey("account_k");
             return root;
         }

@@ -2,10 +2,11 @@ using com.storm.message;
 using com.storm.message.general;
 using Logic;
 using Message;
+using SDK;
 using UnityEngine;
 
 /// <summary>
-/// 登录状态: 连接主服务器, 发送登录请求; 收到回复后填充玩家数据并进入主界面
+/// 登录状态: 连接主服务器, 经WinnerSDK自动登录, 以其uid发送登录请求; 收到回复后填充玩家数据并进入主界面
 /// </summary>
 public class LoginSystem : IGameStateSystem
 {
@@ -19,8 +20,18 @@ public class LoginSystem : IGameStateSystem
             Debug.LogError("connect " + root.constantDefine.connectIP + ":" + root.constantDefine.connectPort + " failed");
             return;
         }
-        var request = new LoginRequest { account = PlayerPrefs.GetString("account_k", "guest") };
-        root.SendData(request.cmd, request, true);
+        WinnerSDK sdk = WinnerSDK.Instance;
+        sdk.loginResultEvent = OnLoginResult;
+        sdk.ShowLogin(true);
+    }
+
+    /// <summary>
+    /// SDK登录成功: 以其uid登录主服务器
+    /// </summary>
+    private void OnLoginResult(LoginVO vo)
+    {
+        var request = new LoginRequest { account = vo.uid };
+        GameRoot.instance.SendData(request.cmd, request, true);
     }
 
     public void OnExit()
