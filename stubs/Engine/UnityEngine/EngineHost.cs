@@ -1,7 +1,9 @@
 // Stand-in of the Unity engine (not the real Unity): the host API (what the Unity player does) for the example and the tests.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -54,16 +56,26 @@ namespace UnityEngine
             Screen.SetResolution(1136, 640, false);
         }
 
-        /// <summary>The object at a path from the scene root ("GameRoot/UIRoot/Layer0"), or null.</summary>
+        /// <summary>The object at a path from the scene root ("GameRoot/UIRoot/Layer0"), or null. A segment names the first
+        /// active of same-named siblings, or one of them by its index from 1: "Content/MailUIItem(Clone)[2]".</summary>
         public static GameObject Find(string path)
         {
-            int slash = path.IndexOf('/');
-            string first = slash < 0 ? path : path.Substring(0, slash);
-            GameObject root = null;
-            foreach (var go in Runtime.roots)
-                if (go.name == first && (root == null || !root.activeSelf)) root = go;
-            if (root == null || slash < 0) return root;
-            return root.transform.__Find(path.Substring(slash + 1), false)?.gameObject;
+            GameObject found = null;
+            foreach (string part in path.Split('/'))
+            {
+                int open = part.LastIndexOf('['), index = 0;
+                bool indexed = open > 0 && part.EndsWith("]") && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out index);
+                List<GameObject> named = Named(found, indexed ? part.Substring(0, open) : part);
+                found = indexed ? named.ElementAtOrDefault(index - 1) : named.Find(go => go.activeSelf) ?? named.LastOrDefault();
+                if (found == null) return null;
+            }
+            return found;
+        }
+
+        /// <summary>The children of parent (the scene roots when null) that have this name.</summary>
+        static List<GameObject> Named(GameObject parent, string name)
+        {
+            return (parent == null ? Runtime.roots : parent.transform.__children.Select(t => t.gameObject)).Where(go => go.name == name).ToList();
         }
 
         static GameObject Active(string path)
@@ -114,7 +126,8 @@ namespace UnityEngine
             ExecuteEvents.ExecuteHierarchy(target, e, ExecuteEvents.endDragHandler);
         }
 
-        /// <summary>Every active object, indented by depth, with its text, sprite, toggle/slider state and local position when not zero.</summary>
+        /// <summary>Every active object, indented by depth, with its index where siblings share its name ("Item[2]"), its text,
+        /// sprite, toggle/slider state and local position when not zero.</summary>
         public static string Dump(string path = null)
         {
             var sb = new StringBuilder();
@@ -130,6 +143,8 @@ namespace UnityEngine
         {
             if (!go.activeInHierarchy) return;
             sb.Append(' ', depth * 2).Append(go.name);
+            List<GameObject> named = Named(go.transform.parent?.gameObject, go.name);
+            if (named.Count > 1) sb.Append('[').Append(named.IndexOf(go) + 1).Append(']');
             foreach (var c in go.__components)
                 switch (c)
                 {
