@@ -78,6 +78,8 @@ public class GameRoot : MonoBehaviour
 
     void Start()
     {
+        if (PlayerPrefs.GetInt("hfle_k") == 1)
+            Application.targetFrameRate = 100;
         SetGameState(GameState.GAME_LOGIN);
     }
 
