@@ -94,7 +94,8 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    /// <summary>Dragging moves the value by the drag over the slider's width.</summary>
+    public class Slider : Selectable, IDragHandler
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
@@ -111,6 +112,11 @@ namespace UnityEngine.UI
                 m_Value = v;
                 onValueChanged.Invoke(v);
             }
+        }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            if (IsActive()) value += eventData.delta.x / ((RectTransform)transform).sizeDelta.x * (maxValue - minValue);
         }
     }
 
@@ -133,9 +139,11 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>Dragging moves the normalized position by the drag over the part of the content that does not fit.</summary>
+    /// <summary>Dragging moves the normalized position by the drag over the part of the content that does not fit, and raises onValueChanged.</summary>
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
+        [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
+        public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         public RectTransform content;
         public float verticalNormalizedPosition = 1f, horizontalNormalizedPosition;
 
@@ -147,6 +155,7 @@ namespace UnityEngine.UI
             Vector2 view = ((RectTransform)transform).sizeDelta, over = content.sizeDelta - view;
             if (over.y > 0) verticalNormalizedPosition = Mathf.Clamp01(verticalNormalizedPosition - eventData.delta.y / over.y);
             if (over.x > 0) horizontalNormalizedPosition = Mathf.Clamp01(horizontalNormalizedPosition - eventData.delta.x / over.x);
+            onValueChanged.Invoke(new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition));
         }
     }
 
