@@ -113,7 +113,7 @@ namespace Game.Tests
                 Assert.Equal("room", Text(CHAT + "Chat/List/ChatElsePlayerUIItem(Clone)/txt_Desc"));
 
                 EngineHost.Click(CHAT + "Tabs/Team");
-                Run(() => Items(CHAT + "Chat/List") == 2);
+                Run(() => Items(CHAT + "Chat/List") == 3);
                 Assert.Equal("Welcome to the union!", Text(CHAT + "Chat/List/ChatSystemUIItem(Clone)/txt_Desc"));
                 string join = CHAT + "Chat/List/TeamAddSysUIItem(Clone)/";
                 Assert.Equal("Rookie", Text(join + "Untreated/Name"));
