@@ -37,7 +37,6 @@ namespace Home
         {
             for (int i = CommStaticVariable.Main_Hierarchy; i <= CommStaticVariable.PopUp_FourthHierarchy; ++i)
                 HomeCommMethod.DestroyInObj(GameRoot.instance.uiRoot.GetChild(i).gameObject);
-            mainPannel = null;
             ChatManager.Single.RemoveNetEvent(netMsgMap);
             RoomManager.Single.RemoveNetEvent(netMsgMap);
             GameRoot.instance.gamePlayer.friendsManager.RemoveNetEvent(netMsgMap);
