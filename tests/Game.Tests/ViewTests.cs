@@ -114,6 +114,24 @@ namespace Game.Tests
             Assert.Equal(70, P(logic, 2).hp);
         }
 
+        [Fact]
+        public void MatchEndEndsTheRunningBuffsAndLeavesNoBuffOrBulletView()
+        {
+            WarLogic logic = Match(0, -4, 6, 30);
+            int buffIndex = logic.bufferManager.AddBuffer(GameTableManager.instance.GetTable<BuffTable>().indexMap[4112], P(logic, 2).index, P(logic, 3).index);
+            string ends = "";
+            logic.bufferManager.bufferPool[buffIndex].scriptLogic.timeEndHandler += () => ends += "end";
+            Assert.True(FireItem(logic, 1021));
+            Run(logic, 2);
+            Assert.NotNull(EngineHost.Find("effects.unity3d#cobweb(Clone)"));
+            Assert.NotNull(EngineHost.Find("bullets.unity3d#line(Clone)"));
+            logic.Destroy();
+            EngineHost.Frame(0.1f);
+            Assert.Equal("end", ends);
+            Assert.Null(EngineHost.Find("effects.unity3d#cobweb(Clone)"));
+            Assert.Null(EngineHost.Find("bullets.unity3d#line(Clone)"));
+        }
+
         static bool HitEffectOn(WarLogic logic, int player)
         {
             return P(logic, player).roleActor.GetRoleTransform().GetComponentsInChildren<Transform>().Any(t => t.name == "effects.unity3d#skillhit(Clone)");

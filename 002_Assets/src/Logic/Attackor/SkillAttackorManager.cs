@@ -3,6 +3,7 @@ using Table;
 using UnityEngine;
 using Utils;
 using War.AttackorScript;
+using War.AttackorScript.Bullet;
 using War.AttackorScript.TerrainItem;
 using War.AttackorScript.Trap;
 using War.AttackorScript.TrapEffect;
@@ -119,11 +120,16 @@ namespace War
         }
 
         /// <summary>
-        /// 战斗结束：移除还在运行的物件（连同表现）
+        /// 战斗结束：移除还在运行的物件（连同表现，飞行中的子弹也取消其表现）
         /// </summary>
         public void Destroy()
         {
-            while (__runNodes.Count > 0) RemoveSkillNode(__runNodes.First.Value);
+            while (__runNodes.Count > 0)
+            {
+                SkillBulletAttackor bullet = __skillAttackorPool[__runNodes.First.Value] as SkillBulletAttackor;
+                if (bullet != null && bullet.bulletActor != null) bullet.bulletActor.OnCancel();
+                RemoveSkillNode(__runNodes.First.Value);
+            }
         }
 
         /// <summary>

@@ -225,6 +225,7 @@ namespace War
         /// </summary>
         public void Destroy()
         {
+            bufferManager.Destroy();
             skillManager.Destroy();
             robortManager.Destroy();
             for (int i = 0; i < __warRoles.Count; ++i) __warRoles[i].Destroy();

@@ -88,6 +88,14 @@ namespace War
         }
 
         /// <summary>
+        /// 战斗结束：还在运行的buff按正常结束移除（连同表现）
+        /// </summary>
+        public void Destroy()
+        {
+            for (int i = 0; i < __bufferPool.Count; ++i) __Remove(__bufferPool[i], true);
+        }
+
+        /// <summary>
         /// 逻辑帧：开始新加的buff，运行并计时
         /// </summary>
         public void Run(FFloat elapse)
