@@ -192,10 +192,12 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Screen/camera maths are identity-simple: world = screen = UI coordinates.</summary>
+    /// <summary>Screen/camera maths are identity-simple: world = screen = UI coordinates, seen through the camera's transform.</summary>
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
+        public bool orthographic;
+        public Texture targetTexture;
         public static Camera main
         {
             get
@@ -205,7 +207,23 @@ namespace UnityEngine
                 return null;
             }
         }
-        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
+
+        /// <summary>
+        /// The point in the camera's space (its position, then yaw, pitch and roll undone; the screen's centre is 0 as the UI's);
+        /// an orthographic camera shows orthographicSize world units over half its target's (else the screen's) height.
+        /// </summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 p = position - transform.position, e = transform.localEulerAngles * Mathf.Deg2Rad;
+            float sx = Mathf.Sin(e.x), cx = Mathf.Cos(e.x), sy = Mathf.Sin(e.y), cy = Mathf.Cos(e.y), sz = Mathf.Sin(e.z), cz = Mathf.Cos(e.z);
+            p = new Vector3(p.x * cy - p.z * sy, p.y, p.x * sy + p.z * cy);
+            p = new Vector3(p.x, p.y * cx + p.z * sx, p.z * cx - p.y * sx);
+            p = new Vector3(p.x * cz + p.y * sz, p.y * cz - p.x * sz, p.z);
+            if (!orthographic) return p;
+            float scale = (targetTexture != null ? targetTexture.height : Screen.height) / 2f / orthographicSize;
+            return new Vector3(p.x * scale, p.y * scale, p.z);
+        }
+
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
     }
 
