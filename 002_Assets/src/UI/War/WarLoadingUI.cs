@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Logic;
+using Table;
 using UnityEngine;
 using War.GameMode;
 
@@ -25,6 +27,9 @@ namespace War.UI
                 WarLoadingUIRoleItem item = Instantiate(itemSource, ui.uiRoleContent, false);
                 item.uiPlayerName.text = user.playerName;
                 item.uiRoleLevel.text = user.level.ToString();
+                RoleTable.Config hero = GameTableManager.instance.GetTable<RoleTable>().configs[user.configIndex];
+                item.uiRoleName.text = CommMethod.GetStrLanguage(hero.nameIndex);
+                item.uiRoleImage.sprite = Resources.Load<Sprite>(hero.icon);
                 ui.__roleItems[user.sid] = item;
             }
             return ui;
