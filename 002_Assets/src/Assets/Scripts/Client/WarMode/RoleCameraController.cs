@@ -23,7 +23,9 @@ namespace Common
 
         private void LateUpdate()
         {
-            if (__target != null) transform.position = __target.position + offset + new Vector3(0f, __height, 0f);
+            if (__target == null) return;
+            transform.position = __target.position + offset + new Vector3(0f, __height, 0f);
+            transform.LookAt(__target.position + new Vector3(0f, __height, 0f));
         }
     }
 }
