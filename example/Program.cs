@@ -84,7 +84,7 @@ public static class Program
         {
             switch (w[0])
             {
-                case "click": EngineHost.Click(w[1]); break;
+                case "click": EngineHost.Click(command.Trim().Substring(5).Trim()); break;
                 case "type": EngineHost.Type(w[1], w.Length > 2 ? w[2] : ""); break;
                 case "drag":
                     string[] d = w[2].Split(' ');

@@ -13,10 +13,15 @@ namespace GameServer
         /// What a bought month card gives each day.
         /// </summary>
         private const string MONTH_CARD_DAILY_REWARD = "currency#diamond#100";
+        /// <summary>
+        /// What the main screen's box opened with the rare key gives.
+        /// </summary>
+        private const string RARE_KEY_BOX_REWARD = "currency#diamond#50";
 
         private void RegisterActivity()
         {
             On<ReceiveRechargeRequest>(OnReceiveRecharge);
+            On<OpenMainUIBoxRequest>(OnOpenMainUIBox);
         }
 
         /// <summary>
@@ -53,13 +58,29 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Adds a reward to the player and pushes the new balance with the reward.
+        /// Adds rewards to the player and pushes the new balance with the rewards.
         /// </summary>
-        private static void GiveReward(Session session, string reward)
+        private static void GiveReward(Session session, params string[] rewards)
         {
             PlayerData player = session.player;
-            AddReward(player, reward);
-            session.Send((int)G2C_PROTO.CHANGE_BALANCE_RESPONSE, new ChangeBalanceResponse { gold = player.gold, diamond = player.diamond, rewards = { reward } });
+            foreach (string reward in rewards) AddReward(player, reward);
+            session.Send((int)G2C_PROTO.CHANGE_BALANCE_RESPONSE, new ChangeBalanceResponse { gold = player.gold, diamond = player.diamond, rewards = new List<string>(rewards) });
+        }
+
+        /// <summary>
+        /// Opens the main screen's box with the player's rare key, once; the reward is pushed before the reply.
+        /// </summary>
+        private void OnOpenMainUIBox(Session session, OpenMainUIBoxRequest request)
+        {
+            PlayerData player = session.player;
+            var response = new OpenMainUIBoxResponse { state = player.rareKeyReceived ? ErrorCode.REWARD_RECEIVED : ErrorCode.OK };
+            Log(player.roleName + " rare key box: " + response.state);
+            if (!player.rareKeyReceived)
+            {
+                player.rareKeyReceived = true;
+                GiveReward(session, RARE_KEY_BOX_REWARD);
+            }
+            session.Send(30062, response);
         }
     }
 }

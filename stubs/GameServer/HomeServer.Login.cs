@@ -34,6 +34,7 @@ namespace GameServer
                 player.friends.Clear();
                 player.unionId = null;
                 player.untionTitle = 0;
+                player.questReceived = player.rareKeyReceived = false;
                 __players[account] = player;
             }
             session.player = player;

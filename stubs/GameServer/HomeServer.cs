@@ -40,6 +40,7 @@ namespace GameServer
             RegisterHero();
             RegisterRank();
             RegisterActivity();
+            RegisterMall();
             RegisterQuest();
             RegisterMatch();
             RegisterFriend();

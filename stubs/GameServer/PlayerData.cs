@@ -45,6 +45,11 @@ namespace GameServer
         public int warCount;
         public int winCount;
         public com.storm.message.pvp.WCBattleFinishRequest lastWarResult;
+        /// <summary>
+        /// The task "play a match" claimed; the main screen's box opened with the rare key.
+        /// </summary>
+        public bool questReceived;
+        public bool rareKeyReceived;
         public List<string> friends = new List<string>();
         public bool isDoNotDisturb;
         /// <summary>Last time online (server time, ms).</summary>

@@ -20,8 +20,6 @@ namespace com.storm.message.activity
     [ProtoContract] public class ExchangeActivityResponse : Extensible { }
     [ProtoContract] public class FirstChargeInfoRequest : Extensible { }
     [ProtoContract] public class FirstChargeInfoResponse : Extensible { }
-    [ProtoContract] public class GrowQuestListRequest : Extensible { }
-    [ProtoContract] public class GrowQuestListResponse : Extensible { }
     [ProtoContract] public class GrowQuestMsgInfo : Extensible { }
     [ProtoContract] public class LimitActivityDataResponse : Extensible { }
     [ProtoContract] public class LimitActivityMsgInfo : Extensible { }
@@ -41,8 +39,6 @@ namespace com.storm.message.activity
     [ProtoContract] public class ReceiveChallengeQuestResponse : Extensible { }
     [ProtoContract] public class ReceiveFirstChargeRequest : Extensible { }
     [ProtoContract] public class ReceiveFirstChargeResponse : Extensible { }
-    [ProtoContract] public class ReceiveGrowQuestRequest : Extensible { }
-    [ProtoContract] public class ReceiveGrowQuestResponse : Extensible { }
     [ProtoContract] public class ReceiveLivenessBoxRequest : Extensible { }
     [ProtoContract] public class ReceiveLivenessBoxResponse : Extensible { }
     [ProtoContract] public class ReceiveLivenessQuestRequest : Extensible { }

@@ -13,8 +13,6 @@ namespace com.storm.message.mall
     [ProtoContract] public class ShopRefreshBuyGoodsRequest : Extensible { }
     [ProtoContract] public class ShopRefreshBuyGoodsResponse : Extensible { }
     [ProtoContract] public class ShopRefreshMessage : Extensible { }
-    [ProtoContract] public class ShopResourceBuyGoodsRequest : Extensible { }
-    [ProtoContract] public class ShopResourceBuyGoodsResponse : Extensible { }
     [ProtoContract] public class ShopResourceMessage : Extensible { }
     [ProtoContract] public class ShopResourceMsgInfo : Extensible { }
 }

@@ -51,8 +51,6 @@ namespace com.storm.message.player
     [ProtoContract] public class NotifySelectHeroResponse : Extensible { }
     [ProtoContract] public class NotifySelectSkillResponse : Extensible { }
     [ProtoContract] public class NotifyUserOtherLoginResponse : Extensible { }
-    [ProtoContract] public class OpenMainUIBoxRequest : Extensible { }
-    [ProtoContract] public class OpenMainUIBoxResponse : Extensible { }
     [ProtoContract] public class PayDiamondRequest : Extensible { }
     [ProtoContract] public class PayDiamondResponse : Extensible { }
     [ProtoContract] public class PayGoldRequest : Extensible { }

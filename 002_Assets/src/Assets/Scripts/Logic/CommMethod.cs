@@ -16,6 +16,16 @@ namespace Logic
         }
 
         /// <summary>
+        /// 回复的结果是否成功; 不成功时提示其错误码的文字
+        /// </summary>
+        public static bool CheckState(com.storm.message.ErrorCode state)
+        {
+            if (state != com.storm.message.ErrorCode.OK)
+                MessageBox.Instance().ShowMsgBox(GetStrLanguage((int)state));
+            return state == com.storm.message.ErrorCode.OK;
+        }
+
+        /// <summary>
         /// 奖励图标: 英雄/皮肤/技能书取其表中的图标, 货币等取"Icon_id"
         /// </summary>
         public static Sprite GetRewardSprite(string reward)

@@ -59,6 +59,7 @@ namespace Home
         {
             __homeSystem = GameRoot.instance.currentGameState as HomeSystem;
             __homeSystem.netMsgMap.RegisterEvent((int)G2C_PROTO.NOTIFY_WAR_INFO_RESPONSE, OnNotifyWarInfoResponse);
+            __homeSystem.netMsgMap.RegisterEvent(30062, OnOpenMainUIBoxResponse);
             playerTopUI.Init();
             UpdateGold();
             UpdateDiamond();
@@ -115,7 +116,10 @@ namespace Home
         {
             LogicSystem.Single.UpdateGamePlayer_Event -= __OnUpdateGamePlayer;
             if (__homeSystem != null)
+            {
                 __homeSystem.netMsgMap.UnRegisterMessage((int)G2C_PROTO.NOTIFY_WAR_INFO_RESPONSE, OnNotifyWarInfoResponse);
+                __homeSystem.netMsgMap.UnRegisterMessage(30062, OnOpenMainUIBoxResponse);
+            }
             if (playerHeadUI != null)
                 Destroy(playerHeadUI.gameObject);
         }
@@ -199,6 +203,29 @@ namespace Home
             OpenScreen(CommStaticVariable.UI_TreeRoom + "BackPackUIMode", CommStaticVariable.PopUp_FirstHierarchy);
             playerHeadUI.panelButton.SetActive(false);
             playerHeadUI.panelButton1.SetActive(true);
+        }
+        /// <summary>任务(QuestUIPanel, 点玩家名打开)</summary>
+        public void OnClickTask() { OpenScreen("UI/Quest/QuestUIPanel", CommStaticVariable.PopUp_FirstHierarchy); }
+        /// <summary>商城(MallUIPanel)</summary>
+        public void OnClickShop() { OpenScreen(CommStaticVariable.UI_Mall + "MallUIPanel", CommStaticVariable.PopUp_FirstHierarchy); }
+
+        /// <summary>
+        /// 右侧果实: 用稀有钥匙开宝箱(每个玩家一次)
+        /// </summary>
+        public void OnClickRareKey()
+        {
+            var request = new OpenMainUIBoxRequest();
+            GameRoot.instance.SendData(request.cmd, request, true);
+        }
+
+        /// <summary>
+        /// 开宝箱的结果: 成功时奖励已随余额变化推送, 像领取邮件一样在奖励界面显示; 否则提示原因
+        /// </summary>
+        private void OnOpenMainUIBoxResponse(MemoryStream memStream, int length)
+        {
+            GameRoot.instance.DestroyLoading(false);
+            if (CommMethod.CheckState(Message.ProtoMsgHeader.GetMsg<OpenMainUIBoxResponse>(memStream, length).state))
+                StartCoroutine(CommonUI.CommonRewardPanel.Create().Init(isMoveUp: false).StartShow());
         }
 
         /// <summary>

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace com.storm.message.mall
+{
+    [ProtoContract]
+    public class ShopResourceBuyGoodsResponse : Extensible
+    {
+        [ProtoMember(1)] public ErrorCode state;
+    }
+}

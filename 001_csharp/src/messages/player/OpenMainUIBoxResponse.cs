@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace com.storm.message.player
+{
+    [ProtoContract]
+    public class OpenMainUIBoxResponse : Extensible
+    {
+        [ProtoMember(1)] public ErrorCode state;
+    }
+}
