@@ -76,5 +76,18 @@ namespace Game.Tests
             for (int i = 0; i < 7; i++) Kill(0, 3);
             Assert.Equal(new Dictionary<int, int> { { 102, 5 }, { 104, 7 } }, Posted());
         }
+
+        [Theory]
+        [InlineData(40, true)]
+        [InlineData(60, false)]
+        public void HeroSkillRestoringItsHeroFromLowHPCountsTheRestoreQuest(int hp, bool counted)
+        {
+            WarPlayer hero = Match(1, 1005).GetWarPlayerByIndex(0);
+            hero.hp = hp;
+            Assert.True(hero.skillBag.FireSkill((int)SkillBag.SkillNode.Type.HERO_SKILL));     // the watermelon's transfiguration heals 20% of 120
+            BattleTests.Walk(__logic, 3);
+            Assert.Equal(hp + 23, hero.hp);
+            Assert.Equal(counted, Posted().ContainsKey(120));
+        }
     }
 }

@@ -146,6 +146,16 @@ namespace War
             if (player.currentSkillItems.Count > 0) AddSkillNode(player.currentSkillItems.Peek().skillConfigIndex);
         }
 
+        /// <summary>
+        /// 技能给自己的角色回血，并通知 skillRestoreHPHandler（回血前、回血后的血量）
+        /// </summary>
+        public void RestoreHP(int hp)
+        {
+            int sourceHP = __bindRole.hp;
+            __mainLogic.logicActionManager.AddHP(__bindRole.index, hp);
+            if (skillRestoreHPHandler != null) skillRestoreHPHandler(sourceHP, __bindRole.hp);
+        }
+
         public void Run(FFloat elapse)
         {
             for (int i = 0; i < skillNodes.Length; ++i)

@@ -39,7 +39,7 @@ namespace War.BuffScript
                 {
                     trapAttackor = __mainLogic.skillManager.skillAttackorPool[__targetNodes[i].index] as TrapAttackor;
                     trapAttackor.OnBreak();
-                    __mainLogic.logicActionManager.AddHP(__bindRole.index, __currentScriptValues[ADD_HP_VALUE].nValue);
+                    __bindRole.skillBag.RestoreHP(__currentScriptValues[ADD_HP_VALUE].nValue);
                 }
             }
         }

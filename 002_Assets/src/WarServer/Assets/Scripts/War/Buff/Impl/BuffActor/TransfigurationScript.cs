@@ -32,7 +32,7 @@ namespace War.BuffScript
 			base.OnStart(index);
 			
 			__bindRole.additionDefencePercent += __currentScriptValues[ADD_DEFENCE_PERCENT_INDEX].fValue;
-			__mainLogic.logicActionManager.AddHPPercent(__bindRole.index, __currentScriptValues[ADD_MAX_HP_PERCENT_INDEX].fValue);
+			__bindRole.skillBag.RestoreHP((__bindRole.maxHP * __currentScriptValues[ADD_MAX_HP_PERCENT_INDEX].fValue).toInt());
 
 			__bindRole.roleSkillHitTargetRoleHandler += OnDartDamage;
 			__bindRole.roleDarttedRepelHandler += OnDarttedRepel;//当飞镖攻击过程中产生的击退
@@ -52,7 +52,7 @@ namespace War.BuffScript
 
 		void OnDartDamage(int targetRoleIndex, int destDamage, bool isCrit, int sourceRoleIndex)
 		{
-			__mainLogic.logicActionManager.AddHP(__bindRole.index, Mathf.RoundToInt(destDamage*__currentScriptValues[ADD_HP_PERCENT_INDEX].fValue.toRoundFloat()));
+			__bindRole.skillBag.RestoreHP(Mathf.RoundToInt(destDamage*__currentScriptValues[ADD_HP_PERCENT_INDEX].fValue.toRoundFloat()));
 		}
 
 		void OnDarttedRepel(WarRole sourceRole, WarRole targetRole)
