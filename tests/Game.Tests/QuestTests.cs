@@ -78,15 +78,16 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(40, true)]
-        [InlineData(60, false)]
+        [InlineData(50, true)]
+        [InlineData(30, false)]
+        [InlineData(62, false)]
         public void HeroSkillRestoringItsHeroFromLowHPCountsTheRestoreQuest(int hp, bool counted)
         {
             WarPlayer hero = Match(1, 1005).GetWarPlayerByIndex(0);
             hero.hp = hp;
-            Assert.True(hero.skillBag.FireSkill((int)SkillBag.SkillNode.Type.HERO_SKILL));     // the watermelon's transfiguration heals 20% of 120
+            Assert.True(hero.skillBag.FireSkill((int)SkillBag.SkillNode.Type.HERO_SKILL));     // the watermelon's transfiguration heals 10% of 120
             BattleTests.Walk(__logic, 3);
-            Assert.Equal(hp + 23, hero.hp);
+            Assert.Equal(hp + 12, hero.hp);
             Assert.Equal(counted, Posted().ContainsKey(120));
         }
     }
