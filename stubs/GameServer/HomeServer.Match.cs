@@ -1,8 +1,10 @@
 // Stand-in of the game's server (not part of the game).
+using System.Collections.Generic;
 using System.Linq;
 using com.storm.message;
 using com.storm.message.player;
 using com.storm.message.pvp;
+using Table;
 
 namespace GameServer
 {
@@ -12,6 +14,11 @@ namespace GameServer
         /// The war server the matches run on (started with the home server).
         /// </summary>
         public readonly WarServer warServer = new WarServer();
+
+        /// <summary>
+        /// Robots matched so far: the next robot plays the next hero and skill items of the tables.
+        /// </summary>
+        private int __robots;
 
         /// <summary>
         /// The stored player of an account.
@@ -29,36 +36,43 @@ namespace GameServer
 
         /// <summary>
         /// A match of the mode asked (the boss mode when none, as the guide's teaching match): the player and two robots
-        /// against three robots, in a new room of the war server.
+        /// against three robots, in a new room of the war server. The player brings his own skill items; the robots take
+        /// in turn every hero of RoleTable and every skill item (group and level) of SkillTable.
         /// </summary>
         private void OnMatch(Session session, BattleMatchRequest request)
         {
             PlayerData player = session.player;
             string warModeId = string.IsNullOrEmpty(request.warModeId) ? "1" : request.warModeId;
             var msg = new NotifyWarInfoResponse { groupInfos1 = new BattleGroupMessage(), groupInfos2 = new BattleGroupMessage(), warModeId = warModeId };
-            MemberMsgInfo self = Member(player.playerId, player.roleName, player.head, player.level, player.heroId, player.cup, false);
+            MemberMsgInfo self = Member(player.playerId, player.roleName, player.head, player.level, player.heroId, player.cup, false, player.skills);
             HeroMsgData hero = player.heroes.FirstOrDefault(h => h.heroId == player.heroId);
             if (hero != null) self.heroInfo.talentList.AddRange(hero.talentList);
             msg.groupInfos1.memberInfos.Add(self);
-            for (int i = 1; i < 6; i++)
-                (i < 3 ? msg.groupInfos1 : msg.groupInfos2).memberInfos.Add(Member("robot" + i, "Robot" + i, "1", player.level, (1001 + i % 4).ToString(), 0, true));
+            List<RoleTable.Config> heroes = GameTableManager.instance.GetTable<RoleTable>().configs.Where(c => c.type == 0).ToList();
+            List<SkillTable.Config> items = GameTableManager.instance.GetTable<SkillTable>().configs
+                .Where(c => c.lType == (int)War.SkillBag.SkillNode.Type.FIRESKILL).OrderBy(c => c.level).ToList();     // groups in turn, each a level
+            for (int i = 1; i < 6; i++, __robots++)
+            {
+                var skills = new[] { items[2 * __robots % items.Count], items[(2 * __robots + 1) % items.Count] }
+                    .Select(c => new MemberSkillMsgInfo { groupId = c.groupId.ToString(), level = c.level });
+                (i < 3 ? msg.groupInfos1 : msg.groupInfos2).memberInfos.Add(Member("robot" + i, "Robot" + i, "1", player.level, heroes[__robots % heroes.Count].id.ToString(), 0, true, skills));
+            }
             warServer.CreateRoom(msg);
             Log("match " + player.roleName + " in mode " + warModeId + ": " + msg.roomId + " on war port " + msg.port);
             session.Send((int)G2C_PROTO.NOTIFY_WAR_INFO_RESPONSE, msg);
         }
 
         /// <summary>
-        /// A room member with the hero (and skin) heroId and skill groups 101 and 102 (a robot: 103 and 105, bombs and traps).
+        /// A room member with the hero (and skin) heroId and these skill items.
         /// </summary>
-        public static MemberMsgInfo Member(string playerId, string name, string head, int level, string heroId, int cup, bool robot)
+        public static MemberMsgInfo Member(string playerId, string name, string head, int level, string heroId, int cup, bool robot, IEnumerable<MemberSkillMsgInfo> skills)
         {
             var member = new MemberMsgInfo
             {
                 playerId = playerId, name = name, head = head, photoFrame = "", level = level, robot = robot,
                 heroInfo = new MemberHeroMsgInfo { heroId = heroId, skin = heroId, level = 1, cup = cup },
             };
-            member.skillInfos.Add(new MemberSkillMsgInfo { groupId = robot ? "103" : "101", level = 1 });
-            member.skillInfos.Add(new MemberSkillMsgInfo { groupId = robot ? "105" : "102", level = 1 });
+            member.skillInfos.AddRange(skills);
             return member;
         }
 

@@ -31,6 +31,8 @@ namespace GameServer
         /// <summary>Beginner guide progress (the last nextGuideId; 1 = START_WAR for a new player, 8 = complete).</summary>
         public int guideId;
         public List<HeroMsgData> heroes = new List<HeroMsgData>();
+        /// <summary>Skill items the player brings into a match (group and level).</summary>
+        public List<com.storm.message.MemberSkillMsgInfo> skills = new List<com.storm.message.MemberSkillMsgInfo>();
         public string inviteCode;
         public bool intimacyInvite;
         /// <summary>Honor-road (RankTable) rewards claimed, by id.</summary>

@@ -103,8 +103,8 @@ namespace Game.Tests
             try
             {
                 var msg = new NotifyWarInfoResponse { groupInfos1 = new BattleGroupMessage(), groupInfos2 = new BattleGroupMessage(), warModeId = "2" };
-                msg.groupInfos1.memberInfos.Add(HomeServer.Member("10001", "Guest", "1", 3, "1001", 0, false));
-                msg.groupInfos2.memberInfos.Add(HomeServer.Member("10002", "Friend", "1", 3, "1002", 0, false));
+                msg.groupInfos1.memberInfos.Add(HomeServer.Member("10001", "Guest", "1", 3, "1001", 0, false, server.GetPlayer("guest").skills));
+                msg.groupInfos2.memberInfos.Add(HomeServer.Member("10002", "Friend", "1", 3, "1002", 0, false, server.GetPlayer("friend").skills));
                 server.warServer.CreateRoom(msg);
                 root.gamePlayer.playerId = "10002";
                 other = new TakeFlagClientMode(1, 0);
