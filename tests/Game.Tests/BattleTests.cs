@@ -190,15 +190,9 @@ namespace Game.Tests
         [Fact]
         public void GrassGivesTheSneakBuffWhileARoleIsInside()
         {
-            WarLogic logic = Match(1, d => new BossGameMode(d), () =>
-            {
-                var grass = new GameObject("Grass");
-                grass.AddComponent<Collider>().bounds = new Bounds(V(-12, 5), new Vector3(4, 4, 4));
-                grass.AddComponent<War.GameMode.Config.GrassAreaGroupConfig>();
-                return grass;
-            });
+            WarLogic logic = Match(1, d => new BossGameMode(d), () => Resources.Load<GameObject>("Map/BossMap"));
             int sneak = GameTableManager.instance.GetTable<BuffTable>().indexMap[4003], role = logic.warPlayerIndices[0];
-            Walk(logic, 20, V(-12, 5));
+            Walk(logic, 20, V(-8, 3));                                  // into the map's grass
             Assert.NotEqual(-1, logic.bufferManager.FindBuffer(sneak, role));
             Assert.Equal(-1, logic.bufferManager.FindBuffer(sneak, logic.warPlayerIndices[1]));
             Walk(logic, 20, V(-12, -2));
