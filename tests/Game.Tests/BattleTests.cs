@@ -110,13 +110,13 @@ namespace Game.Tests
             mode.campWinHandler += (camp, score) => scores.Add(camp * 10 + score);
             mode.gameEndHandler += camp => winCamp = camp;
 
-            for (int round = 0; round < 3; round++)
+            for (int round = 0; round < mode.config.maxScore; round++)
             {
                 Walk(logic, 100, V(16, 0));                             // to the enemy flag, taken in 10 frames
                 Walk(logic, 200, V(-16, 0));                            // home, then 100 frames to plant it
             }
-            Assert.Equal(new List<int> { 1, 2, 3 }, scores);
-            Assert.Equal(3, mode.playersScore[0]);
+            Assert.Equal(System.Linq.Enumerable.Range(1, mode.config.maxScore), scores);
+            Assert.Equal(mode.config.maxScore, mode.playersScore[0]);
             Assert.Single(logic.GetWarPlayerByIndex(0).currentSkillItems);   // picked the skill item at midfield
             Assert.Equal(0, winCamp);
             Assert.Equal(AbstractCommonMode.State.END, mode.state);

@@ -65,8 +65,7 @@ namespace Game.Tests
                 Assert.Equal(1, player.warCount);
                 Assert.Equal(1, player.lastWarResult.type);
                 Assert.Equal(3, player.lastWarResult.groupInfo1.playerInfos.Count);
-                WCBattleFinishRequest result = player.lastWarResult;    // the robots score to the max before the time end
-                Assert.True(result.time < 300 && Math.Max(result.groupInfo1.teamScore, result.groupInfo2.teamScore) >= 40);
+                Assert.True(player.lastWarResult.time >= 180);          // the robots play past the double score (at 180 s)
             }
             finally
             {
