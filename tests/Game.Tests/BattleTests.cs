@@ -190,13 +190,16 @@ namespace Game.Tests
         [Fact]
         public void GrassGivesTheSneakBuffWhileARoleIsInside()
         {
-            WarLogic logic = Match(1, d => new BossGameMode(d), () => Resources.Load<GameObject>("Map/BossMap"));
+            WarLogic logic = Match(1, d => new BossGameMode(d), () => Resources.Load<GameObject>("Map/BossMap"), null, new War.Actor.Impl.ActorFactory());
             int sneak = GameTableManager.instance.GetTable<BuffTable>().indexMap[4003], role = logic.warPlayerIndices[0];
-            Walk(logic, 20, V(-8, 3));                                  // into the map's grass
+            var spine = logic.warRoles[role].roleActor.GetSpineGameSource().GetComponent<Spine.Unity.SkeletonAnimation>();
+            Walk(logic, 20, V(-8, 3));                                  // into the map's grass: drawn see-through
             Assert.NotEqual(-1, logic.bufferManager.FindBuffer(sneak, role));
             Assert.Equal(-1, logic.bufferManager.FindBuffer(sneak, logic.warPlayerIndices[1]));
+            Assert.Single(spine.CustomMaterialOverride);
             Walk(logic, 20, V(-12, -2));
             Assert.Equal(-1, logic.bufferManager.FindBuffer(sneak, role));
+            Assert.Empty(spine.CustomMaterialOverride);
         }
 
         [Fact]

@@ -64,6 +64,7 @@ namespace Spine
 
 namespace Spine.Unity
 {
+    [RequireComponent(typeof(MeshRenderer))]
     public class SkeletonRenderer : MonoBehaviour
     {
         public Dictionary<Material, Material> CustomMaterialOverride = new Dictionary<Material, Material>();
@@ -84,6 +85,7 @@ namespace Spine.Unity
 
         void Awake()
         {
+            GetComponent<MeshRenderer>().sharedMaterial = Material.__New(name);     // the skeleton's atlas material
             if (!string.IsNullOrEmpty(_animationName)) AnimationState.SetAnimation(0, _animationName, loop);
         }
 
