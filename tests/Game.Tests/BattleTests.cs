@@ -110,13 +110,13 @@ namespace Game.Tests
             mode.campWinHandler += (camp, score) => scores.Add(camp * 10 + score);
             mode.gameEndHandler += camp => winCamp = camp;
 
-            for (int round = 0; round < 3; round++)
+            for (int round = 0; round < mode.config.maxScore; round++)
             {
                 Walk(logic, 100, V(16, 0));                             // to the enemy flag, taken in 10 frames
                 Walk(logic, 200, V(-16, 0));                            // home, then 100 frames to plant it
             }
-            Assert.Equal(new List<int> { 1, 2, 3 }, scores);
-            Assert.Equal(3, mode.playersScore[0]);
+            Assert.Equal(System.Linq.Enumerable.Range(1, mode.config.maxScore), scores);
+            Assert.Equal(mode.config.maxScore, mode.playersScore[0]);
             Assert.Single(logic.GetWarPlayerByIndex(0).currentSkillItems);   // picked the skill item at midfield
             Assert.Equal(0, winCamp);
             Assert.Equal(AbstractCommonMode.State.END, mode.state);
@@ -190,19 +190,16 @@ namespace Game.Tests
         [Fact]
         public void GrassGivesTheSneakBuffWhileARoleIsInside()
         {
-            WarLogic logic = Match(1, d => new BossGameMode(d), () =>
-            {
-                var grass = new GameObject("Grass");
-                grass.AddComponent<Collider>().bounds = new Bounds(V(-12, 5), new Vector3(4, 4, 4));
-                grass.AddComponent<War.GameMode.Config.GrassAreaGroupConfig>();
-                return grass;
-            });
+            WarLogic logic = Match(1, d => new BossGameMode(d), () => Resources.Load<GameObject>("Map/BossMap"), null, new War.Actor.Impl.ActorFactory());
             int sneak = GameTableManager.instance.GetTable<BuffTable>().indexMap[4003], role = logic.warPlayerIndices[0];
-            Walk(logic, 20, V(-12, 5));
+            var spine = logic.warRoles[role].roleActor.GetSpineGameSource().GetComponent<Spine.Unity.SkeletonAnimation>();
+            Walk(logic, 20, V(-8, 3));                                  // into the map's grass: drawn see-through
             Assert.NotEqual(-1, logic.bufferManager.FindBuffer(sneak, role));
             Assert.Equal(-1, logic.bufferManager.FindBuffer(sneak, logic.warPlayerIndices[1]));
+            Assert.Single(spine.CustomMaterialOverride);
             Walk(logic, 20, V(-12, -2));
             Assert.Equal(-1, logic.bufferManager.FindBuffer(sneak, role));
+            Assert.Empty(spine.CustomMaterialOverride);
         }
 
         [Fact]

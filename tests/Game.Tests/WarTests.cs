@@ -65,8 +65,7 @@ namespace Game.Tests
                 Assert.Equal(1, player.warCount);
                 Assert.Equal(1, player.lastWarResult.type);
                 Assert.Equal(3, player.lastWarResult.groupInfo1.playerInfos.Count);
-                WCBattleFinishRequest result = player.lastWarResult;    // the robots score to the max before the time end
-                Assert.True(result.time < 300 && Math.Max(result.groupInfo1.teamScore, result.groupInfo2.teamScore) >= 40);
+                Assert.True(player.lastWarResult.time >= 180);          // the robots play past the double score (at 180 s)
             }
             finally
             {
@@ -103,8 +102,8 @@ namespace Game.Tests
             try
             {
                 var msg = new NotifyWarInfoResponse { groupInfos1 = new BattleGroupMessage(), groupInfos2 = new BattleGroupMessage(), warModeId = "2" };
-                msg.groupInfos1.memberInfos.Add(HomeServer.Member("10001", "Guest", "1", 3, "1001", 0, false));
-                msg.groupInfos2.memberInfos.Add(HomeServer.Member("10002", "Friend", "1", 3, "1002", 0, false));
+                msg.groupInfos1.memberInfos.Add(HomeServer.Member("10001", "Guest", "1", 3, "1001", 0, false, server.GetPlayer("guest").skills));
+                msg.groupInfos2.memberInfos.Add(HomeServer.Member("10002", "Friend", "1", 3, "1002", 0, false, server.GetPlayer("friend").skills));
                 server.warServer.CreateRoom(msg);
                 root.gamePlayer.playerId = "10002";
                 other = new TakeFlagClientMode(1, 0);
