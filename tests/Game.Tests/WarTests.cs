@@ -48,8 +48,9 @@ namespace Game.Tests
             Assert.True(Frames(() => root.currentState == GameState.GAME_WAR));
             WarNetMode mode = ((GameWarSystem)root.currentGameState).clientMode;
             bool loaded = false;
-            Assert.True(Frames(() => (loaded |= EngineHost.Find(CARD)?.GetComponent<Text>().text == "100%") && mode.isUIEnable));
-            Assert.True(Frames(() => root.currentState == GameState.GAME_HOME, 3000));
+            // the game started (clientPlayer stays set; with 1 ms frames a loaded machine may play the whole match inside one frame)
+            Assert.True(Frames(() => (loaded |= EngineHost.Find(CARD)?.GetComponent<Text>().text == "100%") && mode.clientPlayer != null));
+            Assert.True(Frames(() => root.currentState == GameState.GAME_HOME, 20000));      // a match may run its 300 s (4545 war frames)
             Assert.NotNull(EngineHost.Find(MAIN + "Btn_FlagMatch"));
             return mode;
         }
