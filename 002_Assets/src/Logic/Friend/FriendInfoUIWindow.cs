@@ -33,9 +33,8 @@ public class FriendInfoUIWindow : MonoBehaviour
         GameRoot.instance.DestroyLoading(false);
         __system.netMsgMap.UnRegisterMessage((int)FriendProtocol.PLAYER_DETAILS_RESPONSE, OnPlayerDetailsResponse);
         var response = ProtoMsgHeader.GetMsg<PlayerDetailsResponse>(memStream, length);
-        if (response.state != ErrorCode.OK)
+        if (!CommMethod.CheckState(response.state))
         {
-            MessageBox.Instance().ShowMsgBox(CommMethod.GetStrLanguage((int)response.state));
             OnClickClose();
             return;
         }

@@ -51,14 +51,10 @@ public class TaskUIPanel : MonoBehaviour
     {
         GameRoot.instance.DestroyLoading(false);
         BattleChangeModeResponse response = Message.ProtoMsgHeader.GetMsg<BattleChangeModeResponse>(memStream, length);
-        if (response.state == ErrorCode.OK)
+        if (CommMethod.CheckState(response.state))
         {
             GameRoot.instance.gamePlayer.roomMsgInfo.warModeId = response.warModeId;
             onBackClick();
-        }
-        else
-        {
-            MessageBox.Instance().ShowMsgBox(CommMethod.GetStrLanguage((int)response.state));
         }
     }
 }

@@ -31,8 +31,7 @@ namespace Logic
             (GameRoot.instance.currentGameState as HomeSystem).netMsgMap.UnRegisterMessage(30087, __OnReceiveRechargeResponse);
             GameRoot.instance.DestroyLoading(false);
             ReceiveRechargeResponse response = Message.ProtoMsgHeader.GetMsg<ReceiveRechargeResponse>(memStream, length);
-            if (response.state != ErrorCode.OK)
-                MessageBox.Instance().ShowMsgBox(CommMethod.GetStrLanguage((int)response.state));
+            CommMethod.CheckState(response.state);
             if (ReceiveRechargetCharge_Event != null)
                 ReceiveRechargetCharge_Event((int)response.state);
         }
