@@ -90,5 +90,23 @@ namespace Game.Tests
             Assert.Equal(hp + 12, hero.hp);
             Assert.Equal(counted, Posted().ContainsKey(120));
         }
+
+        [Fact]
+        public void SoulLinkItemLinksTheNearestTeammateAndAnEnemyOnTheLinkGivesHimItsAttackAndCountsTheQuest()
+        {
+            Match(2, 1001);
+            WarPlayer self = __logic.GetWarPlayerByIndex(0), mate = __logic.GetWarPlayerByIndex(1), enemy = __logic.GetWarPlayerByIndex(2);
+            self.SetPosition(new UnityEngine.Vector3(0, 0, 0));
+            mate.SetPosition(new UnityEngine.Vector3(6, 0, 0));
+            enemy.SetPosition(new UnityEngine.Vector3(3, 0, 0.5f));                 // on the link, not on its line's end
+            __logic.GetWarPlayerByIndex(3).SetPosition(new UnityEngine.Vector3(3, 0, 20));
+            self.PushSkillItemNode((int)WarPlayer.SkillItemType.COMMON_SKILL, Table.GameTableManager.instance.GetTable<Table.SkillTable>().indexMap[1071]);
+            Assert.True(self.skillBag.FireSkill((int)SkillBag.SkillNode.Type.FIRESKILL));
+            BattleTests.Walk(__logic, 10);
+            Assert.Equal(enemy.initAttack, mate.additionAttack);
+            Assert.Equal(-enemy.initAttack, enemy.additionAttack);
+            Assert.Equal(0, self.additionAttack);
+            Assert.Equal(1, Posted()[121]);
+        }
     }
 }

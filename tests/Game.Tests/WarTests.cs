@@ -67,6 +67,7 @@ namespace Game.Tests
                 Assert.Equal(1, player.lastWarResult.type);
                 Assert.Equal(3, player.lastWarResult.groupInfo1.playerInfos.Count);
                 Assert.True(player.lastWarResult.time >= 180);          // the robots play past the double score (at 180 s)
+                Assert.True(Frames(() => server.GetConditions("guest").ContainsKey(123)));        // the start's talent points, counted by its quest
             }
             finally
             {

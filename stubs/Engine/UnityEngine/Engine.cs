@@ -148,10 +148,53 @@ namespace UnityEngine
         public Bounds bounds;
     }
 
+    /// <summary>An upright capsule standing on its transform's position.</summary>
+    public class CapsuleCollider : Collider
+    {
+        public float radius, height;
+    }
+
     public static class Physics
     {
-        /// <summary>No physics bodies in the stand-in: nothing is hit.</summary>
-        public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance, int layerMask) { return 0; }
+        /// <summary>
+        /// The active colliders of the mask's layers that the ray enters within maxDistance (not those it starts in, as in Unity);
+        /// a collider is its bounds, a capsule the upright box around it.
+        /// </summary>
+        public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance, int layerMask)
+        {
+            int count = 0;
+            foreach (GameObject root in Runtime.roots.ToArray())
+                foreach (Collider c in root.GetComponentsInChildren<Collider>())
+                {
+                    if (count == results.Length || (layerMask & 1 << c.gameObject.layer) == 0) continue;
+                    var capsule = c as CapsuleCollider;
+                    Bounds b = capsule == null ? c.bounds : new Bounds(capsule.transform.position + new Vector3(0, capsule.height / 2, 0),
+                        new Vector3(2 * capsule.radius, capsule.height, 2 * capsule.radius));
+                    if (!b.Contains(ray.origin) && __Enter(b, ray) <= maxDistance) results[count++] = new RaycastHit { collider = c };
+                }
+            return count;
+        }
+
+        /// <summary>Distance along the ray at which it enters the box (infinity when it misses).</summary>
+        static float __Enter(Bounds b, Ray ray)
+        {
+            float enter = 0, exit = float.PositiveInfinity;
+            float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
+            float[] min = { b.center.x - b.size.x / 2, b.center.y - b.size.y / 2, b.center.z - b.size.z / 2 };
+            float[] max = { b.center.x + b.size.x / 2, b.center.y + b.size.y / 2, b.center.z + b.size.z / 2 };
+            for (int i = 0; i < 3; i++)
+            {
+                if (d[i] == 0)
+                {
+                    if (o[i] < min[i] || o[i] > max[i]) return float.PositiveInfinity;
+                    continue;
+                }
+                float t0 = (min[i] - o[i]) / d[i], t1 = (max[i] - o[i]) / d[i];
+                enter = Math.Max(enter, Math.Min(t0, t1));
+                exit = Math.Min(exit, Math.Max(t0, t1));
+            }
+            return enter <= exit ? enter : float.PositiveInfinity;
+        }
     }
 
     public static class LayerMask

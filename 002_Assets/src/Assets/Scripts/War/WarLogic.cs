@@ -130,7 +130,7 @@ namespace War
         /// <returns>角色下标</returns>
         public int PushWarRole(int configIndex, int level, int camp)
         {
-            return __AddRole(new WarRole(), configIndex, level, camp);
+            return __AddRole(new GameObject("WarRole" + __warRoles.Count).AddComponent<WarRole>(), configIndex, level, camp);
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace War
         /// <returns>角色下标</returns>
         public int PushWarPlayer(int playerIndex, int configIndex, int level, int camp)
         {
-            WarPlayer player = new WarPlayer();
+            WarPlayer player = new GameObject("WarRole" + __warRoles.Count).AddComponent<WarPlayer>();
             player.playerIndex = playerIndex;
             __warPlayerIndices[playerIndex] = __AddRole(player, configIndex, level, camp);
             return player.index;

@@ -8,9 +8,9 @@ using Table;
 namespace War
 {
     /// <summary>
-    /// 战斗中的角色（逻辑）
+    /// 战斗中的角色（逻辑），挂在自己的节点上，带 Hero 层的碰撞体（射线检测用）
     /// </summary>
-    public class WarRole
+    public class WarRole : MonoBehaviour
     {
         public const int IDLE_ACTION_INDEX = 0;
         public const int MOVE_ACTION_INDEX = 1;
@@ -220,7 +220,11 @@ namespace War
             initAttack = config.attack;
             roleRadius = config.roleRadius;
             roleHeight = config.roleHeight;
-            roleTransform = new GameObject("WarRole" + index).transform;
+            roleTransform = transform;
+            gameObject.layer = LayerMask.NameToLayer("Hero");
+            CapsuleCollider roleCollider = gameObject.AddComponent<CapsuleCollider>();
+            roleCollider.radius = roleRadius.toRoundFloat();
+            roleCollider.height = roleHeight;
             navAgent = new NavAgent(this, config.speed);
             roleStateManager = new RoleStateManager();
         }

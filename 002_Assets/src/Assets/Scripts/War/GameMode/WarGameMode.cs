@@ -97,7 +97,6 @@ namespace War.GameMode
         {
             UserInfo[] users = modeData.totalUserInfo;
             for (int i = 0; i < users.Length; ++i) mainLogic.PushWarPlayer(i, users[i].configIndex, users[i].level, users[i].camp);
-            for (int i = 0; i < users.Length; ++i) mainLogic.GetWarPlayerByIndex(i).InitTalents();
             for (int camp = 0; camp < modeData.teamCamps.Length; ++camp)
             {
                 int[] playerIndices = modeData.teamCamps[camp].teamPlayerIndices;

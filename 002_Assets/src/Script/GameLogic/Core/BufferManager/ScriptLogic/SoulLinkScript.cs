@@ -123,7 +123,7 @@ namespace War.BuffScript
                              {
                                  int addValue = __currentScriptValues[SUB_DAMAGE_INDEX].nValue;
                                  int newValue = originalAdditionAttackValue + addValue;
-                                 if (newValue > hitRole.initAttack)
+                                 if (newValue >= hitRole.initAttack)
                                  {
                                      addValue = hitRole.initAttack - originalAdditionAttackValue;
                                      originalAdditionAttackValue = hitRole.initAttack;
