@@ -47,7 +47,7 @@ namespace Game.Tests
             if (view != null) war.clientMode = new War.ClientMode.FlagWarMode(data.configIndex, 0);
             war.mainLogic = new WarLogic(create(data), 7, view ?? (IActorFactory)DispatchProxy.Create(typeof(IActorFactory), typeof(NullView)), new WarScene(map == null ? null : map()));
             war.mainLogic.StartGame();
-            for (int i = 0; i < data.totalUserInfo.Length; ++i) war.mainLogic.GetWarPlayerByIndex(i).InitTalents();    // as WarNetMode does after the quests start
+            war.mainLogic.InitTalents();                            // as WarNetMode does after the quests start
             if (view != null) view.SetClientPlayerChanged((war.clientMode.clientPlayer = war.mainLogic.GetWarPlayerByIndex(0)).index);
             return war.mainLogic;
         }

@@ -125,6 +125,14 @@ namespace War
         }
 
         /// <summary>
+        /// 给每个玩家发开局的天赋点（客户端在任务开始统计之后调用，天赋点任务要数到）
+        /// </summary>
+        public void InitTalents()
+        {
+            for (int i = 0; i < __warPlayerIndices.Length; ++i) GetWarPlayerByIndex(i).InitTalents();
+        }
+
+        /// <summary>
         /// 放入一个角色
         /// </summary>
         /// <returns>角色下标</returns>

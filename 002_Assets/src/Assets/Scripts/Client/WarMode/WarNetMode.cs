@@ -159,7 +159,7 @@ namespace War.ClientMode
             clientPlayer = mainLogic.GetWarPlayerByIndex(__playerIndex);
             actorFactory.SetClientPlayerChanged(clientPlayer.index);
             if (warSystem != null && warSystem.clientMode == this) warSystem.OnStartGame(__playerIndex);
-            for (int i = 0; i < mainLogic.warPlayerIndices.Length; ++i) mainLogic.GetWarPlayerByIndex(i).InitTalents();   // 任务开始统计之后再发天赋点（天赋点任务要数到）
+            mainLogic.InitTalents();
             if (__loadingUI != null)
             {
                 Object.Destroy(__loadingUI.gameObject);
