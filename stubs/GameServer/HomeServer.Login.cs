@@ -35,6 +35,9 @@ namespace GameServer
                 player.unionId = null;
                 player.untionTitle = 0;
                 player.questReceived = player.rareKeyReceived = false;
+                player.warCount = player.winCount = 0;
+                player.lastWarResult = null;
+                player.conditions.Clear();
                 __players[account] = player;
             }
             session.player = player;

@@ -185,7 +185,8 @@ namespace Game.Tests
             ClickHole(PAY);
             Frames(() => EngineHost.Find(RECEIVED + "Content")?.transform.childCount == 2);
             Transform content = EngineHost.Find(RECEIVED + "Content").transform;
-            Assert.Equal(new[] { "currency#diamond#10", "item#1#1" }, new[] { content.GetChild(0).name, content.GetChild(1).name });
+            Assert.Equal(new[] { "currency#diamond#10", "skillItem#1011#1" }, new[] { content.GetChild(0).name, content.GetChild(1).name });
+            Assert.Equal("Icon/Skill/101", content.GetChild(1).GetComponent<UnityEngine.UI.Image>().sprite.name);
             Assert.Equal("500", MailTests.Text(HEAD + "PanelGold/Txt_Gold"));
             ClickHole(RECEIVED + "Btn_Close");
             ClickHole(MALL + "ButtonBack");

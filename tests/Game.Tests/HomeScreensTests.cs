@@ -33,7 +33,7 @@ namespace Game.Tests
                 Assert.Equal("2", MailTests.Until(top + "Obj_Cup/Txt_Top", "2"));
                 MailTests.Run(0.2f);
                 Transform rows = EngineHost.Find(top + "Scroll/Content").transform;
-                Assert.Equal(new[] { "Friend 80", "Guest 35", "Rookie 10", "Shopper 10" }, Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i))
+                Assert.Equal(new[] { "Friend 80", "Guest 35", "Melon 20", "Rookie 10", "Shopper 10" }, Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i))
                     .Select(r => r.Find("Txt_Name").GetComponent<Text>().text + " " + r.Find("Txt_Cup").GetComponent<TMPro.TMP_Text>().text));
 
                 EngineHost.Click(FOOTER + "Btn_HonorRoad");

@@ -12,7 +12,7 @@ namespace Game.Tests
         const string SETTINGS = UI + "Layer3/HomeSettingsUINew(Clone)/";
 
         [Fact]
-        public void MenuOpensSettingsMusicOffIsKeptAndExitLoginReturnsToLogin()
+        public void MenuOpensSettingsMusicOffIsKeptAndExitAccountLogsInAgainThroughTheSdk()
         {
             WithFreshPrefs(server =>
             {
@@ -40,6 +40,8 @@ namespace Game.Tests
                 MailTests.Run(3, () => root.currentState == GameState.GAME_LOGIN);
                 Assert.Equal(GameState.GAME_LOGIN, root.currentState);
                 Assert.Null(EngineHost.Find(UI + "Layer0/MainPannel(Clone)"));
+                MailTests.Run(3, () => root.currentState == GameState.GAME_HOME);
+                Assert.NotNull(EngineHost.Find(UI + "Layer0/MainPannel(Clone)"));
             });
         }
 

@@ -74,6 +74,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DoubleScoreTipsStandOverTheEnemiesHeadsWhileTheBossLives()
+        {
+            GameRoot root = WarTests.Home(out HomeServer server);
+            server.warServer.frameSeconds = 0.066;
+            try
+            {
+                EngineHost.Click("GameRoot/UIRoot/Layer0/MainPannel(Clone)/PlayerFooterUI/Btn_Match");
+                Assert.True(WarTests.Frames(() => GameWarSystem.GetWarSystem()?.clientMode?.isUIEnable == true));
+                WarLogic logic = GameWarSystem.GetMainLogic();
+                var mode = (BossGameMode)logic.warGameMode;
+                WarPlayer self = GameWarSystem.GetWarSystem().clientMode.clientPlayer;
+                int Tips(int camp)
+                {
+                    int count = 0;
+                    for (int i = 0; i < logic.warPlayerIndices.Length; i++)
+                        if (logic.GetWarPlayerByIndex(i).camp == camp)
+                            foreach (Transform t in logic.GetWarPlayerByIndex(i).roleActor.GetRoleTransform().GetComponentsInChildren<Transform>(true))
+                                if (t.name.StartsWith("DoubleScoreTip") && t.parent.name.EndsWith("_head")) count++;
+                    return count;
+                }
+                mode.bossLogic.StartBoss(self.camp);
+                Assert.Equal((3, 0), (Tips(1 - self.camp), Tips(self.camp)));          // three enemies
+                mode.bossLogic.OnRoleDead(self.index, mode.bossLogic.bossRoleIndex);
+                EngineHost.Frame(0.05f);
+                Assert.Equal(0, Tips(1 - self.camp));
+            }
+            finally
+            {
+                EngineHost.Reset();
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void HomeMatchChoiceShowsTheHerosSkillsAndItsModeCellStartsThatMatch()
         {
             GameRoot root = WarTests.Home(out HomeServer server);

@@ -6,15 +6,13 @@ using SDK;
 using UnityEngine;
 
 /// <summary>
-/// 登录状态: 连接主服务器, 经WinnerSDK自动登录, 以其uid发送登录请求; 收到回复后填充玩家数据并进入主界面
+/// 登录状态: 连接主服务器, 经WinnerSDK登录(退出账号后先登出再手动登录), 以其uid发送登录请求; 收到回复后填充玩家数据并进入主界面
 /// </summary>
 public class LoginSystem : IGameStateSystem
 {
     public void OnEnter(object parameters)
     {
         GameRoot root = GameRoot.instance;
-        if (!GameRoot.isReLogin)
-            return;
         if (!root.Connect())
         {
             Debug.LogError("connect " + root.constantDefine.connectIP + ":" + root.constantDefine.connectPort + " failed");
@@ -22,7 +20,9 @@ public class LoginSystem : IGameStateSystem
         }
         WinnerSDK sdk = WinnerSDK.Instance;
         sdk.loginResultEvent = OnLoginResult;
-        sdk.ShowLogin(true);
+        if (!GameRoot.isReLogin)
+            sdk.Logout();
+        sdk.ShowLogin(GameRoot.isReLogin);
     }
 
     /// <summary>

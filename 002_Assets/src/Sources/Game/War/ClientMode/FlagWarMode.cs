@@ -328,6 +328,8 @@ namespace War.ClientMode
                 }
             }
             mode.gameEndHandler -= OnGameEndHandler;
+            mode.bossStartHandler -= OnBossStart;
+            mode.bossDeadHandler -= OnBossDead;
         }
         
 
@@ -340,6 +342,8 @@ namespace War.ClientMode
             BossGameMode mode = (BossGameMode)gameMode;
             mode.gameEndHandler += OnGameEndHandler;
             mode.deadRoleElapseHandler += OnDeadRoleElapse;
+            mode.bossStartHandler += OnBossStart;
+            mode.bossDeadHandler += OnBossDead;
             __mainInfoUI.OnInit();
             __eventShowUI.Init((BossGameMode)gameMode);
             __killAnimationUILogic.OnInit(clientPlayer.camp, gameMode.mainLogic, gameMode.killSystem);
