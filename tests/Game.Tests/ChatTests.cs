@@ -138,6 +138,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void InviteMarkersWithoutThreeNumbersShowAsAPlainMessageInWorldAndUnionChat()
+        {
+            HomeServer server = StartHome(out GameRoot root);
+            try
+            {
+                NetClient friend = Client(server, "friend");
+                OpenChat();
+                Say(friend, ChatType.CHAT_TYPE_WORLD, "<!-->hi<-->");
+                Run(() => Items(CHAT + "Chat/List") == 1);
+                Assert.Equal("<!-->hi<-->", Text(CHAT + "Chat/List/ChatElsePlayerUIItem(Clone)/txt_Desc"));
+                Assert.False(ChatManager.Single.WorldChatList[0].isInvite);
+
+                EngineHost.Click(CHAT + "Tabs/Team");
+                Say(friend, ChatType.CHAT_TYPE_UNION, "<!-->1|x|<-->");
+                Run(() => Items(CHAT + "Chat/List") == 4);
+                Assert.Equal("<!-->1|x|<-->", Text(CHAT + "Chat/List/ChatElsePlayerUIItem(Clone)/txt_Desc"));
+                friend.Close();
+            }
+            finally
+            {
+                EngineHost.Reset();
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void OnlyTheRoomLeaderSendsAnInvite()
         {
             HomeServer server = StartHome(out GameRoot root);

@@ -44,7 +44,7 @@ namespace Logic
         }
 
         /// <summary>
-        /// 聊天消息: 邀请 "&lt;!--&gt;杯数|人数|模式|&lt;--&gt;" 解析为Cup/TeamNum/ModeId; 别人的消息计入未读数
+        /// 聊天消息: 邀请 "&lt;!--&gt;杯数|人数|模式|&lt;--&gt;" 解析为Cup/TeamNum/ModeId(三项不全是数字的按普通消息); 别人的消息计入未读数
         /// </summary>
         void OnBroadcastChatResponse(MemoryStream memStream, int length)
         {
@@ -53,10 +53,14 @@ namespace Logic
             if (msg.content.Contains("<!-->") && msg.content.Contains("<-->"))
             {
                 string[] contents = msg.content.Replace("<!-->", "").Replace("<-->", "").Split('|');
-                info.isInvite = true;
-                info.Cup = int.Parse(contents[0]);
-                info.TeamNum = int.Parse(contents[1]);
-                info.ModeId = int.Parse(contents[2]);
+                int cup, teamNum, modeId;
+                if (contents.Length >= 3 && int.TryParse(contents[0], out cup) && int.TryParse(contents[1], out teamNum) && int.TryParse(contents[2], out modeId))
+                {
+                    info.isInvite = true;
+                    info.Cup = cup;
+                    info.TeamNum = teamNum;
+                    info.ModeId = modeId;
+                }
             }
             (msg.type == ChatType.CHAT_TYPE_WORLD ? WorldChatList : TeamChatList).Add(info);
             if (ReceiveChat_Event != null)

@@ -272,7 +272,7 @@ public class ChatUIPanel : MonoBehaviour
                 }
             }
         }
-        if (obj_FriendParent.transform.childCount > 0)
+        if (playerDic.Count > 0)
         {
             obj_Null.SetActive(false);
         }
@@ -509,21 +509,26 @@ public class ChatUIPanel : MonoBehaviour
                 Oldtxt = Oldtxt.Replace("<-->", "");
 
                 string[] contents = Oldtxt.Split('|');
-                Info = new ChatInfo
+                int cup, teamNum, modeId;
+                if (contents.Length >= 3 && int.TryParse(contents[0], out cup) && int.TryParse(contents[1], out teamNum) && int.TryParse(contents[2], out modeId))
                 {
-                    type = com.storm.message.chat.ChatType.CHAT_TYPE_UNION,
-                    PlayerID = chat.playerId,
-                    Name = chat.playerName,
-                    Content = chat.content,
-                    HeadIcon = chat.playerHead,
-                    Cup = int.Parse(contents[0]),
-                    TeamNum = int.Parse(contents[1]),
-                    ModeId = int.Parse(contents[2]),
-                    isInvite = true,
-                    initialTime = DateTime.UtcNow,
-                };
+                    Info = new ChatInfo
+                    {
+                        type = com.storm.message.chat.ChatType.CHAT_TYPE_UNION,
+                        PlayerID = chat.playerId,
+                        Name = chat.playerName,
+                        Content = chat.content,
+                        HeadIcon = chat.playerHead,
+                        Cup = cup,
+                        TeamNum = teamNum,
+                        ModeId = modeId,
+                        isInvite = true,
+                        initialTime = DateTime.UtcNow,
+                    };
+                }
             }
-            else
+            //不是邀请(或邀请的三项不全是数字)按普通消息
+            if (Info == null)
             {
                 Info = new ChatInfo
                 {
