@@ -28,11 +28,15 @@ namespace Game.Tests
             return __logic;
         }
 
-        void Kill(int killer, int dead)
+        void Kill(int killer, int dead, bool heroSkill = false)
         {
             WarPlayer target = __logic.GetWarPlayerByIndex(dead);
             if (target.isDead) target.Relive(target.GetPosition());
-            while (!target.isDead) __logic.logicActionManager.OnAttack(__logic.warPlayerIndices[killer], target.index);
+            while (!target.isDead)
+            {
+                if (heroSkill) __logic.logicActionManager.OnSkillAttack(__logic.warPlayerIndices[killer], target.index);
+                else __logic.logicActionManager.OnAttack(__logic.warPlayerIndices[killer], target.index);
+            }
         }
 
         /// <summary>Ends the match; the quest progress the server stored for guest.</summary>
@@ -89,6 +93,27 @@ namespace Game.Tests
             BattleTests.Walk(__logic, 3);
             Assert.Equal(hp + 12, hero.hp);
             Assert.Equal(counted, Posted().ContainsKey(120));
+        }
+
+        [Theory]
+        [InlineData(100, true)]
+        [InlineData(160, false)]
+        public void TwoHeroSkillKillsAreADoubleKillOnlyWithinTheRowsSeconds(int framesBetween, bool counted)
+        {
+            Match(2, 1004);
+            Kill(0, 2, true);
+            BattleTests.Walk(__logic, framesBetween);                                   // 0.1 s frames; row 113 allows 15 s
+            Kill(0, 3, true);
+            Assert.Equal(counted, Posted().ContainsKey(113));
+        }
+
+        [Fact]
+        public void HeroSkillHitsCountEveryTargetTheyHit()
+        {
+            WarPlayer hero = Match(1, 1002).GetWarPlayerByIndex(0);
+            hero.OnSkillHitTargetRoleCount(3);                                          // as an area attackor reports one hit on three
+            hero.OnSkillHitTargetRoleCount(2);
+            Assert.Equal(5, Posted()[109]);
         }
 
         [Fact]

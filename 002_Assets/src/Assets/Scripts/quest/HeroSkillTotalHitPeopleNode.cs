@@ -6,7 +6,7 @@ namespace Quest
 
         void OnSkillHitTargetHandler(int targetCount)
         {
-            currentProgress++;
+            currentProgress += targetCount;
         }
 
         protected override void __OnCreate()

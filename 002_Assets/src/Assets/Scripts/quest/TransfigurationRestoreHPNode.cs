@@ -27,6 +27,7 @@ namespace Quest
             if (hpP >= config.scriptValues[MAX_HP_PERCENT].fValue && __hasBuff)
             {
                 currentProgress++;
+                __hasBuff = false;
             }
         }
 
