@@ -153,6 +153,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EveryTalentBuffUnhooksAndTakesBackWhatItAddedWhenItEndsOrIsRemoved()
+        {
+            WarLogic logic = Boss();
+            WarPlayer hero = P(logic, 0);
+            var talents = new List<int>();
+            foreach (BuffTable.Config config in GameTableManager.instance.GetTable<BuffTable>().configs)
+                if (config.scriptType > 500) talents.Add(logic.bufferManager.AddBuffer(Buff(config.id), hero.index, hero.index));
+            Walk(logic, 1);
+            Assert.NotNull(hero.roleDartOKHandler);
+            logic.bufferManager.RemoveBuffer(talents[talents.Count - 1]);
+            logic.bufferManager.Destroy();                                 // the match's end ends the rest by time
+            Assert.Null(hero.roleDartOKHandler);
+            Assert.Null(hero.roleDarttedRepelHandler);
+            Assert.Null(hero.roleDartFailHandler);
+            Assert.Null(hero.fireSkillHandler);
+            Assert.Null(hero.roleHPChangedHandler);
+            Assert.Null(logic.warGameMode.killSystem.killRoleCompleteHandler);
+            Assert.Equal(0f, hero.skillBag.dartAdditionDistance.toRoundFloat());
+            Assert.Equal(0f, hero.skillBag.dartAdditionRange.toRoundFloat());
+            Assert.Equal(0, hero.additionDartAttack);
+        }
+
+        [Fact]
         public void GrassHidesAHeroFromTheEnemyUntilSneakShowRevealsIt()
         {
             WarLogic logic = Boss();

@@ -23,6 +23,12 @@ namespace War.SkillScript
         protected override void OnSkillResult()
         {
             __buffIndex = __mainLogic.bufferManager.AddBuffer(__buffConfigIndex, __bindRole.index, __bindRole.index);
+            //没有加上buff(角色已死亡): 不换普攻, 技能直接结束
+            if (__buffIndex == -1)
+            {
+                base.OnSkillResult();
+                return;
+            }
             BuffScript.BuffScriptLogic logic = __mainLogic.bufferManager.bufferPool[__buffIndex].scriptLogic;
             logic.timeBreakEndHandler += OnBuffRemoved;
             logic.timeEndHandler += OnBuffRemoved;

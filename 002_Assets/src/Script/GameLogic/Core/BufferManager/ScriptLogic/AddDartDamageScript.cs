@@ -18,5 +18,10 @@ namespace War.BuffScript
             base.OnEnd();
             __bindRole.additionDartAttack -= __currentScriptValues[ADD_DART_ATTACK_INDEX].nValue;
         }
+
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
     }
 }

@@ -23,5 +23,10 @@ namespace War.BuffScript.Talent
             base.OnEnd();
             __bindRole.skillBag.dartAdditionDistance -= __currentScriptValues[DISTANCE_INDEX].fValue;
         }
+
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
     }
 }

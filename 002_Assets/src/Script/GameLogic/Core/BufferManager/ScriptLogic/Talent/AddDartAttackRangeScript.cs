@@ -19,5 +19,10 @@ namespace War.BuffScript.Talent
             base.OnEnd();
             __bindRole.skillBag.dartAdditionRange -= __currentScriptValues[RANGE_INDEX].fValue;
         }
+
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
     }
 }

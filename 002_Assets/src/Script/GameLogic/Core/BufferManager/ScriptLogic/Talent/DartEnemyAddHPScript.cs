@@ -21,6 +21,11 @@ namespace War.BuffScript.Talent
             __bindRole.roleDartOKHandler -= OnDartOK;
         }
 
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
+
         void OnDartOK(List<LogicActionManager.RoleNode> targetNodes)
         {
             __mainLogic.logicActionManager.AddHP(__bindRole.index, __currentScriptValues[ADD_HP_INDEX].nValue * targetNodes.Count);

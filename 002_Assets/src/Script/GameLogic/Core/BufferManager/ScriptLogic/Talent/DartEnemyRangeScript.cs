@@ -33,6 +33,17 @@ namespace War.BuffScript.Talent
             }
         }
 
+        public override void OnEnd()
+        {
+            base.OnEnd();
+            __bindRole.roleDartOKHandler -= OnCommonAttackOK;
+        }
+
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
+
         //排斥状态AddBuff失败
         void OnRepelEndError(WarRole warRole)
         {

@@ -24,6 +24,11 @@ namespace War.BuffScript.Talent
             __bindRole.roleDartFailHandler -= OnDartFail;
         }
 
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
+
         void OnDartFail(WarRole role)
         {
             __mainLogic.bufferManager.AddBuffer(__buffConfigIndex, __bindRole.index, __bindRole.index);

@@ -16,6 +16,17 @@ namespace War.BuffScript.Talent
             __bindRole.roleDartOKHandler += OnCommonAttackOK;
         }
 
+        public override void OnEnd()
+        {
+            base.OnEnd();
+            __bindRole.roleDartOKHandler -= OnCommonAttackOK;
+        }
+
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
+
         void OnCommonAttackOK(System.Collections.Generic.List<LogicActionManager.RoleNode> targetNodes)
         {
             SkillBag.SkillNode skillNode = __bindRole.skillBag.GetHeroSkillNode();

@@ -24,6 +24,17 @@ namespace War.BuffScript.Talent
             __buffConfigIndex = GameTableManager.instance.GetTable<Table.BuffTable>().indexMap[__currentScriptValues[ADD_BUFF_ID_INDEX].nValue];
         }
 
+        public override void OnEnd()
+        {
+            base.OnEnd();
+            __bindRole.roleDarttedRepelHandler -= OnDarttedRepel;
+        }
+
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
+
         void OnDarttedRepel(WarRole sourceRole, WarRole warRole)
         {
             __darttedRepelCount++;

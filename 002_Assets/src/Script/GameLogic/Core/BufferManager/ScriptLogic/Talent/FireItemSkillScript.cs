@@ -19,6 +19,19 @@ namespace War.BuffScript.Talent
             __bindRole.roleDartFailHandler += OnCommonAttackFail;
         }
 
+        public override void OnEnd()
+        {
+            base.OnEnd();
+            __bindRole.fireSkillHandler -= OnFireSkill;
+            __bindRole.roleDartOKHandler -= OnCommonAttackOK;
+            __bindRole.roleDartFailHandler -= OnCommonAttackFail;
+        }
+
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
+
         void OnFireSkill(int skillNodeIndex)
         {
             SkillTable skillTable = GameTableManager.instance.GetTable<SkillTable>();

@@ -24,5 +24,10 @@ namespace War.BuffScript.Talent
             base.OnEnd();
             __bindRole.additionDartAttack -= __addAttack;
         }
+
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
     }
 }

@@ -27,6 +27,11 @@ namespace War.BuffScript.Talent
             __mainLogic.warGameMode.killSystem.killRoleCompleteHandler -= OnKillPlayer;
         }
 
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
+
         void OnKillPlayer(int killRoleIndex, int deadPlayerIndex, List<int> assisPlayerIndices)
         {
             if (killRoleIndex == __bindRole.index || assisPlayerIndices.Contains(__playerIndex))

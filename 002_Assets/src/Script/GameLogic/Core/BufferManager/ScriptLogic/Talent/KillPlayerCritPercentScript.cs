@@ -26,6 +26,18 @@ namespace War.BuffScript.Talent
             __mainLogic.warGameMode.killSystem.killRoleCompleteHandler += OnKillPlayer;
         }
 
+        public override void OnEnd()
+        {
+            base.OnEnd();
+            __mainLogic.warGameMode.killSystem.killRoleCompleteHandler -= OnKillPlayer;
+            __bindRole.additionCritPercent -= __currentScriptValues[ADD_CRIT_PERCENT_INDEX].fValue * __currentLayerCount;
+        }
+
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
+
         void OnKillPlayer(int killRoleIndex, int deadPlayerIndex, List<int> assisRoleIndices)
         {
             if ((killRoleIndex == __bindRole.index || assisRoleIndices.Contains(__playerIndex))

@@ -24,6 +24,18 @@ namespace War.BuffScript.Talent
             __currentDamage = 0;
         }
 
+        public override void OnEnd()
+        {
+            base.OnEnd();
+            __bindRole.roleHPChangedHandler -= OnRoleHPChanged;
+            __bindRole.roleDartOKHandler -= OnDartSuccess;
+        }
+
+        protected override void OnTimeEnd()
+        {
+            OnEnd();
+        }
+
         void OnRoleHPChanged(int sourceHP, int currentHP, int sourceRoleIndex)
         {
             int hp = sourceHP - currentHP;
