@@ -76,6 +76,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMaskingFingerTipLeavesOnlyItsNodeClickableAndGivesBackEachGraphicsOwnStateWhenHidden()
+        {
+            SceneTests.Scene("");
+            EngineHost.Frame(0.03f);
+            var screen = new GameObject("Screen").transform;
+            screen.SetParent(GameRoot.instance.uiRoot.GetChild(0), false);
+            Func<string, bool, UnityEngine.UI.Image> add = (name, raycastTarget) =>
+            {
+                var image = new GameObject(name).AddComponent<UnityEngine.UI.Image>();
+                image.transform.SetParent(screen, false);
+                image.raycastTarget = raycastTarget;
+                return image;
+            };
+            UnityEngine.UI.Image button = add("Button", true), target = add("Target", false), label = add("Label", false);
+            FingerTipUI tip = FingerTipUI.ShowTip(screen, "Target", true);
+            Assert.Equal(new[] { false, true, false }, new[] { button.raycastTarget, target.raycastTarget, label.raycastTarget });
+            tip.ShowUI(false);
+            Assert.Equal(new[] { true, false, false }, new[] { button.raycastTarget, target.raycastTarget, label.raycastTarget });
+        }
+
+        [Fact]
         public void MatchStepPointsAtItsButtonAndClickingItCompletesTheGuideOnTheServer()
         {
             Login((int)GuideSystem.Step.MATCH);

@@ -11,6 +11,10 @@ namespace BeginnerGuide
         private Transform __nodeTransform = null;
         private Transform __attachRootUI = null;
         private bool __isMaskOtherUI = false;
+        /// <summary>
+        /// 遮挡前各图形是否接收射线(隐藏时还原)
+        /// </summary>
+        private System.Collections.Generic.Dictionary<Graphic, bool> __raycastTargets = new System.Collections.Generic.Dictionary<Graphic, bool>();
         public static FingerTipUI ShowTip(Transform attachRootUI, string attachNodeName,bool isMaskOtherUI)
         {
             FingerTipUI ret= UINodeSystem.instance.CreateUINode<FingerTipUI>(FingerTipUI.RES_NAME);
@@ -24,6 +28,7 @@ namespace BeginnerGuide
                 for(int i = 0,count= graphics.Length; i < count; ++i)
                 {
                     temp = graphics[i];
+                    ret.__raycastTargets[temp] = temp.raycastTarget;
                     if (temp.name == attachNodeName)
                     {
                         temp.raycastTarget = true;
@@ -53,7 +58,8 @@ namespace BeginnerGuide
                         for (int i = 0, count = graphics.Length; i < count; ++i)
                         {
                             temp = graphics[i];
-                            temp.raycastTarget = true;
+                            bool raycastTarget;
+                            temp.raycastTarget = !__raycastTargets.TryGetValue(temp, out raycastTarget) || raycastTarget;
                         }
                         __attachRootUI = null;
                     }
