@@ -20,6 +20,28 @@ namespace Game.Tests
         static bool Active(string path) { GameObject go = EngineHost.Find(path); return go != null && go.activeInHierarchy; }
 
         [Fact]
+        public void TalentChosenOnALevelTheSavedListDoesNotReachIsSaved()
+        {
+            var server = new HomeServer(Path.Combine(AppContext.BaseDirectory, "players.json"));
+            try
+            {
+                GameRoot root = MailTests.Home(server, "guest");
+                root.gamePlayer.heroManager.HeroMap["1001"].talentList = new System.Collections.Generic.List<string> { "2" };
+                EngineHost.Click(FOOTER + "Btn_Talent");
+                MailTests.Run(0.1f);
+                EngineHost.Find(UI + "Layer4/TalentInfoUIPanel(Clone)").GetComponentsInChildren<TalentInfoUIItem>()[8].OnClick();     // level 2, option 2
+                EngineHost.Click(UI + "Layer4/TalentInfoUIPanel(Clone)/Btn_Save");
+                MailTests.Run(3, () => EngineHost.Find(UI + "Layer4/TalentInfoUIPanel(Clone)") == null);
+                Assert.Equal(new[] { "2", "1" }, root.gamePlayer.heroManager.HeroMap["1001"].talentList);
+            }
+            finally
+            {
+                EngineHost.Reset();
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void LeaderboardHonorRoadMonthCardTalentAndModeThroughTheServer()
         {
             var server = new HomeServer(Path.Combine(AppContext.BaseDirectory, "players.json"));

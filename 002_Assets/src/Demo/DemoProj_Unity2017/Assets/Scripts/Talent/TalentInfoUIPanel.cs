@@ -191,6 +191,9 @@ public class TalentInfoUIPanel : MonoBehaviour
             talentInfoItemList[infoIndex].SetSelect(true);
         }
 
+        //保存的天赋少于等级数时, 缺的等级按界面显示的第一个天赋补上
+        while (this.__talentList.Count <= talentLv)
+            this.__talentList.Add("0");
         this.__talentList[talentLv] = infoIndex.ToString();
         selectImg[talentLv].sprite = sprite;
     }
