@@ -59,7 +59,7 @@ namespace War.Actor.Impl
         protected override void __OnModelCreate()
         {
             base.__OnModelCreate();
-            float kuochongbili = float.Parse(__bindBuffLogic.config.stringValue) / 5f;
+            float kuochongbili = float.Parse(__bindBuffLogic.config.stringValue, System.Globalization.CultureInfo.InvariantCulture) / 5f;
             __bindEffctNode.SetScale(new Vector3(kuochongbili, 1f, kuochongbili));
         }
     }

@@ -175,7 +175,10 @@ namespace War.Actor.Impl
             //如果不是自身的角色就不显示
             if(roleConfig.type == 0 && __actorManager.GetClientPlayerRoleIndex() == __bindRole.index)
                 ChangeRoleZhizhen(0);
+            if (__grassMaterial != null)
+                GameObject.Destroy(__grassMaterial);
             __grassMaterial = GameObject.Instantiate<Material>(Resources.Load<Material>("Materials/SpineTransparent"));
+            __sourceMaterial = null;
             __sourceLayer = __spineController.gameObject.layer;
             if (loadOKHandlers != null)
                 loadOKHandlers.Invoke(this);
@@ -659,6 +662,12 @@ namespace War.Actor.Impl
             {
                 __loader.Destroy();
                 __loader = null;
+            }
+            //销毁草丛透明材质
+            if (__grassMaterial != null)
+            {
+                GameObject.Destroy(__grassMaterial);
+                __grassMaterial = null;
             }
         }
     }

@@ -147,6 +147,9 @@ namespace War.Actor.Impl
             {
                 if(__lastOwnerCamp != -1)
                 {
+                    //击中动画未播完时显示的还是旧阵营
+                    if (__hitPlayCampNodes.Count > 0)
+                        __lastOwnerCamp = __hitPlayCampNodes.First.Value.sourceCamp;
                     flowerRole = __flowerRoles[GetCampIndex(__lastOwnerCamp)];
                     flowerRole.ForcePlay(DEAD_ANIMATION_NAME, false);
                     __isStart = true;

@@ -33,7 +33,7 @@ namespace Home
             if (seconds >= 3600)
                 return string.Format("{0}h{1}m", seconds / 3600, seconds % 3600 / 60);
             if (seconds >= 60)
-                return string.Format("{0}m", seconds / 60);
+                return string.Format("{0}m{1}s", seconds / 60, seconds % 60);
             return string.Format("{0}s", seconds < 0 ? 0 : seconds);
         }
 

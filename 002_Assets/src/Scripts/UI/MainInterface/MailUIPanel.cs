@@ -194,6 +194,7 @@ public class MailUIPanel : MonoBehaviour
     void OnDestroy()
     {
         RemoveNetEvent();
+        LogicSystem.Single.UpdateGamePlayer_Event -= Single_UpdateGamePlayer_Event;
         StopCoroutine(enumerator());
     }
 

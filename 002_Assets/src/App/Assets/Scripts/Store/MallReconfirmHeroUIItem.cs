@@ -90,7 +90,7 @@ public class MallReconfirmHeroUIItem : MonoBehaviour
                         txt_Exp.text = skillItemInfo.Exp + "/" + skillModel.levelUpExp;
                         txt_Exp.color = Color.white;
                     }
-                    sld_Exp.value = (float)skillItemInfo.Exp / (float)skillModel.levelUpExp;
+                    sld_Exp.value = skillModel.levelUpExp < 0 ? 1 : (float)skillItemInfo.Exp / (float)skillModel.levelUpExp;
                     if (sld_Exp.value >= 1.0)
                     {
                         sld_Exp.gameObject.SetActive(false);

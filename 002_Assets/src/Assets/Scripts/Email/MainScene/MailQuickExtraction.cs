@@ -21,7 +21,7 @@ namespace Home
 			public void quickExtractClick()
 			{
 				Debug.Log("快速领取");
-				Destroy(this);
+				Destroy(quickExtract);
 				if (mailIdList.Count > 0)
 				{
 

@@ -19,6 +19,11 @@ namespace Log
             return prefab;
         }
 
+        private void OnDestroy()
+        {
+            Application.logMessageReceived -= HandleLog;
+        }
+
         private void HandleLog(string logString, string stackTrace, LogType type)
         {
             if (type != LogType.Log && type != LogType.Warning)

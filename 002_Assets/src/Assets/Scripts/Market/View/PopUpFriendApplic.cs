@@ -13,6 +13,7 @@ namespace Home
 
         public void OnClickSend()
         {
+            GameRoot.instance.gamePlayer.friendsManager.AddFriend_Event -= FriendsManager_AddFriend_Event;
             GameRoot.instance.gamePlayer.friendsManager.AddFriend_Event += FriendsManager_AddFriend_Event;
             GameRoot.instance.gamePlayer.friendsManager.Request_AddFriend(PlayerID, com.storm.message.friend.AddFriedType.ADDFRIED_TYPE_PLAYER);
         }
@@ -22,6 +23,11 @@ namespace Home
             GameRoot.instance.gamePlayer.friendsManager.AddFriend_Event -= FriendsManager_AddFriend_Event;
             MessageBox.Instance().ShowMsgBox(CommMethod.GetStrLanguage(state == 0 ? 155 : state));
             OnClickClose();
+        }
+
+        private void OnDestroy()
+        {
+            GameRoot.instance.gamePlayer.friendsManager.AddFriend_Event -= FriendsManager_AddFriend_Event;
         }
 
         public void OnClickClose()

@@ -28,6 +28,7 @@ namespace Home
 				PopUpFriendApplic Addscript = InputPopUpPrefab.GetComponent<PopUpFriendApplic>();	
 				Addscript.PlayerID = PlayerID;
 				Addscript.ThisNode = InputPopUpPrefab;
+				InputPopUp = InputPopUpPrefab;
 				
 				InputPopUpPrefab.transform.SetParent(GameRoot.instance.uiRoot.GetChild(3).transform,false);
 			}

@@ -648,14 +648,6 @@ namespace War.GameMode
             }
 
             /// <summary>
-            /// 打乱队列组
-            /// </summary>
-            private int RadomCompare(SkillGroupNode a, SkillGroupNode b)
-            {
-                return a == b ? 0 : (int)__ownerLogic.mainLogic.logicRandom.NextFloat(-2, 2);
-            }
-
-            /// <summary>
             /// 刷新技能队列
             /// </summary>
             private void RefreshSkillQueue()
@@ -669,7 +661,14 @@ namespace War.GameMode
                         __ownerLogic.modeData.teamCamps[1].teamSkillGroupIdArray[i]
                     );
                 }
-                Array.Sort<SkillGroupNode>(__skillGroupList, RadomCompare);
+                //打乱队列组(逻辑随机数洗牌, 各端一致)
+                for (i = len - 1; i > 0; --i)
+                {
+                    int j = (int)__ownerLogic.mainLogic.logicRandom.NextFloat(0, i + 1) % (i + 1);
+                    SkillGroupNode temp = __skillGroupList[i];
+                    __skillGroupList[i] = __skillGroupList[j];
+                    __skillGroupList[j] = temp;
+                }
                 __currentIndex = 0;
             }
 

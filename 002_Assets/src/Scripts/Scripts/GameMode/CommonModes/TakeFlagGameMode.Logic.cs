@@ -451,6 +451,7 @@ namespace War.GameMode.Logic
                     int playerIndex = this.ownerPlayerIndex;
                     this.ResetPercent();
                     this.ownerPlayerIndex = playerIndex;
+                    this.CheckComplete();
                 }
             }
 

@@ -111,11 +111,6 @@ namespace War.GameMode.Logic
             return node;
         }
 
-        private int RadomCompare(SkillGroupNode a, SkillGroupNode b)
-        {
-            return a == b ? 0 : (int)__ownerLogic.mainLogic.logicRandom.NextFloat(-2F, 2F);
-        }
-
         /// <summary>
         /// 重新填充技能组刷新队列并随机打乱
         /// </summary>
@@ -129,7 +124,14 @@ namespace War.GameMode.Logic
                     __ownerLogic.modeData.teamCamps[1].teamSkillGroupIdArray[index]);
             }
 
-            System.Array.Sort(__skillGroupList, RadomCompare);
+            //逻辑随机数洗牌(各端一致)
+            for (index = count - 1; index > 0; index--)
+            {
+                int swapIndex = (int)__ownerLogic.mainLogic.logicRandom.NextFloat(0, index + 1) % (index + 1);
+                var node = __skillGroupList[index];
+                __skillGroupList[index] = __skillGroupList[swapIndex];
+                __skillGroupList[swapIndex] = node;
+            }
 
             __currentIndex = 0;
         }

@@ -30,6 +30,7 @@ public class ActivityMonth : MonoBehaviour
         it.Add("playerId", GameRoot.instance.gamePlayer.playerId);
         it.Add("roleName", GameRoot.instance.gamePlayer.roleName);
         TalkingDataGA.OnEvent("领取月卡奖励", it);
+        ActivityManager.Single.ReceiveRechargetCharge_Event -= Single_ReceiveRechargetCharge_Event;
         ActivityManager.Single.ReceiveRechargetCharge_Event += Single_ReceiveRechargetCharge_Event;
         ActivityManager.Single.ReceiveRechargeChargeRequest(dataId);
     }
@@ -51,6 +52,12 @@ public class ActivityMonth : MonoBehaviour
         Home.StoreSurplusDisplay obj = Instantiate(Resources.Load<Home.StoreSurplusDisplay>("UI/Common/ReceiveUI/Panel_CommReceiveUI"));
         obj.transform.SetParent(GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_FourthHierarchy).transform, false);
         obj.GetUpdateData(UpdatePlayerDataModel.Single, Home.StoreSurplusDisplay.BoxType.NO);
+    }
+
+    void OnDestroy()
+    {
+        ActivityManager.Single.ReceiveRechargetCharge_Event -= Single_ReceiveRechargetCharge_Event;
+        LogicSystem.Single.UpdateGamePlayer_Event -= Single_UpdateGamePlayer_Event;
     }
 
 }

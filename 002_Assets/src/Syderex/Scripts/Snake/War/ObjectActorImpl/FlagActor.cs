@@ -117,6 +117,8 @@ namespace War
                     __poistion = position;
                     flowerActor.transform.position = __poistion;
                     __flowerUI.attachPosition = position + new Vector3(0, 3);
+                    if (__shadowPlane != null)
+                        __shadowPlane.transform.position = __poistion;
                 }
 
                 
@@ -318,6 +320,8 @@ namespace War
                         __flag |= 0x01;
                         if (isSelf)
                             __flag |= 0x02;
+                        else
+                            __flag &= ~0x02;
                     }
 
                     public void BreakOccupy()
