@@ -91,7 +91,7 @@ public static class Program
                     EngineHost.Drag(w[1], float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture));
                     break;
                 case "wait": waitUntil = now + double.Parse(w[1], CultureInfo.InvariantCulture); break;
-                case "dump": Console.Write(EngineHost.Dump(w.Length > 1 ? w[1] : null)); break;
+                case "dump": Console.Write(EngineHost.Dump(w.Length > 1 ? command.Trim().Substring(4).Trim() : null)); break;
                 case "quit": return false;
                 default: Console.WriteLine("commands: click PATH | type PATH TEXT | drag PATH DX DY | wait SECONDS | dump [PATH] | quit"); break;
             }
