@@ -3,12 +3,11 @@ using ProtoBuf.Meta;
 
 public sealed partial class PBMessageSerializer : TypeModel {
     private static void Write(global::com.storm.message.activity.LimitActivityDataRequest obj, ProtoWriter writer) {
-        object obj2 = obj;
-        if (obj2.GetType() != typeof(global::com.storm.message.activity.LimitActivityDataRequest)) {
-            global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::com.storm.message.activity.LimitActivityDataRequest), obj2.GetType());
+        if (obj.GetType() != typeof(global::com.storm.message.activity.LimitActivityDataRequest)) {
+            global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::com.storm.message.activity.LimitActivityDataRequest), obj.GetType());
         }
         global::com.storm.message.ProtobufMessageCommand cmd = obj.cmd;
-        if ((int)cmd != 34001) {
+        if (cmd != global::com.storm.message.ProtobufMessageCommand.CMD_ACTIVITY_GET_ALL_NOTICE_REQ) {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             switch (cmd) {
                 case global::com.storm.message.ProtobufMessageCommand.CMD_RECHARGE_LIMIT_ITEM_ACTIVITY_DATA_REQ: {
