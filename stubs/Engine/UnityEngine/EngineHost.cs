@@ -14,10 +14,10 @@ namespace UnityEngine
     {
         static string __resourcesRoot;
 
-        /// <summary>Folder that Resources.Load reads; default: 002_Assets/Resources found upwards from the working or program folder.</summary>
+        /// <summary>Folder that Resources.Load reads; default: Assets/Resources found upwards from the working or program folder.</summary>
         public static string ResourcesRoot
         {
-            get { return __resourcesRoot ?? (__resourcesRoot = FindResources(Directory.GetCurrentDirectory()) ?? FindResources(AppContext.BaseDirectory) ?? "002_Assets/Resources"); }
+            get { return __resourcesRoot ?? (__resourcesRoot = FindResources(Directory.GetCurrentDirectory()) ?? FindResources(AppContext.BaseDirectory) ?? "Assets/Resources"); }
             set { __resourcesRoot = value; }
         }
 
@@ -30,7 +30,7 @@ namespace UnityEngine
         static string FindResources(string dir)
         {
             for (var d = new DirectoryInfo(dir); d != null; d = d.Parent)
-                if (Directory.Exists(Path.Combine(d.FullName, "002_Assets"))) return Path.Combine(d.FullName, "002_Assets", "Resources");
+                if (Directory.Exists(Path.Combine(d.FullName, "Assets", "Resources"))) return Path.Combine(d.FullName, "Assets", "Resources");
             return null;
         }
 
