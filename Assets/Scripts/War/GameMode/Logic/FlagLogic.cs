@@ -106,16 +106,16 @@ namespace War.GameMode.Logic
                 this.ownerIndex = ownerIndex;
                 this.ownerCamp = TakeFlagGameMode.NON_ALIGNED_CAMP_INDEX;
 
-                var flagic = 1.8f;
+                var radius = 1.8f;
                 var rotates = new float[] { 0f, 120f, 240f };
-                var radians = 1.8f;
+                var rotateSpeed = 1.8f;
 
                 this.__actor =
                     __owner.__owner.mainLogic.actorFactory.CreateFlagActor(
                         position,
-                        ownerIndex, flagic,
+                        ownerIndex, radius,
                         "roles.unity3d#huaguaihong", "roles.unity3d#huaguailan", "roles.unity3d#huahuren",
-                        rotates, radians);
+                        rotates, rotateSpeed);
 
                 this.isCampOut = false;
                 this.isShow = false;
