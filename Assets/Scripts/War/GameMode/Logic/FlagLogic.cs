@@ -121,8 +121,8 @@ namespace War.GameMode.Logic
                 this.isShow = false;
                 this.ownerPlayerIndex = -1;
 
-                var campCount = __owner.__owner.mainLogic.warPlayerIndices.Length;
-                for (var i = 0; i < campCount; i++)
+                var playerCount = __owner.__owner.mainLogic.warPlayerIndices.Length;
+                for (var i = 0; i < playerCount; i++)
                 {
                     var roleNode = __owner.__owner.mainLogic.GetWarPlayerByIndex(i);
                     roleNode.roleDarttedRepelHandler += OnDarttedRepel;
