@@ -143,8 +143,8 @@ namespace War.GameMode
                     //boss回收后玩家自己视角的boss标志关闭
                     WarPlayer _player;
                     int _i;
-                    int _roleCount = __owner.mainLogic.warPlayerIndices.Length;
-                    for (_i = 0; _i < _roleCount; ++_i)
+                    int _playerCount = __owner.mainLogic.warPlayerIndices.Length;
+                    for (_i = 0; _i < _playerCount; ++_i)
                     {
                         _player = __owner.mainLogic.GetWarPlayerByIndex(_i);
                         if(_player.camp == bossRole.camp) {
