@@ -625,8 +625,7 @@ namespace War.GameMode
                 __refreshNodes = new Node[len];
                 for (i = 0; i < len; ++i)
                 {
-                    Node node;
-                    __refreshNodes[i] = node = new Node(this);
+                    __refreshNodes[i] = new Node(this);
                 }
             }
 
