@@ -88,8 +88,7 @@ namespace War.GameMode.Logic
 
             for (int i = count - 1; i >= 0; i--)
             {
-                var node = new Node(this);
-                __refreshNodes[i] = node;
+                __refreshNodes[i] = new Node(this);
             }
         }
 
