@@ -122,12 +122,10 @@ namespace War.GameMode
                     {
                         if (__bossCamp != BossGameMode.NON_ALIGNED_CAMP_INDEX)
                         {
-                            FlowerManager.Flower flower;
                             int i;
                             int len = __owner.__flowerManager.currentFlowers.Length;
                             for (i = 0; i < len; ++i)
                             {
-                                flower = __owner.__flowerManager.currentFlowers[i];
                                 __owner.__flowerManager.currentFlowers[i].Reset();
                             }
                             for (i = 0; i < __campCount.Length; ++i)
