@@ -31,7 +31,7 @@ namespace WarSelectRole
         public static WarMatchOrDanSelectItem Create(UnityEngine.Sprite icon, int index, WarMatchOrDanSelectItem itemSource
             , UnityEngine.UI.ToggleGroup toggleGroup)
         {
-            WarMatchOrDanSelectItem cell = UnityEngine.Object.Instantiate(itemSource) as WarMatchOrDanSelectItem;
+            WarMatchOrDanSelectItem cell = UnityEngine.Object.Instantiate(itemSource);
             cell.Fill(icon, index, toggleGroup);
             return cell;
         }

@@ -9,7 +9,7 @@ namespace WarSelectRole
 
         public static WarMatchOrDanSelectSkillItem Create(WarMatchOrDanSelectSkillItem itemFactory, int index, int groupId, int level)
         {
-            WarMatchOrDanSelectSkillItem item = UnityEngine.Object.Instantiate(itemFactory) as WarMatchOrDanSelectSkillItem;
+            WarMatchOrDanSelectSkillItem item = UnityEngine.Object.Instantiate(itemFactory);
             item.FillSkillItem(index, groupId, level);
             return item;
         }
