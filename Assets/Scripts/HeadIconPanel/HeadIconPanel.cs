@@ -80,12 +80,12 @@ public class HeadIconPanel : MonoBehaviour
 	{
 		headList = GameRoot.instance.gamePlayer.headList;
 		int count = GameTableManager.instance.GetTable<HeadDataTable>().configs.Count;
-		StartCoroutine(enumerator(count));
+		StartCoroutine(CreateHeadIconItems(count));
 	}
 
-	private IEnumerator enumerator(int coun)
+	private IEnumerator CreateHeadIconItems(int count)
 	{
-		for (int i = 0; i < coun; i++)
+		for (int i = 0; i < count; i++)
 		{
 			HeadDataTable.Config headDataTable = GameTableManager.instance.GetTable<HeadDataTable>().configs[i];
 			GameObject go = Instantiate(Resources.Load("UI/HomeUI/HeadIconUIItem") as GameObject);
