@@ -195,7 +195,7 @@ public class MailUIPanel : MonoBehaviour
     {
         RemoveNetEvent();
         LogicSystem.Single.UpdateGamePlayer_Event -= Single_UpdateGamePlayer_Event;
-        StopCoroutine(enumerator());
+        StopCoroutine(CreateMailItems());
     }
 
     private void Init()
@@ -205,7 +205,7 @@ public class MailUIPanel : MonoBehaviour
             obj_NoLeft.SetActive(false);
             obj_NoRight.SetActive(false);
 
-            StartCoroutine(enumerator());
+            StartCoroutine(CreateMailItems());
         }
         else
         {
@@ -218,7 +218,7 @@ public class MailUIPanel : MonoBehaviour
         }
     }
 
-    IEnumerator enumerator()
+    IEnumerator CreateMailItems()
     {
         int count = __mailMsgInfos.Count;
         for (int i = 0; i < count; i++)
