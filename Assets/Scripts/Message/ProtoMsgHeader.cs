@@ -61,8 +61,7 @@ namespace Message
         /// </summary>
         public static int GetMsgId(byte[] msgBytes, int offset)
         {
-            int msgId = BitTool.ReadInt32(msgBytes, ref offset);
-            return msgId;
+            return BitTool.ReadInt32(msgBytes, ref offset);
         }
 
         public static T GetMsg<T>(MemoryStream msgMem, int length) where T : new()
@@ -70,8 +69,7 @@ namespace Message
             T message = new T();
             msgMem.Seek(0, SeekOrigin.Begin);
             msgMem.Position += 4; // 跳过 MsgId
-            T msg = (T)serializer.Deserialize(msgMem, message, typeof(T), length - 4);
-            return msg;
+            return (T)serializer.Deserialize(msgMem, message, typeof(T), length - 4);
         }
 
 
