@@ -78,7 +78,7 @@ public class HomeSettingsUI : TUINode<HomeSettingsUI>
             GameRoot.instance.SendData((int)obj.cmd, obj, false);
         }
         else {
-            GameRoot.instance.SetGameState(0);
+            GameRoot.instance.SetGameState(GameState.GAME_LOGIN);
         }
     }
 
