@@ -87,17 +87,17 @@ public class HeadIconPanel : MonoBehaviour
 	{
 		for (int i = 0; i < count; i++)
 		{
-			HeadDataTable.Config headDataTable = GameTableManager.instance.GetTable<HeadDataTable>().configs[i];
+			HeadDataTable.Config headConfig = GameTableManager.instance.GetTable<HeadDataTable>().configs[i];
 			GameObject go = Instantiate(Resources.Load("UI/HomeUI/HeadIconUIItem") as GameObject);
 			go.transform.SetParent(obj_Parent.transform, false);
 			HeadIconUIItem headIconUIItem = go.GetComponent<HeadIconUIItem>();
-			if (headList.Contains(headDataTable.id.ToString()))
+			if (headList.Contains(headConfig.id.ToString()))
 			{
-				headIconUIItem.Init(headDataTable, true, this);
+				headIconUIItem.Init(headConfig, true, this);
 			}
 			else
 			{
-				headIconUIItem.Init(headDataTable, false, this);
+				headIconUIItem.Init(headConfig, false, this);
 			}
 			yield return null;
 		}
