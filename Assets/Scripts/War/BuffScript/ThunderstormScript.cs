@@ -139,9 +139,9 @@ namespace War.BuffScript
 					//对目标造成伤害，同时附加 ADD_BUFF_ID_INDEX 对应的buff
 					for (buffIndex = 0; buffIndex < targetCount; buffIndex++)
 					{
-						__mainLogic.logicActionManager.OnSubHP((int)__targetNodes[buffIndex].index, __bindLogic.sourceRoleIndex,
+						__mainLogic.logicActionManager.OnSubHP(__targetNodes[buffIndex].index, __bindLogic.sourceRoleIndex,
 							__currentScriptValues[DAMAGE_INDEX].nValue);
-						__mainLogic.bufferManager.AddBuffer(__buffConfigIndex, __bindRole.index,  (int)__targetNodes[buffIndex].index,true);
+						__mainLogic.bufferManager.AddBuffer(__buffConfigIndex, __bindRole.index,  __targetNodes[buffIndex].index,true);
 					}
 
 					//目标几个进入cd
