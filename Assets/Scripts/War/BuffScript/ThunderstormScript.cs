@@ -131,17 +131,17 @@ namespace War.BuffScript
 			__isHit = true;//当进入这里的时候就会撞到
 			if (__currentState == State.ATTACK_ENABLE)
 			{
-				int buffIndex;
+				int i;
 				//判断一下人数是否>0
 				int targetCount = __targetNodes.Count;
 				if (targetCount > 0)
 				{
 					//对目标造成伤害，同时附加 ADD_BUFF_ID_INDEX 对应的buff
-					for (buffIndex = 0; buffIndex < targetCount; buffIndex++)
+					for (i = 0; i < targetCount; i++)
 					{
-						__mainLogic.logicActionManager.OnSubHP(__targetNodes[buffIndex].index, __bindLogic.sourceRoleIndex,
+						__mainLogic.logicActionManager.OnSubHP(__targetNodes[i].index, __bindLogic.sourceRoleIndex,
 							__currentScriptValues[DAMAGE_INDEX].nValue);
-						__mainLogic.bufferManager.AddBuffer(__buffConfigIndex, __bindRole.index,  __targetNodes[buffIndex].index,true);
+						__mainLogic.bufferManager.AddBuffer(__buffConfigIndex, __bindRole.index,  __targetNodes[i].index,true);
 					}
 
 					//目标几个进入cd
