@@ -20,9 +20,9 @@ namespace War.AttackorScript.TrapEffect
         {
             base.OnStart();
 
-            var buffIndex = Table.GameTableManager.instance.GetTable<Table.BuffTable>().indexMap;
-            if (buffIndex.ContainsKey(__scriptValues[ADD_BUFFER_CONFIG_ID_INDEX].nValue))
-                __bufferConfigIndex = buffIndex[__scriptValues[ADD_BUFFER_CONFIG_ID_INDEX].nValue];
+            var buffIndexMap = Table.GameTableManager.instance.GetTable<Table.BuffTable>().indexMap;
+            if (buffIndexMap.ContainsKey(__scriptValues[ADD_BUFFER_CONFIG_ID_INDEX].nValue))
+                __bufferConfigIndex = buffIndexMap[__scriptValues[ADD_BUFFER_CONFIG_ID_INDEX].nValue];
             else
                 __bufferConfigIndex = -1;
         }
