@@ -38,9 +38,9 @@ namespace War.BuffScript.Talent
             OnEnd();
         }
 
-        void OnKillPlayer(int killRoleIndex, int deadPlayerIndex, List<int> assisRoleIndices)
+        void OnKillPlayer(int killRoleIndex, int deadPlayerIndex, List<int> assisPlayerIndices)
         {
-            if ((killRoleIndex == __bindRole.index || assisRoleIndices.Contains(__playerIndex))
+            if ((killRoleIndex == __bindRole.index || assisPlayerIndices.Contains(__playerIndex))
                  && __currentLayerCount < __currentScriptValues[MAX_ADD_LAYER_INDEX].nValue)
             {
                 __bindRole.additionCritPercent += __currentScriptValues[ADD_CRIT_PERCENT_INDEX].fValue;
