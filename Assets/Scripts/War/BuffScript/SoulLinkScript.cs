@@ -73,11 +73,11 @@ namespace War.BuffScript
             __bindRole.roleChangedLoseHPHandler -= OnLoseHP;
 
             WarRole tempWarRole;
-            foreach (KeyValuePair<int, int> var in __subDamageHeroMap)
+            foreach (KeyValuePair<int, int> pair in __subDamageHeroMap)
             {
-                tempWarRole = __mainLogic.warRoles[var.Key];
-                tempWarRole.additionAttack += var.Value;
-                __bindRole.additionAttack -= var.Value;
+                tempWarRole = __mainLogic.warRoles[pair.Key];
+                tempWarRole.additionAttack += pair.Value;
+                __bindRole.additionAttack -= pair.Value;
             }
         }
 
