@@ -23,7 +23,7 @@ namespace War.AttackorScript.Trap
         public override void OnStart()
         {
             base.OnStart();
-            __bufferConfigIndex = GameTableManager.instance.GetTable<BuffTable>().indexMap[__scriptValues[0].nValue];
+            __bufferConfigIndex = GameTableManager.instance.GetTable<BuffTable>().indexMap[__scriptValues[ADD_BUFF_ID_INDEX].nValue];
         }
 
         public override void OnRemove()

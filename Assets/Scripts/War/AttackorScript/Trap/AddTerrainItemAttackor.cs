@@ -19,7 +19,7 @@ namespace War.AttackorScript.Trap
         protected override void __OnTriggerred()
         {
             base.__OnTriggerred();
-            int itemIndex = GameTableManager.instance.GetTable<SkillTerrainItemTable>().indexMap[__scriptValues[0].nValue];
+            int itemIndex = GameTableManager.instance.GetTable<SkillTerrainItemTable>().indexMap[__scriptValues[TERRIAN_ITEM_ID_INDEX].nValue];
             SkillTerrainItemAttackor attackor = __warLogic.skillManager.CreateSkillTerrainAttackor(itemIndex, sourceCamp, sourceRoleIndex);
             if (attackor != null)
             {

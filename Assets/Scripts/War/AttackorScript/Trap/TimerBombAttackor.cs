@@ -24,7 +24,7 @@ namespace War.AttackorScript.Trap
         public override void OnStart()
         {
             base.OnStart();
-            __lastTime = __scriptValues[0].fValue;
+            __lastTime = __scriptValues[TIMER_TIME_INDEX].fValue;
         }
 
         protected override void __OnRunLogic(Utils.FFloat elapse)

@@ -16,7 +16,7 @@ namespace War.AttackorScript.TrapEffect
         {
             Table.BuffTable buffTable = GameTableManager.instance.GetTable<Table.BuffTable>();
             __buffConfigIndex = -1;
-            if (buffTable.indexMap.ContainsKey(__scriptValues[0].nValue)) __buffConfigIndex = buffTable.indexMap[__scriptValues[0].nValue];
+            if (buffTable.indexMap.ContainsKey(__scriptValues[BUFF_CONFIG_ID_INDEX].nValue)) __buffConfigIndex = buffTable.indexMap[__scriptValues[BUFF_CONFIG_ID_INDEX].nValue];
         }
 
         protected override void __OnTriggerred()

@@ -11,7 +11,7 @@ namespace War.AttackorScript.TrapEffect
 
         public BeetleHitDownAttackor(int configIndex, int camp, int roleIndex) : base(configIndex, camp, roleIndex)
         {
-            var configId = __scriptValues[0].nValue;
+            var configId = __scriptValues[ADD_BUFF_CONFIG_ID_INDEX].nValue;
             var table = Table.GameTableManager.instance.GetTable<Table.BuffTable>();
             __buffConfigIndex = table.indexMap[configId];
         }

@@ -21,13 +21,13 @@ namespace War.AttackorScript.TrapEffect
             {
                 var buffConfigIndex = -1;
                 var table = GameTableManager.instance.GetTable<Table.BuffTable>();
-                if (table.indexMap.ContainsKey(__scriptValues[1].nValue))
-                    buffConfigIndex = table.indexMap[__scriptValues[1].nValue];
+                if (table.indexMap.ContainsKey(__scriptValues[BUFF_CONFIG_ID_INDEX].nValue))
+                    buffConfigIndex = table.indexMap[__scriptValues[BUFF_CONFIG_ID_INDEX].nValue];
                 
                 var targetCount = __attackorTargets.Count;
                 for (var i = 0; i < targetCount; i++)
                 {
-                    __warLogic.logicActionManager.OnSubHP(__attackorTargets[i].index, sourceRoleIndex, __scriptValues[0].nValue);
+                    __warLogic.logicActionManager.OnSubHP(__attackorTargets[i].index, sourceRoleIndex, __scriptValues[DAMAGE_INDEX].nValue);
 
                     if (buffConfigIndex != -1)
                         __warLogic.bufferManager.AddBuffer(buffConfigIndex, sourceRoleIndex, __attackorTargets[i].index, true);

@@ -18,7 +18,7 @@ namespace War.AttackorScript.TrapEffect
             if (__attackorTargets.Count > 0)
             {
                 var targetCount = __attackorTargets.Count;
-                var damage = Mathf.RoundToInt(__scriptValues[0].nValue * targetCount* __scriptValues[1].fValue.toRoundFloat());
+                var damage = Mathf.RoundToInt(__scriptValues[BASE_DAMAGE_INDEX].nValue * targetCount* __scriptValues[DAMAGE_MULTI_INDEX].fValue.toRoundFloat());
                 for (var i = 0; i < targetCount; i++)
                 {
                     __warLogic.logicActionManager.OnSubHP(__attackorTargets[i].index, sourceRoleIndex, damage);

@@ -20,7 +20,7 @@ namespace War.AttackorScript.TrapEffect
             {
                 var count = __attackorTargets.Count;
                 for (int i = 0; i < count; i++)
-                    __warLogic.logicActionManager.OnSubHP(__attackorTargets[i].index, sourceRoleIndex, __scriptValues[0].nValue);
+                    __warLogic.logicActionManager.OnSubHP(__attackorTargets[i].index, sourceRoleIndex, __scriptValues[DAMAGE_INDEX].nValue);
             }
         }
     }

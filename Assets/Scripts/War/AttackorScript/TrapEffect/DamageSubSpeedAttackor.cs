@@ -22,7 +22,7 @@ namespace War.AttackorScript.TrapEffect
             base.OnStart();
 
             var buffTable = GameTableManager.instance.GetTable<BuffTable>();
-            __buffConfigIndex = buffTable.indexMap[__scriptValues[0].nValue];
+            __buffConfigIndex = buffTable.indexMap[__scriptValues[SUB_SPEED_BUFF_ID_INDEX].nValue];
         }
 
         protected override void __OnTriggerred()
@@ -45,7 +45,7 @@ namespace War.AttackorScript.TrapEffect
             {
                 var count = __attackorTargets.Count;
                 for (int i = 0; i < count; i++)
-                    __warLogic.logicActionManager.OnSubHP(__attackorTargets[i].index, sourceRoleIndex, __scriptValues[1].nValue);
+                    __warLogic.logicActionManager.OnSubHP(__attackorTargets[i].index, sourceRoleIndex, __scriptValues[LOSE_HP_INDEX].nValue);
             }
 
             __warLogic.skillManager.RemoveSkillNode(nodeData.Value);

@@ -11,7 +11,7 @@ namespace War.AttackorScript.TrapEffect
 
         public HornetSkillAttackor(int configIndex, int camp, int roleIndex) : base(configIndex, camp, roleIndex)
         {
-            var configId = __scriptValues[0].nValue;
+            var configId = __scriptValues[BUFF_CONFIG_ID_INDEX].nValue;
             var table = GameTableManager.instance.GetTable<BuffTable>();
             __buffConfigIndex = table.indexMap[configId];
         }

@@ -21,7 +21,7 @@ namespace War.AttackorScript.TrapEffect
             base.OnStart();
 
             var buffTable = GameTableManager.instance.GetTable<BuffTable>();
-            __buffConfigIndex = buffTable.indexMap[__scriptValues[0].nValue];
+            __buffConfigIndex = buffTable.indexMap[__scriptValues[ADD_BUFF_ID_INDEX].nValue];
         }
 
         protected override void __OnTriggerred()

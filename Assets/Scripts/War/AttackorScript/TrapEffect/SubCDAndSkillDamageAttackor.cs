@@ -24,7 +24,7 @@ namespace War.AttackorScript.TrapEffect
                 var herolSkillNode = warRole.skillBag.GetHeroSkillNode();
                 if (herolSkillNode != null && herolSkillNode.state == SkillBag.SkillNode.State.CD)
                 {
-                    herolSkillNode.time -= __scriptValues[0].fValue * __attackorTargets.Count;
+                    herolSkillNode.time -= __scriptValues[SUB_CD_TIME_INDEX].fValue * __attackorTargets.Count;
                 }
             }
         }
