@@ -11,7 +11,7 @@ namespace War.SkillScript
         public override void OnBind(WarLogic mainLogic, int roleIndex, int bagIndex)
         {
             base.OnBind(mainLogic, roleIndex, bagIndex);
-            __buffConfigIndex = Table.GameTableManager.instance.GetTable<Table.BuffTable>().indexMap[__scriptValues[0].nValue];
+            __buffConfigIndex = Table.GameTableManager.instance.GetTable<Table.BuffTable>().indexMap[__scriptValues[BUFF_CONFIG_ID_INDEX].nValue];
         }
 
         protected override void OnSkillResult()

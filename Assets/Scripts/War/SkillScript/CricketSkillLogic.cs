@@ -15,7 +15,7 @@ namespace War.SkillScript
             base.OnBind(mainLogic, roleIndex, bagIndex);
             __isOpen = false;
             __buffIndex = -1;
-            __buffConfigIndex = Table.GameTableManager.instance.GetTable<Table.BuffTable>().indexMap[__scriptValues[0].nValue];
+            __buffConfigIndex = Table.GameTableManager.instance.GetTable<Table.BuffTable>().indexMap[__scriptValues[BUFF_CONFIG_ID_INDEX].nValue];
         }
 
         void OnBuffTimeEnd()

@@ -19,7 +19,7 @@ namespace War.SkillScript
         {
             base.__OnHitRole(roleIndex);
             Table.BuffTable buffTable = Table.GameTableManager.instance.GetTable<Table.BuffTable>();
-            __mainLogic.bufferManager.AddBuffer(buffTable.indexMap[__scriptValues[0].nValue], __bindRole.index, roleIndex);
+            __mainLogic.bufferManager.AddBuffer(buffTable.indexMap[__scriptValues[BUFF_CONFIG_ID_INDEX].nValue], __bindRole.index, roleIndex);
             __bindRole.OnSkillHitTargetRoleCount(1);
         }
     }

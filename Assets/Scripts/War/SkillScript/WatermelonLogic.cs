@@ -16,8 +16,8 @@ namespace War.SkillScript
         {
             base.OnBind(mainLogic, roleIndex, bagIndex);
             __sourceAttackConfigIndex = __bindRole.skillBag.GetCommonAttackNode().skillConfigIndex;
-            __attackConfigIndex = Table.GameTableManager.instance.GetTable<Table.SkillTable>().indexMap[__scriptValues[0].nValue];
-            __buffConfigIndex = Table.GameTableManager.instance.GetTable<Table.BuffTable>().indexMap[__scriptValues[1].nValue];
+            __attackConfigIndex = Table.GameTableManager.instance.GetTable<Table.SkillTable>().indexMap[__scriptValues[COMMON_SKILL_ID_INDEX].nValue];
+            __buffConfigIndex = Table.GameTableManager.instance.GetTable<Table.BuffTable>().indexMap[__scriptValues[BUFF_CONFIG_ID_INDEX].nValue];
         }
 
         protected override void OnSkillResult()
