@@ -47,7 +47,7 @@ namespace War.AttackorScript
 
         protected virtual void __FindTargets()
         {
-            __warLogic.logicActionManager.GetTargetRoles(position, __skillItemConfig.radius, __attackorTargets, __skillItemConfig.targetCount, 1, ((sourceCamp != -1 && !__skillItemConfig.teamDamage) ? (byte)((byte)255 & ~(1 << sourceCamp)) : (byte)255), skillItemConfig.attackType, -1, true);
+            __warLogic.logicActionManager.GetTargetRoles(position, __skillItemConfig.radius, __attackorTargets, __skillItemConfig.targetCount, (int)LogicActionManager.RoleNode.Type.TROOP, ((sourceCamp != -1 && !__skillItemConfig.teamDamage) ? (byte)((byte)255 & ~(1 << sourceCamp)) : (byte)255), skillItemConfig.attackType, -1, true);
             if (__attackorTargets.Count > 0)
             {
                 if (attackTargerEventHandler != null) attackTargerEventHandler(__attackorTargets);
