@@ -107,7 +107,7 @@ namespace Home
             void Start()
             {
                 system = GameRoot.instance.currentGameState as HomeSystem;
-                system.netMsgMap.RegisterEvent(30006, OnModifyHeadResponse);
+                system.netMsgMap.RegisterEvent((int)com.storm.message.G2C_PROTO.MODIFY_HEAD_RESPONSE, OnModifyHeadResponse);
 				string[] textList = { "米一", "米二", "米三", "米四", "米五", "木六", "木七", "木八", "十九", "一十", "一一", "一二", "一三", "一四", "一五", "一六", "一七", "一八", "一九", "二十", "二一" };
                 for (int i = 1; i <= 21; i++)
                 {
@@ -127,7 +127,7 @@ namespace Home
             void OnDestroy()
             {
                 if (system != null)
-                    system.netMsgMap.UnRegisterMessage(30006, OnModifyHeadResponse);
+                    system.netMsgMap.UnRegisterMessage((int)com.storm.message.G2C_PROTO.MODIFY_HEAD_RESPONSE, OnModifyHeadResponse);
             }
 
 			/// <summary>

@@ -17,7 +17,7 @@ namespace Home
             void Start()
             {
                 system = GameRoot.instance.currentGameState as HomeSystem;
-                system.netMsgMap.RegisterEvent(32006, onExtractMailResponse);
+                system.netMsgMap.RegisterEvent((int)MessageType.SC_EXTRACT_MAIL, onExtractMailResponse);
             }
 
             public void QuickCollectClick()
