@@ -115,8 +115,7 @@ namespace Home
                     pictureItemMap.Add(i, buttonPicture);
                     CharacterPictureClick CPCli = buttonPicture.GetComponent<CharacterPictureClick>();
                     CPCli.pictureId = i;
-                    var rarity = Resources.Load<Sprite>("Art/RoleIcon/" + i);
-                    CPCli.icon.sprite = rarity;
+                    CPCli.icon.sprite = Resources.Load<Sprite>("Art/RoleIcon/" + i);
                     CPCli.texName.text = textList[i-1];
                     CPCli.characterSelectPicture = this;
                     //设置父节点 
@@ -148,8 +147,7 @@ namespace Home
                     //head并赋值
                     CharacterPannel pannel = system.mainPannel.Panel_CharacterInformation.GetComponent<CharacterPannel>();
                     Image img = pannel.imgIcon.GetComponent<Image>();
-                    var rarity = Resources.Load<Sprite>("Art/RoleIcon/" + head);
-                    img.sprite = rarity;
+                    img.sprite = Resources.Load<Sprite>("Art/RoleIcon/" + head);
                 }
                 Destroy(panelSelectPicture);
             }
