@@ -65,8 +65,7 @@ namespace Home
         #region Method
         public static HonorRoadReward3CellItem Create()
         {
-            var model = Instantiate(Resources.Load<HonorRoadReward3CellItem>(prefabPath), GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_FirstHierarchy), false);
-            return model;
+            return Instantiate(Resources.Load<HonorRoadReward3CellItem>(prefabPath), GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_FirstHierarchy), false);
         }
         #endregion
 
@@ -261,14 +260,14 @@ namespace Home
         {
             HomeCommMethod.DestroyInObj(__objRolePos, false);
 
-            var spinePath = GameUtils.GameTools.GetResource<GameObject>(path) as GameObject;
-            if (spinePath == null)
+            var spinePrefab = GameUtils.GameTools.GetResource<GameObject>(path);
+            if (spinePrefab == null)
             {
                 Debug.LogError(path + "资源为空");
             }
             else
             {
-                GameObject model = Instantiate(spinePath) as GameObject;
+                GameObject model = Instantiate(spinePrefab);
 
                 if (model == null)
                 {
