@@ -20,19 +20,19 @@ public class HomeSettingUIWidget : MonoBehaviour
     public TextMeshProUGUI txt_MailNum;
 
     float oldPositionParent;
-    float oldPosition1;
-    float oldPosition2;
-    float oldPosition3;
-    float oldPosition4;
+    float oldPositionLog;
+    float oldPositionTop;
+    float oldPositionMail;
+    float oldPositionSetting;
    
     void Start()
     {
         system = GameRoot.instance.currentGameState as HomeSystem;
         oldPositionParent = this.gameObject.transform.localPosition.x;
-        oldPosition1 = obj_Log.transform.localPosition.x;
-        oldPosition2 = obj_Top.transform.localPosition.x;
-        oldPosition3 = obj_Mail.transform.localPosition.x;
-        oldPosition4 = obj_Setting.transform.localPosition.x;
+        oldPositionLog = obj_Log.transform.localPosition.x;
+        oldPositionTop = obj_Top.transform.localPosition.x;
+        oldPositionMail = obj_Mail.transform.localPosition.x;
+        oldPositionSetting = obj_Setting.transform.localPosition.x;
         obj_Log.transform.localPosition = new Vector2(240,obj_Log.transform.localPosition.y);
         obj_Top.transform.localPosition = new Vector2(240, obj_Top.transform.localPosition.y);
         obj_Mail.transform.localPosition = new Vector2(240, obj_Mail.transform.localPosition.y);
@@ -150,19 +150,19 @@ public class HomeSettingUIWidget : MonoBehaviour
         {
             if (i == 0)
             {
-                Tweener _move = obj_Log.transform.DOLocalMoveX(oldPosition1, 0.2f).SetAutoKill(true) as Tweener;
+                Tweener _move = obj_Log.transform.DOLocalMoveX(oldPositionLog, 0.2f).SetAutoKill(true) as Tweener;
             }
             else if (i == 1)
             {
-                Tweener _move = obj_Top.transform.DOLocalMoveX(oldPosition2, 0.2f).SetAutoKill(true) as Tweener;
+                Tweener _move = obj_Top.transform.DOLocalMoveX(oldPositionTop, 0.2f).SetAutoKill(true) as Tweener;
             }
             else if (i == 2)
             {
-                Tweener _move = obj_Mail.transform.DOLocalMoveX(oldPosition3, 0.2f).SetAutoKill(true) as Tweener;
+                Tweener _move = obj_Mail.transform.DOLocalMoveX(oldPositionMail, 0.2f).SetAutoKill(true) as Tweener;
             }
             else if (i == 3)
             {
-                Tweener _move = obj_Setting.transform.DOLocalMoveX(oldPosition4, 0.2f).SetAutoKill(true) as Tweener;
+                Tweener _move = obj_Setting.transform.DOLocalMoveX(oldPositionSetting, 0.2f).SetAutoKill(true) as Tweener;
             }
             yield return new WaitForSeconds(0.1f);
         }
