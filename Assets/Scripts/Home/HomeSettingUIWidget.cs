@@ -141,10 +141,10 @@ public class HomeSettingUIWidget : MonoBehaviour
     void __MoveShow()
     {
         Tweener _move = base.gameObject.transform.DOLocalMoveX(oldPositionParent - 280, 0.2f).SetAutoKill(true) as Tweener;
-        StartCoroutine(enumerator());
+        StartCoroutine(__MoveShowButtons());
     }
 
-    IEnumerator enumerator()
+    IEnumerator __MoveShowButtons()
     {
         for (int i = 0; i < 4; i++)
         {
