@@ -90,8 +90,8 @@ public class HomeSettingUIWidget : MonoBehaviour
             homeSettingUIWidget.OnClickClose();
         }
 
-        GameObject mail = Instantiate(Resources.Load("UI/Log/LogUIPanel")) as GameObject;
-        mail.transform.SetParent(GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_ThirdHierarchy).transform, false);
+        GameObject logPanel = Instantiate(Resources.Load("UI/Log/LogUIPanel")) as GameObject;
+        logPanel.transform.SetParent(GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_ThirdHierarchy).transform, false);
     }
     /// <summary>
     /// 前十
@@ -106,10 +106,10 @@ public class HomeSettingUIWidget : MonoBehaviour
         }
 
 
-        GameObject mail = Instantiate(Resources.Load("UI/Top/TopUIPanel")) as GameObject;
-        mail.transform.SetParent(GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_SecondHierarchy).transform, false);
+        GameObject topPanel = Instantiate(Resources.Load("UI/Top/TopUIPanel")) as GameObject;
+        topPanel.transform.SetParent(GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_SecondHierarchy).transform, false);
 
-        homeSystem.mainPannel.TopUIPanel = mail;
+        homeSystem.mainPannel.TopUIPanel = topPanel;
     }
     /// <summary>
     /// 点击设置
