@@ -129,7 +129,7 @@ public class HomeSettingUIWidget : MonoBehaviour
 
     void __MoveHidden()
     {
-        Tweener _move = base.gameObject.transform.DOLocalMoveX(oldPositionParent, 0.2f).SetAutoKill(true) as Tweener;
+        Tweener _move = base.gameObject.transform.DOLocalMoveX(oldPositionParent, 0.2f).SetAutoKill(true);
         _move.OnComplete(__Des);
     }
 
@@ -140,7 +140,7 @@ public class HomeSettingUIWidget : MonoBehaviour
 
     void __MoveShow()
     {
-        Tweener _move = base.gameObject.transform.DOLocalMoveX(oldPositionParent - 280, 0.2f).SetAutoKill(true) as Tweener;
+        Tweener _move = base.gameObject.transform.DOLocalMoveX(oldPositionParent - 280, 0.2f).SetAutoKill(true);
         StartCoroutine(__MoveShowButtons());
     }
 
@@ -150,19 +150,19 @@ public class HomeSettingUIWidget : MonoBehaviour
         {
             if (i == 0)
             {
-                Tweener _move = obj_Log.transform.DOLocalMoveX(oldPositionLog, 0.2f).SetAutoKill(true) as Tweener;
+                Tweener _move = obj_Log.transform.DOLocalMoveX(oldPositionLog, 0.2f).SetAutoKill(true);
             }
             else if (i == 1)
             {
-                Tweener _move = obj_Top.transform.DOLocalMoveX(oldPositionTop, 0.2f).SetAutoKill(true) as Tweener;
+                Tweener _move = obj_Top.transform.DOLocalMoveX(oldPositionTop, 0.2f).SetAutoKill(true);
             }
             else if (i == 2)
             {
-                Tweener _move = obj_Mail.transform.DOLocalMoveX(oldPositionMail, 0.2f).SetAutoKill(true) as Tweener;
+                Tweener _move = obj_Mail.transform.DOLocalMoveX(oldPositionMail, 0.2f).SetAutoKill(true);
             }
             else if (i == 3)
             {
-                Tweener _move = obj_Setting.transform.DOLocalMoveX(oldPositionSetting, 0.2f).SetAutoKill(true) as Tweener;
+                Tweener _move = obj_Setting.transform.DOLocalMoveX(oldPositionSetting, 0.2f).SetAutoKill(true);
             }
             yield return new WaitForSeconds(0.1f);
         }
