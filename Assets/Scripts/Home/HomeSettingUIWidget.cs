@@ -124,7 +124,7 @@ public class HomeSettingUIWidget : MonoBehaviour
         }
 
         HomeSettingsUINew UI = UINodeSystem.instance.CreateUINode<HomeSettingsUINew>("UI/HomeSettingsUINew");
-        UI.transform.SetParent(GameRoot.instance.uiRoot.GetChild(3), false);
+        UI.transform.SetParent(GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_ThirdHierarchy), false);
     }
 
     void __MoveHidden()
