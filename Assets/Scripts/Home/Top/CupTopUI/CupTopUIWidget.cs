@@ -148,7 +148,7 @@ public class CupTopUIWidget : MonoBehaviour
             {
                 obj_NoHave.SetActive(false);
                 StopAllCoroutines();
-                StartCoroutine(enumerator());
+                StartCoroutine(ShowCupRankItems());
             }
         }
         else
@@ -198,12 +198,12 @@ public class CupTopUIWidget : MonoBehaviour
             {
                 obj_NoHave.SetActive(false);
                 StopAllCoroutines();
-                StartCoroutine(enumerator1());
+                StartCoroutine(ShowUnionRankItems());
             }
         }
     }
 
-    IEnumerator enumerator()
+    IEnumerator ShowCupRankItems()
     {
         int count = rankInfoList.Count;
 
@@ -225,7 +225,7 @@ public class CupTopUIWidget : MonoBehaviour
         }
     }
 
-    IEnumerator enumerator1()
+    IEnumerator ShowUnionRankItems()
     {
         int count = unionInfoList.Count;
         if (count > 0)
@@ -261,8 +261,8 @@ public class CupTopUIWidget : MonoBehaviour
 
     void OnDestroy()
     {
-        StopCoroutine(enumerator());
-        StopCoroutine(enumerator1());
+        StopCoroutine(ShowCupRankItems());
+        StopCoroutine(ShowUnionRankItems());
     }
 
     public void OnChange()
