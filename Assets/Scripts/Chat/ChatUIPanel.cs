@@ -34,7 +34,7 @@ public class ChatUIPanel : MonoBehaviour
     int __type;
     bool __isStateTime;
     float __timer;
-    bool __isNoDisturb;
+    bool __canSetNoDisturb;
     float __noDisturbTimer;
     [HideInInspector]
     public int type;
@@ -45,7 +45,7 @@ public class ChatUIPanel : MonoBehaviour
     void Start()
     {
         playerDic = new Dictionary<string, FriendInvideUIItem>();
-        __isNoDisturb = true;
+        __canSetNoDisturb = true;
         system = GameRoot.instance.currentGameState as HomeSystem;
         AddNetEvent();
         GameRoot.instance.gamePlayer.friendsManager.UpdatePlayerState_Event += FriendsManager_UpdatePlayerState_Event;
@@ -95,13 +95,13 @@ public class ChatUIPanel : MonoBehaviour
             }
         }
 
-        if (!__isNoDisturb)
+        if (!__canSetNoDisturb)
         {
             __noDisturbTimer += Time.deltaTime;
             if (__noDisturbTimer >= 1)
             {
                 __noDisturbTimer = 0;
-                __isNoDisturb = true;
+                __canSetNoDisturb = true;
             }
         }
     }
@@ -642,9 +642,9 @@ public class ChatUIPanel : MonoBehaviour
     /// </summary>
     public void OnClickNoDisturb()
     {
-        if (__isNoDisturb)
+        if (__canSetNoDisturb)
         {
-            __isNoDisturb = false;
+            __canSetNoDisturb = false;
             MallInfoRequest(!GameRoot.instance.gamePlayer.isDoNotDisturb);
         }
         else
