@@ -192,7 +192,7 @@ public class ChatUIPanel : MonoBehaviour
     /// 免打扰
     /// </summary>
     /// <param name="isNotDisturb"></param>
-    void MallInfoRequest(bool isNotDisturb)
+    void DoNotDisturbRequest(bool isNotDisturb)
     {
         com.storm.message.friend.SettingDoNotDisturbRequest Info = new com.storm.message.friend.SettingDoNotDisturbRequest();
         Info.isDoNotDisturb = isNotDisturb;
@@ -645,7 +645,7 @@ public class ChatUIPanel : MonoBehaviour
         if (__canSetNoDisturb)
         {
             __canSetNoDisturb = false;
-            MallInfoRequest(!GameRoot.instance.gamePlayer.isDoNotDisturb);
+            DoNotDisturbRequest(!GameRoot.instance.gamePlayer.isDoNotDisturb);
         }
         else
         {
