@@ -50,7 +50,7 @@ namespace War.Actor.Impl
             EffectAttackor attackor = __attackorManager.skillAttackorPool[__attackorIndex] as EffectAttackor;
             if (attackor != null)
             {
-                __gameSource = GameObject.Instantiate(asset as GameObject) as GameObject;
+                __gameSource = GameObject.Instantiate(asset as GameObject);
                 GameTools.ClientGameObjectCheck(__gameSource);
 
                 __gameSource.transform.position = __targetPosition;

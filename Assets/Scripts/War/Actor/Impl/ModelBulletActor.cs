@@ -35,7 +35,7 @@ namespace War.Actor.Impl
             GameTools.ReplaceShaderForAssetBundles(__gameSource);
             GameTools.ClientGameObjectCheck(__gameSource);
 
-            __gameSource = GameObject.Instantiate(__gameSource) as GameObject;
+            __gameSource = GameObject.Instantiate(__gameSource);
 
             __moveController = __gameSource.AddComponent<RoleInterpolation>();
             __moveController.totalTime = GameRoot.instance.constantDefine.logicElapse;

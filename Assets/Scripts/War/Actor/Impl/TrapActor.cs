@@ -38,7 +38,7 @@ namespace War
                 {
                     
                     var atckor = __attackorManager.skillAttackorPool[__bindAttackorIndex] as TrapAttackor;
-                    var obj = (GameObject)Object.Instantiate(asset as GameObject);
+                    var obj = Object.Instantiate(asset as GameObject);
                     __mainRole = obj.AddComponent<SpineRole>();
                     if (atckor != null)
                     {
