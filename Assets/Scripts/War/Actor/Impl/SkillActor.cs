@@ -27,7 +27,7 @@ namespace War
                     __skillTable        = GameTableManager.instance.GetTable<SkillTable>();
                     __skillConfig       = __skillTable.configs[__skillConfigIndex];
                     var type = __skillConfig.hitEffectType;
-                    if (type == 1)
+                    if (type == MULTIPLY_EFFECT)
                         __skillHitActor = new MultiplySkillHitActor(__skillConfig);
                 }
 
