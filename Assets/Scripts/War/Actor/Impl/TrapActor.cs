@@ -158,7 +158,7 @@ namespace War
                                 atckor.skillItemConfig.removeEffectKeepTime.toRoundFloat(), atckor.position);
                         if (atckor.state == TrapAttackor.State.NORMAL)
                             OnTriggeredPlayComplete(null);
-                        else if (atckor.skillItemConfig.scriptType == 3)
+                        else if (atckor.skillItemConfig.scriptType == (int)SkillAttackorManager.TerrainItemType.TIMER_BOMB)
                             OnTriggeredPlayComplete(null);
                     }
                 }
