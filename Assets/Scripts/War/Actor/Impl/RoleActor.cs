@@ -552,9 +552,9 @@ namespace War.Actor.Impl
         public void OnAddDartAttackDistance()
         {
             //小萌物类型
-            RoleTable.Config __roleConfig = GameTableManager.instance.GetTable<RoleTable>().configs[__bindRole.configIndex];
+            RoleTable.Config roleConfig = GameTableManager.instance.GetTable<RoleTable>().configs[__bindRole.configIndex];
             //如果不是自身的角色就不显示
-            if (__roleConfig.type == 0 && __actorManager.GetClientPlayerRoleIndex() == __bindRole.index)
+            if (roleConfig.type == 0 && __actorManager.GetClientPlayerRoleIndex() == __bindRole.index)
                 ChangeRoleZhizhen(2);
         }
         /// <summary>
@@ -563,9 +563,9 @@ namespace War.Actor.Impl
         public void OnAddDartAttackRange()
         {
             //小萌物类型
-            RoleTable.Config __roleConfig = GameTableManager.instance.GetTable<RoleTable>().configs[__bindRole.configIndex];
+            RoleTable.Config roleConfig = GameTableManager.instance.GetTable<RoleTable>().configs[__bindRole.configIndex];
             //如果不是自身的角色就不显示
-            if (__roleConfig.type == 0 && __actorManager.GetClientPlayerRoleIndex() == __bindRole.index)
+            if (roleConfig.type == 0 && __actorManager.GetClientPlayerRoleIndex() == __bindRole.index)
                 ChangeRoleZhizhen(1);
         }
         /// <summary>
