@@ -41,9 +41,9 @@ namespace War.RoleAction
 			base.OnNormalTime(elapse);
 
 			//y = V0 * t + 1/2 a t * t;
-			float ySpeed = (__initSpeed*__currentTime + new FFloat(0.5f) * __aSpeed * __currentTime*__currentTime).toRoundFloat();
+			float currentY = (__initSpeed*__currentTime + new FFloat(0.5f) * __aSpeed * __currentTime*__currentTime).toRoundFloat();
 			Vector3 currentPosition = Vector3.Lerp(__initPosition, __targetPosition, (__currentTime / __keepTime).toRoundFloat());
-			currentPosition.y = ySpeed;
+			currentPosition.y = currentY;
 			__bindRole.MoveTo(currentPosition);
 		}
 	}
