@@ -7,13 +7,13 @@ namespace Quest
 
         public CockroachSkillRestoreHPPercentNode(WarQuestManager questManager, int configIndex) : base(questManager, configIndex) { }
 
-        void OnSkillRestoreHP(int currentHP, int sourceHP)
+        void OnSkillRestoreHP(int sourceHP, int currentHP)
         {
-            Utils.FFloat curHPP = new Utils.FFloat(currentHP / (owner.clientPlayer.maxHP * 1f));
             Utils.FFloat sourceHPP = new Utils.FFloat(sourceHP / (owner.clientPlayer.maxHP * 1f));
+            Utils.FFloat curHPP = new Utils.FFloat(currentHP / (owner.clientPlayer.maxHP * 1f));
 
-            if (curHPP <= config.scriptValues[MIN_HP_PERCENT_INDEX].fValue
-                && sourceHPP >= config.scriptValues[MAX_HP_PERCENT_INDEX].fValue)
+            if (sourceHPP <= config.scriptValues[MIN_HP_PERCENT_INDEX].fValue
+                && curHPP >= config.scriptValues[MAX_HP_PERCENT_INDEX].fValue)
             {
                 currentProgress++;
             }
