@@ -155,7 +155,7 @@ namespace War.ClientMode
         unsafe protected override void OnConnectSuccessful()
         {
             base.OnConnectSuccessful();
-            msgFunMap.RegisterEvent(1008, OnLoadingProgress);
+            msgFunMap.RegisterEvent(SMessageType.SCMSG_LOAD_WAR_PROGRESS, OnLoadingProgress);
         }
 
         protected override IEnumerator StartLoad()
