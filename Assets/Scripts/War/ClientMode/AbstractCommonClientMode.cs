@@ -249,11 +249,11 @@ namespace War.ClientMode
                         req.groupInfo2.playerInfos.Add(playerInfo);
                 }
 
-                ushort seq;
-                var resultBytes = Message.ProtoMsgHeader.WriteMsg((int)req.cmd, -1, req, out seq);
+                ushort dataLength;
+                var resultBytes = Message.ProtoMsgHeader.WriteMsg((int)req.cmd, -1, req, out dataLength);
                 fixed (byte* data = resultBytes)
                 {
-                    SC2SWarResult msg = new SC2SWarResult((ushort)GameRoot.instance.gamePlayer.warRoleSid, (gameMode.mainLogic.hashValue), (byte)winCamp, seq, data);
+                    SC2SWarResult msg = new SC2SWarResult((ushort)GameRoot.instance.gamePlayer.warRoleSid, (gameMode.mainLogic.hashValue), (byte)winCamp, dataLength, data);
                     connector.Send((byte*)&msg, msg.GetSize());
                 }
 
