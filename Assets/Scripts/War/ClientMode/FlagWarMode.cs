@@ -279,18 +279,18 @@ namespace War.ClientMode
             message.groupInfo2.teamScore = mode.teamScore[1];
             if (winCamp == 0)
             {
-                message.groupInfo1.winState = 0;
-                message.groupInfo2.winState = 1;
+                message.groupInfo1.winState = (int)PBMessage.BATTLE_RES.WIN;
+                message.groupInfo2.winState = (int)PBMessage.BATTLE_RES.LOST;
             }
             else if (winCamp == 1)
             {
-                message.groupInfo1.winState = 1;
-                message.groupInfo2.winState = 0;
+                message.groupInfo1.winState = (int)PBMessage.BATTLE_RES.LOST;
+                message.groupInfo2.winState = (int)PBMessage.BATTLE_RES.WIN;
             }
             else
             {
-                message.groupInfo1.winState = 2;
-                message.groupInfo2.winState = 2;
+                message.groupInfo1.winState = (int)PBMessage.BATTLE_RES.FLAT;
+                message.groupInfo2.winState = (int)PBMessage.BATTLE_RES.FLAT;
             }
 
             var userInfos = mode.modeData.totalUserInfo;
