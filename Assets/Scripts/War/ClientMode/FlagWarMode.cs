@@ -319,11 +319,11 @@ namespace War.ClientMode
 
             unsafe
             {
-                ushort usMsgType = 0;
-                byte[] response = Message.ProtoMsgHeader.WriteMsg((int)message.cmd, -1, message, out usMsgType);
-                fixed (byte* pBuffer = response)
+                ushort dataLength = 0;
+                byte[] resultBytes = Message.ProtoMsgHeader.WriteMsg((int)message.cmd, -1, message, out dataLength);
+                fixed (byte* pBuffer = resultBytes)
                 {
-                    SMessage.SC2SWarResult scMsg = new SMessage.SC2SWarResult((ushort)GameRoot.instance.gamePlayer.warRoleSid, gameMode.mainLogic.hashValue, (byte)winCamp, usMsgType, pBuffer);
+                    SMessage.SC2SWarResult scMsg = new SMessage.SC2SWarResult((ushort)GameRoot.instance.gamePlayer.warRoleSid, gameMode.mainLogic.hashValue, (byte)winCamp, dataLength, pBuffer);
                     connector.Send((byte*)&scMsg, scMsg.GetSize());
                 }
             }
