@@ -30,7 +30,7 @@ namespace War.ClientMode
         protected override void OnPrcessMsg(WarGameMode.ModeData modeData, com.storm.message.pvp.NotifyWarInfoResponse msg)
         {
             modeData.teamCamps = new WarGameMode.TeamInfo[2];
-            List<WarGameMode.UserInfo> enemyDatas = new List<WarGameMode.UserInfo>();
+            List<WarGameMode.UserInfo> userDatas = new List<WarGameMode.UserInfo>();
             List<WarGameMode.UserInfo> robotDatas = new List<WarGameMode.UserInfo>();
             Table.RoleTable roleTableData = Table.GameTableManager.instance.GetTable<Table.RoleTable>();
             Table.SkinShop skinTable = Table.GameTableManager.instance.GetTable<Table.SkinShop>();
@@ -75,15 +75,15 @@ namespace War.ClientMode
                     if (member.playerId == GameRoot.instance.gamePlayer.playerId)
                     {
                         GameRoot.instance.gamePlayer.warRoleSid = member.uid;
-                        GameRoot.instance.gamePlayer.warRoleIndex = enemyDatas.Count;
+                        GameRoot.instance.gamePlayer.warRoleIndex = userDatas.Count;
                         GameRoot.instance.gamePlayer.warCamp = c;
                     }
 
                     if (ui.robort) robotDatas.Add(ui);
-                    else enemyDatas.Add(ui);
+                    else userDatas.Add(ui);
                 }
             }
-            enemyDatas.AddRange(robotDatas);
+            userDatas.AddRange(robotDatas);
             for (int c = 0; c < 2; ++c)
             {
                 var t = modeData.teamCamps[c];
@@ -91,15 +91,15 @@ namespace War.ClientMode
                 int count = groupInfo.memberInfos.Count;
                 for (int i = 0; i < count; ++i)
                 {
-                    for (int j = 0; j < enemyDatas.Count; ++j) {
-                        if (enemyDatas[j].playerId == groupInfo.memberInfos[i].playerId) {
+                    for (int j = 0; j < userDatas.Count; ++j) {
+                        if (userDatas[j].playerId == groupInfo.memberInfos[i].playerId) {
                             t.teamPlayerIndices[i] = j;
                             break;
                         }
                     }
                 }
             }
-            modeData.totalUserInfo = enemyDatas.ToArray();
+            modeData.totalUserInfo = userDatas.ToArray();
         }
 
         protected override void OnInitComplete(com.storm.message.pvp.NotifyWarInfoResponse msg)
