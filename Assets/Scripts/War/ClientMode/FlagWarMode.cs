@@ -237,25 +237,25 @@ namespace War.ClientMode
 
             // 以下两个循环先把damage从低到高的playerindex和bedamage从低到高的playerindex都按照顺序加入两个list
             // 然后把这两个list逆序得到damage从高到低的playerindex和bedamage从高到低的playerindex的rank index
-            SortedDictionary<int, List<int>>.Enumerator enumerator_1;
-            enumerator_1 = playerIndexMapDamage.GetEnumerator();
-            while (enumerator_1.MoveNext())
+            SortedDictionary<int, List<int>>.Enumerator enumerator;
+            enumerator = playerIndexMapDamage.GetEnumerator();
+            while (enumerator.MoveNext())
             {
-                count = enumerator_1.Current.Value.Count;
+                count = enumerator.Current.Value.Count;
                 for (int i = 0; i < count; ++i)
                 {
-                    damagePlayerIndexMap.Add(enumerator_1.Current.Value[i]);
+                    damagePlayerIndexMap.Add(enumerator.Current.Value[i]);
                 }
             }
             damagePlayerIndexMap.Reverse();
 
-            enumerator_1 = playerIndexMapBeDamage.GetEnumerator();
-            while (enumerator_1.MoveNext())
+            enumerator = playerIndexMapBeDamage.GetEnumerator();
+            while (enumerator.MoveNext())
             {
-                count = enumerator_1.Current.Value.Count;
+                count = enumerator.Current.Value.Count;
                 for (int i = 0; i < count; ++i)
                 {
-                    bearDamagePlayerIndexMap.Add(enumerator_1.Current.Value[i]);
+                    bearDamagePlayerIndexMap.Add(enumerator.Current.Value[i]);
                 }
             }
             bearDamagePlayerIndexMap.Reverse();
