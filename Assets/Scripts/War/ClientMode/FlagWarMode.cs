@@ -345,7 +345,7 @@ namespace War.ClientMode
             mode.bossStartHandler += OnBossStart;
             mode.bossDeadHandler += OnBossDead;
             __mainInfoUI.OnInit();
-            __eventShowUI.Init((BossGameMode)gameMode);
+            __eventShowUI.Init(gameMode);
             __killAnimationUILogic.OnInit(clientPlayer.camp, gameMode.mainLogic, gameMode.killSystem);
             __doubleScoreUILogic.Init((BossGameMode)gameMode);
         }
