@@ -54,8 +54,7 @@ namespace War.UI
             var warPlayer = mainLogic.GetWarPlayerByIndex(GameRoot.instance.gamePlayer.warRoleIndex);
             var modeConfig = GameWarSystem.GetWarSystem().clientMode.modeConfig;
             var userInfo = GameWarSystem.GetWarSystem().clientMode.gameMode.modeData.totalUserInfo[warPlayer.playerIndex];
-            var talentIndices = modeConfig.talentLevelIndices[warPlayer.currentUsedTalent];
-            __buffConfigIndices = talentIndices;
+            __buffConfigIndices = modeConfig.talentLevelIndices[warPlayer.currentUsedTalent];
 
             if ((userInfo != null) && (userInfo.talentList != null) && (userInfo.talentList.Count > warPlayer.currentUsedTalent))
             {
