@@ -11,7 +11,7 @@ namespace War
     public class SkillBag
     {
         public delegate void OnSkillBagEvent();
-        public delegate void OnSkillRestoreHP(int currentHP, int sourceHP);
+        public delegate void OnSkillRestoreHP(int sourceHP, int currentHP);
 
         /// <summary>
         /// 一格技能
