@@ -20,7 +20,7 @@ namespace BeginnerGuide
             FingerTipUI ret= UINodeSystem.instance.CreateUINode<FingerTipUI>(FingerTipUI.RES_NAME);
             ret.__isMaskOtherUI = isMaskOtherUI;
             ret.__attachRootUI = attachRootUI;
-            ret.transform.SetParent(GameRoot.instance.uiRoot.GetChild(5), false);
+            ret.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Top_Hierarchy), false);
             if (isMaskOtherUI)
             {
                 Graphic temp;

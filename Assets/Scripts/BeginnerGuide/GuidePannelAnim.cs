@@ -32,7 +32,7 @@ namespace BeginnerGuide
         public static GuidePannelAnim Create(RectTransform rcAttachNode, float dealyTime = 0.1f)
         {
             GuidePannelAnim ret = UINodeSystem.instance.CreateUINode<GuidePannelAnim>(GuidePannelAnim.RES_NAME);
-            ret.transform.SetParent(GameRoot.instance.uiRoot.GetChild(5), false);
+            ret.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Top_Hierarchy), false);
             if (rcAttachNode == null)
             {
                 return ret;

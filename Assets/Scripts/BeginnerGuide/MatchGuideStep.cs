@@ -20,7 +20,7 @@ namespace BeginnerGuide
             base.Run(elapse);
             if (__button != null || GameRoot.instance.currentState != GameState.GAME_HOME)
                 return;
-            GameObject node = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(0).gameObject, BUTTON_NAME);
+            GameObject node = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy).gameObject, BUTTON_NAME);
             if (node != null)
             {
                 FillAttachNode(node.transform, BUTTON_NAME);

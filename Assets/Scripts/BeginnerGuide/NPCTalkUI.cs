@@ -32,7 +32,7 @@ namespace BeginnerGuide
             NPCTalkUI ret = UINodeSystem.instance.CreateUINode<NPCTalkUI>(NPCTalkUI.RES_NAME);
             ret.handler = endHandler;
             ret.__Init(languageIndices);
-            ret.transform.SetParent(GameRoot.instance.uiRoot.GetChild(5), false);
+            ret.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Top_Hierarchy), false);
             if (isDealy)
             {
                 ret.ShowUI(false);

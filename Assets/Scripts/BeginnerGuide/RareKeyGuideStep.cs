@@ -27,7 +27,7 @@ namespace BeginnerGuide
                 {
                     try
                     {
-                        __popupNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(0).gameObject, "Img_FruitRight");
+                        __popupNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy).gameObject, "Img_FruitRight");
                         if (__popupNode != null)
                         {
                             FillAttachNode(__popupNode.transform, "Img_FruitRight");
@@ -45,7 +45,7 @@ namespace BeginnerGuide
                 break;
                 case 2:
                     {
-                        __popupNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(5).gameObject, "CommonRewardPanel(Clone)");
+                        __popupNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Top_Hierarchy).gameObject, "CommonRewardPanel(Clone)");
                         try
                         {
                             if (__popupNode != null)
@@ -65,7 +65,7 @@ namespace BeginnerGuide
                     break;
                 case 3:
                     {
-                        __popupNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(5).gameObject, "CommonRewardPanel(Clone)");
+                        __popupNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Top_Hierarchy).gameObject, "CommonRewardPanel(Clone)");
                         try
                         {
                             if (__popupNode == null)

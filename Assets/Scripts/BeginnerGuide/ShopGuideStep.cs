@@ -17,7 +17,7 @@ namespace BeginnerGuide
             TalkingDataGA.OnEvent("商店教学开始", null);
             base.EnterStep();
             __innerStep = 1;
-            FillAttachNode(GameRoot.instance.uiRoot.GetChild(0).GetChild(0), "ToggleShoppingImage");
+            FillAttachNode(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy).GetChild(0), "ToggleShoppingImage");
             NPCTalkUI.ShowTalkUI(1100014, OnShowFinger);
         }
         public override void Destroy()
@@ -29,11 +29,11 @@ namespace BeginnerGuide
             {
                 case 1:
                     {
-                        if (GameRoot.instance.uiRoot.GetChild(1).childCount == 1)
+                        if (GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy).childCount == 1)
                         {
                             TalkingDataGA.OnEvent("教学点击商城", null);
                             __fingerUI.ShowUI(false);
-                            GameObject scrollViewObj = GameRoot.instance.uiRoot.GetChild(1).GetChild(0).gameObject;
+                            GameObject scrollViewObj = GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy).GetChild(0).gameObject;
                             GameObject boxToggle = Utils.EngineTools.FindGameObjectByName(scrollViewObj, "ToggleBox");
                             FillAttachNode(boxToggle.transform as RectTransform, "Image", true);
                             __scrollViewTransform = Utils.EngineTools.FindGameObjectByName(scrollViewObj.gameObject, "scroll_BoxItem").transform;
@@ -58,14 +58,14 @@ namespace BeginnerGuide
                         {
                             TalkingDataGA.OnEvent("教学点击购买宝箱", null);
                             __fingerUI.ShowUI(false);
-                            FillAttachNode(GameRoot.instance.uiRoot.GetChild(1).GetChild(0) as RectTransform, "ButtonBuy", true);
+                            FillAttachNode(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy).GetChild(0) as RectTransform, "ButtonBuy", true);
                             ++__innerStep;
                         }
                     }
                     break;
                 case 4:
                     {
-                        __popUpNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(4).gameObject, "PanelMallCurrency(Clone)");
+                        __popUpNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FourthHierarchy).gameObject, "PanelMallCurrency(Clone)");
                         if(__popUpNode!=null)
                         {
                             TalkingDataGA.OnEvent("教学点击确认购买宝箱", null);
@@ -79,7 +79,7 @@ namespace BeginnerGuide
                     {
                         if(__popUpNode==null||!__popUpNode.activeInHierarchy)
                         {
-                            GameObject uiReward = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(3).gameObject, "Panel_CommReceiveUI(Clone)");
+                            GameObject uiReward = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_ThirdHierarchy).gameObject, "Panel_CommReceiveUI(Clone)");
                             if (__fingerUI.isShow)
                                 __fingerUI.ShowUI(false);
                             if (uiReward != null)
@@ -94,17 +94,17 @@ namespace BeginnerGuide
                     break;
                 case 6:
                     {
-                        if(GameRoot.instance.uiRoot.GetChild(3).childCount==0)
+                        if(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_ThirdHierarchy).childCount==0)
                         {
                             TalkingDataGA.OnEvent("教学关闭商城", null);
-                            FillAttachNode(GameRoot.instance.uiRoot.GetChild(1).GetChild(0) as RectTransform, "ButtonBack", true);
+                            FillAttachNode(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy).GetChild(0) as RectTransform, "ButtonBack", true);
                             ++__innerStep;
                         }
                     }
                     break;
                 case 7:
                     {
-                        if(GameRoot.instance.uiRoot.GetChild(1).childCount==0)
+                        if(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy).childCount==0)
                         {
                             TalkingDataGA.OnEvent("商城教学结束", null);
                             __fingerUI.ShowUI(false);

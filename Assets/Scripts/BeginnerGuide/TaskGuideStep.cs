@@ -30,7 +30,7 @@ namespace BeginnerGuide
                     {
                         try
                         {
-                            __popupNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(0).gameObject, "Txt_PlayName");
+                            __popupNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy).gameObject, "Txt_PlayName");
                             if (__popupNode != null)
                             {
                                 FillAttachNode(__popupNode.transform, "Txt_PlayName");
@@ -50,7 +50,7 @@ namespace BeginnerGuide
                     {
                         try
                         {
-                            __popupNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(1).gameObject, "Obj_Unclaimed");
+                            __popupNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy).gameObject, "Obj_Unclaimed");
                             if (__popupNode != null&&__popupNode.activeInHierarchy)
                             {
                                 TalkingDataGA.OnEvent("教学任务解锁按钮", null);
@@ -73,8 +73,8 @@ namespace BeginnerGuide
                     {
                         try
                         {
-                            __popupNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(4).gameObject, "PanelBackMain");
-                            __tempObj = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(1).gameObject, "Obj_Have");
+                            __popupNode = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FourthHierarchy).gameObject, "PanelBackMain");
+                            __tempObj = Utils.EngineTools.FindGameObjectByName(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy).gameObject, "Obj_Have");
                             if (__popupNode!= null && __popupNode.activeInHierarchy && __tempObj != null && __tempObj.activeInHierarchy)
                             {
                                 TalkingDataGA.OnEvent("教学任务返回按钮", null);
@@ -95,7 +95,7 @@ namespace BeginnerGuide
                     {
                         try
                         {
-                            if (GameRoot.instance.uiRoot.GetChild(1).childCount == 0)
+                            if (GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy).childCount == 0)
                             {
                                 TalkingDataGA.OnEvent("教学任务结束", null);
                                 __fingerUI.ShowUI(false);

@@ -30,7 +30,7 @@ namespace Home
 				Addscript.ThisNode = InputPopUpPrefab;
 				InputPopUp = InputPopUpPrefab;
 				
-				InputPopUpPrefab.transform.SetParent(GameRoot.instance.uiRoot.GetChild(3).transform,false);
+				InputPopUpPrefab.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_ThirdHierarchy).transform,false);
 			}
 		}
 		

@@ -127,7 +127,7 @@ public class GameRoot : MonoBehaviour
         if (showLoading && __loading == null)
         {
             __loading = new GameObject("Loading");
-            __loading.transform.SetParent(uiRoot.GetChild(5), false);
+            __loading.transform.SetParent(uiRoot.GetChild(CommStaticVariable.Top_Hierarchy), false);
         }
         if (__netClient != null)
             __netClient.Send(msgId, msg);

@@ -80,8 +80,8 @@ namespace Home
             {
                 Destroy(Panel_CharacterInformation);
                 //返回主页
-                Destroy(GameRoot.instance.uiRoot.GetChild(2).GetChild(0).gameObject);
-                Destroy(GameRoot.instance.uiRoot.GetChild(1).GetChild(0).gameObject);
+                Destroy(GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_SecondHierarchy).GetChild(0).gameObject);
+                Destroy(GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_FirstHierarchy).GetChild(0).gameObject);
             }
 
         }

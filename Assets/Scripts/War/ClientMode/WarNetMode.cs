@@ -186,7 +186,7 @@ namespace War.ClientMode
             }
             if (clientPlayer.currentTalentCount <= 0 || GameRoot.instance.gamePlayer.warRoleIndex != __playerIndex) return;
             TalentSelectUI3 talentUI = PFUI.UINodeSystem.instance.CreateUINode<TalentSelectUI3>(TalentSelectUI3.RES_NAME);
-            talentUI.transform.SetParent(GameRoot.instance.uiRoot.GetChild(0), false);
+            talentUI.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy), false);
             talentUI.ShowUI(true);
         }
 

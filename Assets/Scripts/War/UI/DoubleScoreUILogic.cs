@@ -16,7 +16,7 @@ namespace War.UI
 
         public static DoubleScoreUILogic Create()
         {
-            return Instantiate(Resources.Load<DoubleScoreUILogic>(RES_NAME), GameRoot.instance.uiRoot.GetChild(0), false);
+            return Instantiate(Resources.Load<DoubleScoreUILogic>(RES_NAME), GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy), false);
         }
 
         public void Init(BossGameMode mode)

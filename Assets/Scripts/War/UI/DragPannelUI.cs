@@ -17,7 +17,7 @@ namespace War.UI
 
         public static DragPannelUI Create()
         {
-            return Instantiate(Resources.Load<DragPannelUI>(RES_NAME), GameRoot.instance.uiRoot.GetChild(1), false);
+            return Instantiate(Resources.Load<DragPannelUI>(RES_NAME), GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy), false);
         }
 
         public void OnDrag(PointerEventData eventData)

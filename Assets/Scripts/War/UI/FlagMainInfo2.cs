@@ -29,7 +29,7 @@ namespace War.UI
         /// </summary>
         public static FlagMainInfo2 Create(int camp)
         {
-            FlagMainInfo2 ui = Instantiate(Resources.Load<FlagMainInfo2>(RES_NAME), GameRoot.instance.uiRoot.GetChild(0), false);
+            FlagMainInfo2 ui = Instantiate(Resources.Load<FlagMainInfo2>(RES_NAME), GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy), false);
             ui.__camp = camp;
             return ui;
         }
@@ -62,7 +62,7 @@ namespace War.UI
             if (ui == null)
             {
                 ui = UINodeSystem.instance.CreateUINode<TeamInfoUI>(TeamInfoUI.RES_NAME);
-                ui.transform.SetParent(GameRoot.instance.uiRoot.GetChild(1), false);
+                ui.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy), false);
                 ui.gameObject.SetActive(false);
             }
             ui.ShowUI(!ui.isShow);

@@ -33,7 +33,7 @@ namespace War.UI
         public static FlagScoreboard Create(int camp)
         {
             var scoreboard = Instantiate<FlagScoreboard>(Resources.Load<FlagScoreboard>(camp == 0 ? RES_REVERSE_NAME : RES_NAME));
-            scoreboard.transform.SetParent(GameRoot.instance.uiRoot.GetChild(1), false);
+            scoreboard.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy), false);
             return scoreboard;
         }
 

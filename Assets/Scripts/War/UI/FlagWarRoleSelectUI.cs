@@ -47,7 +47,7 @@ namespace War.UI
             result.ShowUI(true);
 
             if (result.transform.parent == null)
-                result.transform.SetParent(GameRoot.instance.uiRoot.GetChild(1), false);
+                result.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy), false);
 
             return result;
         }

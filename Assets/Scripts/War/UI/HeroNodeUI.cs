@@ -14,7 +14,7 @@ namespace War.UI
 
         public static HeroNodeUI Create()
         {
-            return Instantiate(Resources.Load<HeroNodeUI>(RES_NAME), GameRoot.instance.uiRoot.GetChild(0), false);
+            return Instantiate(Resources.Load<HeroNodeUI>(RES_NAME), GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy), false);
         }
 
         public void Attach(GameObject spineGameSource, Sprite icon)

@@ -63,7 +63,7 @@ namespace War.UI
             if (__nodes.Count == 0) return;
             if (__ui == null)
             {
-                __ui = Object.Instantiate(Resources.Load<KillAnimationUI>(KillAnimationUI.RES_NAME), GameRoot.instance.uiRoot.GetChild(3), false);
+                __ui = Object.Instantiate(Resources.Load<KillAnimationUI>(KillAnimationUI.RES_NAME), GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_ThirdHierarchy), false);
                 __ui.ownerLogic = this;
             }
             KillNode node = __nodes.Dequeue();

@@ -34,7 +34,7 @@ namespace War.UI
         {
             PlayerDeadUI pui = Resources.Load<PlayerDeadUI>("UI/War/PlayerDeadUI");
             pui = Object.Instantiate(pui);
-            pui.transform.SetParent(GameRoot.instance.uiRoot.GetChild(3), false);
+            pui.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_ThirdHierarchy), false);
             return pui;
         }
 

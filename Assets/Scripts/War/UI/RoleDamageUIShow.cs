@@ -22,7 +22,7 @@ namespace War.UI
         {
             RoleDamageUIShow prefab = Resources.Load<RoleDamageUIShow>(ROLE_DAMAGE_UI_RES);
             RoleDamageUIShow ui = GameObject.Instantiate<RoleDamageUIShow>(prefab);
-            ui.transform.SetParent(GameRoot.instance.uiRoot.GetChild(0), false);
+            ui.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy), false);
             ui.transform.position = position;
             ui.__owner = manager;
             ui.Play(hp, isCrit, isResbound);

@@ -65,7 +65,7 @@ namespace War.UI
         {
             TinyMapUI prefab = Resources.Load<TinyMapUI>(RES_NAME);
             TinyMapUI node = GameObject.Instantiate<TinyMapUI>(prefab);
-            node.transform.SetParent(GameRoot.instance.uiRoot.GetChild(3), false);
+            node.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_ThirdHierarchy), false);
             return node;
         }
         public void Destroy()

@@ -39,7 +39,7 @@ namespace War.UI
         {
             WarEventShowUI wui =  Resources.Load<WarEventShowUI>(RES_NAME);
             wui = Object.Instantiate(wui);
-            wui.transform.SetParent(GameRoot.instance.uiRoot.GetChild(3), false);
+            wui.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_ThirdHierarchy), false);
             return wui;
         }
 

@@ -20,7 +20,7 @@ namespace War.UI
 
         public static WarLoadingUI Create(WarGameMode.ModeData modeData)
         {
-            WarLoadingUI ui = Instantiate(Resources.Load<WarLoadingUI>(RES_NAME), GameRoot.instance.uiRoot.GetChild(4), false);
+            WarLoadingUI ui = Instantiate(Resources.Load<WarLoadingUI>(RES_NAME), GameRoot.instance.uiRoot.GetChild(CommStaticVariable.PopUp_FourthHierarchy), false);
             WarLoadingUIRoleItem itemSource = Resources.Load<WarLoadingUIRoleItem>(ITEM_RES_NAME);
             foreach (WarGameMode.UserInfo user in modeData.totalUserInfo)
             {

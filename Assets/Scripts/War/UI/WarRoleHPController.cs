@@ -27,7 +27,7 @@ namespace War.UI
             {
                 GameObject hpGo = Object.Instantiate(Resources.Load<GameObject>(RES_PATH));
                 hpGo.name = "RoleHP" + role.index;
-                hpGo.transform.SetParent(GameRoot.instance.uiRoot.GetChild(0), false);
+                hpGo.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy), false);
                 __hpUI = hpGo.AddComponent<WorldUI>();
                 __hpUI.attachTransform = role.roleActor.GetRoleTransform();
                 __hpUI.offset = new Vector3(0, role.roleHeight, 0);

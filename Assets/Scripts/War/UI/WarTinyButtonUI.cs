@@ -22,7 +22,7 @@ namespace War.UI
 
         public static WarTinyButtonUI Create()
         {
-            return Instantiate(Resources.Load<WarTinyButtonUI>(RES_NAME), GameRoot.instance.uiRoot.GetChild(0), false);
+            return Instantiate(Resources.Load<WarTinyButtonUI>(RES_NAME), GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy), false);
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace War.Actor.Impl
             if (__isClientPlayer)
             {
                 __fillter = UINodeSystem.instance.CreateUINode<ProgressFiller>(__bindBuffLogic.config.stringValue);
-                __fillter.transform.SetParent(GameRoot.instance.uiRoot.GetChild(1), false);
+                __fillter.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.PopUp_FirstHierarchy), false);
                 __fillter.ShowUI(true);
                 __fillter.uiFill.fillAmount = 0;
                 __mainLogic.endFrameHandler += OnEnterFrame;

@@ -102,7 +102,7 @@ namespace War
 
                     __flowerUI = Resources.Load<WarFlowerUI>("UI/War/FlowerUI");
                     __flowerUI = Object.Instantiate<WarFlowerUI>(__flowerUI);
-                    __flowerUI.transform.SetParent(GameRoot.instance.uiRoot.GetChild(0).transform, false);
+                    __flowerUI.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy).transform, false);
                     __flowerUI.attachPosition = position + new Vector3(0, 3);
                     __flowerUI.gameObject.SetActive(false);
 

@@ -112,7 +112,7 @@ namespace War.Actor.Impl
             //实例化角色技能UI
             __fireSkillUI = GameObject.Instantiate<RoleFireSkillUI>(__fireSkillUI);
             //设置父节点
-            __fireSkillUI.transform.SetParent(GameRoot.instance.uiRoot.GetChild(0), false);
+            __fireSkillUI.transform.SetParent(GameRoot.instance.uiRoot.GetChild(Logic.CommStaticVariable.Main_Hierarchy), false);
             __fireSkillUI.gameObject.SetActive(false);
             this.__mainLogic = mainLogic;
         }
